@@ -1,0 +1,581 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+public partial class sc_player : MonoBehaviour {
+
+    public virtual void OnGUI()
+    {
+        var num = 0;
+        var num2 = 0;
+        num = 0;
+        float num3 = 0;
+        if (item[itemselected] >= 0 && ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].tipo == 0 && showscope)
+        {
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), ((sc_gunscript)handitem.GetComponent(typeof (sc_gunscript))).scope, ScaleMode.ScaleAndCrop, true, 0f);
+        }
+        if (bleeding > 0)
+        {
+            GUI.color = Color.red;
+            num3 = Mathf.Cos(red_a*(float) Math.PI)*0.2f;
+            if (num3 < 0)
+            {
+                float a = -num3;
+                Color cod3 = GUI.color;
+                cod3.a = a;
+                GUI.color = cod3;
+            }
+            else
+            {
+                float a = num3;
+                Color cod3 = GUI.color;
+                cod3.a = a;
+                GUI.color = cod3;
+            }
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), whitecube, ScaleMode.StretchToFill, true, 0f);
+        }
+        GUI.color = Color.white;
+        num = 0;
+        while (num < bloods)
+        {
+            float a = bloodalpha[num];
+            Color cod3 = GUI.color;
+            cod3.a = a;
+            GUI.color = cod3;
+            GUI.DrawTexture(
+                new Rect(bloodpos[num].x - (bloodspill[bloodtype[num]].width*4),
+                         bloodpos[num].y - (bloodspill[bloodtype[num]].height*4),
+                         bloodspill[bloodtype[num]].width*8, bloodspill[bloodtype[num]].height*8),
+                         bloodspill[bloodtype[num]], ScaleMode.StretchToFill, true);
+            num++;
+        }
+        num = 0;
+        while (num < bloods)
+        {
+            bloodalpha[num] = bloodalpha[num] - 0.1f*Time.deltaTime;
+            if (!(bloodalpha[num] > 0))
+            {
+                bloodalpha[num] = 0;
+                bloodalpha[num] = bloodalpha[bloods - 1];
+                bloodpos[num] = bloodpos[bloods - 1];
+                bloodtype[num] = bloodtype[bloods - 1];
+                bloods--;
+            }
+            num++;
+        }
+        if (armstate == 15)
+        {
+            GUI.skin = guiskin_WB;
+            float a = 0.4f;
+            Color cod3 = GUI.color;
+            cod3.a = a;
+            GUI.color = cod3;
+            GUI.Box(
+                new Rect((Screen.width/2) - ((throw_charge*90f)/2f), Screen.height - 45, throw_charge*90f, 9f),
+                string.Empty);
+        }
+        int a2 = 1;
+        Color cod31 = GUI.color;
+        cod31.a = a2;
+        GUI.color = cod31;
+        if (real_crouching)
+        {
+            GUI.DrawTexture(
+                new Rect(5, Screen.height - 42 - crouch_stand_icons[1].height, crouch_stand_icons[1].width,
+                         crouch_stand_icons[1].height), crouch_stand_icons[1], ScaleMode.StretchToFill, true);
+        }
+        else
+        {
+            GUI.DrawTexture(
+                new Rect(5, Screen.height - 42 - crouch_stand_icons[0].height, crouch_stand_icons[0].width,
+                         crouch_stand_icons[0].height), crouch_stand_icons[0], ScaleMode.StretchToFill, true);
+        }
+        GUI.DrawTexture(
+            new Rect(55, Screen.height - 65 - detection_icons[0].height, detection_icons[0].width,
+                     detection_icons[0].height), detection_icons[0], ScaleMode.StretchToFill, true);
+        GUI.DrawTexture(
+            new Rect(55, Screen.height - 45 - detection_icons[1].height, detection_icons[1].width,
+                     detection_icons[1].height), detection_icons[1], ScaleMode.StretchToFill, true);
+        GUI.skin = whitebarskin;
+        num3 = fakebarulho/120;
+        if (num3 > 1)
+        {
+            num3 = 1;
+        }
+        GUI.Box(new Rect(85, Screen.height - 79, 10 + (75*num3), 10), string.Empty);
+        GUI.Box(new Rect(85, Screen.height - 56, 10 + (75*((fake_exposi + exposiback)/2)), 10), string.Empty);
+        num = (int) currentlife;
+        num2 = (int) sprintbar;
+        GUI.skin = guiskinammoL;
+        float a3 = 0.6f;
+        Color cod32 = GUI.color;
+        cod32.a = a3;
+        GUI.color = cod32;
+        GUI.Box(new Rect(5, Screen.height - 30, 210, 20), string.Empty);
+        int a4 = 1;
+        Color cod33 = GUI.color;
+        cod33.a = a4;
+        GUI.color = cod33;
+        GUI.skin = guiskin;
+        GUI.Label(new Rect(15 + (num*2), Screen.height - 35, 400f, 25f), string.Empty + num + "%");
+        GUI.Box(new Rect(5, Screen.height - 30, 10 + (num*2), 20), string.Empty);
+        GUI.skin = guiskin2;
+        if (num2 < mintosrpint)
+        {
+            float a = 0.2f;
+            Color cod3 = GUI.color;
+            cod3.a = a;
+            GUI.color = cod3;
+        }
+        GUI.Box(new Rect(5, Screen.height - 40, 10 + (num2*2), 10), string.Empty);
+        int a5 = 1;
+        Color cod34 = GUI.color;
+        cod34.a = a5;
+        GUI.color = cod34;
+        if (item[itemselected] >= 0)
+        {
+            GUI.skin = guiskinammoR;
+            GUI.Label(
+                new Rect(Screen.width - 210, Screen.height - 30, 200, 30),
+                ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].nome);
+            if (((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].tipo ==
+                0)
+            {
+                GUI.skin = guiskinammoR;
+                GUI.Label(new Rect(Screen.width - 105, Screen.height - 60, 50, 30),
+                          string.Empty + quant[itemselected]);
+                GUI.skin = guiskinammoL;
+                GUI.Label(new Rect(Screen.width - 50, Screen.height - 60, 100, 30),
+                          string.Empty + "/ " + ammo[itemselected]);
+                GUI.skin = guiskin;
+            }
+            if (((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].tipo ==
+                3)
+            {
+                GUI.skin = guiskinammoL;
+                GUI.Label(new Rect(Screen.width - 50, Screen.height - 60, 100, 30),
+                          string.Empty + "x" + ammo[itemselected]);
+                GUI.skin = guiskin;
+            }
+            if (((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].tipo ==
+                4)
+            {
+                GUI.skin = guiskinammoL;
+                GUI.Label(new Rect(Screen.width - 50, Screen.height - 60, 100, 30),
+                          string.Empty + "x" + ammo[itemselected]);
+                GUI.skin = guiskin;
+            }
+            if (((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].tipo ==
+                5)
+            {
+                GUI.skin = guiskinammoL;
+                GUI.Label(new Rect(Screen.width - 50, Screen.height - 60, 100, 30),
+                          string.Empty + "x" + ammo[itemselected]);
+                GUI.skin = guiskin;
+            }
+        }
+        LayerMask layers;
+        var flag = false;
+        RaycastHit hitInfo;
+        var vector = new Vector2();
+        vector = new Vector2(Screen.width/2, Screen.height/2);
+        if (item[itemselected] >= 0 && armstate == 0 &&
+            ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].tipo == 0 &&
+            handitem != null)
+        {
+            layers = 2099456;
+            flag = Physics.Raycast(
+                ((sc_gunscript)handitem.GetComponent(typeof (sc_gunscript))).output.position,
+                ((sc_gunscript)handitem.GetComponent(typeof (sc_gunscript))).output.right, out hitInfo, 80f,
+                layers);
+            if (flag)
+            {
+                vector.x = cam.camera.WorldToScreenPoint(hitInfo.point).x;
+                vector.y = cam.camera.WorldToScreenPoint(hitInfo.point).y;
+                vector.y = Screen.height - vector.y;
+            }
+        }
+        if (((sc_spawner)myspawner.GetComponent(typeof (sc_spawner))).state == 1)
+        {
+            if (armstate == 0 || armstate == 12 || armstate == 6)
+            {
+                if (interacttype < 0)
+                {
+                    if (!zooming && item[itemselected] >= 0)
+                    {
+                        if (
+                            ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[
+                                item[itemselected]].tipo == 0)
+                        {
+                            if (((sc_gunscript)handitem.GetComponent(typeof (sc_gunscript))).crosshair)
+                            {
+                                GUI.color = Color.white;
+                                float a = 0.4f;
+                                Color cod3 = GUI.color;
+                                cod3.a = a;
+                                GUI.color = cod3;
+                                GUI.DrawTexture(
+                                    new Rect((Screen.width/2) - 8, (Screen.height/2) - 8, 16, 16),
+                                    pointcrosshair, ScaleMode.StretchToFill, true);
+                                var num7 = 1;
+                                Color cod36 = GUI.color;
+                                cod36.a = num7;
+                                GUI.color = cod36;
+                                GUI.DrawTexture(
+                                    new Rect(vector.x - 16, vector.y - 16, 32, 32),
+                                    crosshair, ScaleMode.StretchToFill, true);
+                                GUI.color = Color.red;
+                                float num8 = hitM_conter;
+                                Color cod37 = GUI.color;
+                                cod37.a = num8;
+                                GUI.color = cod37;
+                                GUI.DrawTexture(new Rect(vector.x - 16, vector.y - 16, 32, 32), hitmarker,
+                                                ScaleMode.StretchToFill, true);
+                            }
+                        }
+                        else
+                        {
+                            GUI.color = Color.white;
+                            var num9 = 0.4f;
+                            Color cod38 = GUI.color;
+                            cod38.a = num9;
+                            GUI.color = cod38;
+                            GUI.DrawTexture(
+                                new Rect((Screen.width/2) - 8, (Screen.height/2) - 8, 16, 16),
+                                pointcrosshair, ScaleMode.StretchToFill, true);
+                            var num10 = 1;
+                            Color cod39 = GUI.color;
+                            cod39.a = num10;
+                            GUI.color = cod39;
+                            GUI.DrawTexture(new Rect(vector.x - 16, vector.y - 16, 32, 32),
+                                            crosshair, ScaleMode.StretchToFill, true);
+                            GUI.color = Color.red;
+                            var num11 = hitM_conter;
+                            Color cod310 = GUI.color;
+                            cod310.a = num11;
+                            GUI.color = cod310;
+                            GUI.DrawTexture(new Rect(vector.x - 16, vector.y - 16, 32, 32), hitmarker,
+                                            ScaleMode.StretchToFill, true);
+                        }
+                    }
+                }
+                else
+                {
+                    GUI.DrawTexture(new Rect((Screen.width/2) - 16, (Screen.height/2) - 16, 32, 32),
+                                    interactsign[interacttype], ScaleMode.StretchToFill, true);
+                }
+            }
+            if (armstate == 10)
+            {
+                GUI.skin = guiskinammoL;
+                num = 500;
+                GUI.Box(
+                    new Rect((Screen.width/2) - 250, (Screen.height/2) - 10, num + 10, 20), string.Empty);
+                GUI.skin = guiskinammoR;
+                num = (int) rpcbar;
+                GUI.Box(
+                    new Rect((Screen.width/2) - 250, (Screen.height/2) - 10, num + 10, 20), string.Empty);
+                GUI.skin = guiskin2;
+                GUI.Label(
+                    new Rect((Screen.width/2) - 300, (Screen.height/2) - 50, 600f, 50f),
+                    ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).language[
+                        ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).languageset].frase[51] +
+                    ((sc_deadplayer)revivetarget.GetComponent(typeof (sc_deadplayer))).playername);
+            }
+            GUI.skin = guiskin2;
+            GUI.color = message_col;
+            var a6 = message_a;
+            Color cod311 = GUI.color;
+            cod311.a = a6;
+            GUI.color = cod311;
+            GUI.Label(new Rect((Screen.width/2) - 300, (Screen.height/2) - 25, 600f, 50f),
+                      the_message);
+            message_a -= 0.5f*Time.deltaTime;
+            if (!(message_a >= 0))
+            {
+                message_a = 0;
+            }
+            GUI.color = Color.white;
+        }
+        if (((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).gamestate == 3 &&
+            !((sc_matchcontroller)
+              ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).matchcontroller.GetComponent(
+                  typeof (sc_matchcontroller))).gamestarted &&
+            ((sc_spawner)myspawner.GetComponent(typeof (sc_spawner))).state == 1 && !Input.GetKey(KeyCode.Tab) &&
+            controled)
+        {
+            GUI.skin = guiskin2;
+            GUI.Label(new Rect((Screen.width/2) - 300, (Screen.height/2) - 125, 600f, 100f),
+                      ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).language[
+                          ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).languageset].frase[35]);
+            if (Input.GetKeyDown(KeyCode.Return))
+            {
+                ((sc_matchcontroller)
+                 ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).matchcontroller.GetComponent(
+                     typeof (sc_matchcontroller))).gamestarted = true;
+            }
+        }
+        if (((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).gamestate == 6 &&
+            GameObject.Find("matchdata(Clone)") != null &&
+            !((sc_matchdata) GameObject.Find("matchdata(Clone)").GetComponent(typeof (sc_matchdata))).isstarted &&
+            ((sc_spawner)myspawner.GetComponent(typeof (sc_spawner))).state == 1)
+        {
+            GUI.skin = guiskin2;
+            GUI.Label(new Rect((Screen.width/2) - 300, (Screen.height/2) - 125, 600f, 100f),
+                      ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).language[
+                          ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).languageset].frase[34]);
+        }
+        num = 0;
+        while (num < item.Length)
+        {
+            if (num == itemtoselect)
+            {
+                float a = 0.3f;
+                Color cod3 = GUI.color;
+                cod3.a = a;
+                GUI.color = cod3;
+            }
+            else
+            {
+                float a = 0.1f;
+                Color cod3 = GUI.color;
+                cod3.a = a;
+                GUI.color = cod3;
+            }
+            GUI.DrawTexture(
+                new Rect(Screen.width - 100, (Screen.height/2) - 175 + (35*num), 96, 33),
+                ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).backsprite,
+                ScaleMode.StretchToFill, true);
+            if (item[num] >= 0 && ((UnityEngine.Object)((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[num]].sprite != null))
+            {
+                if (num == itemselected)
+                {
+                    int a = 1;
+                    Color cod3 = GUI.color;
+                    cod3.a = a;
+                    GUI.color = cod3;
+                }
+                else
+                {
+                    float a = 0.6f;
+                    Color cod3 = GUI.color;
+                    cod3.a = a;
+                    GUI.color = cod3;
+                }
+                GUI.DrawTexture(
+                    new Rect(Screen.width - 100, (Screen.height/2) - 175 + (35*num), 96, 33),
+                    ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[num]].sprite,
+                    ScaleMode.StretchToFill, true);
+            }
+            num++;
+        }
+    }
+
+    public virtual void add_hitmarker()
+    {
+        hitM_conter = 2;
+    }
+
+    public virtual void OnDestroy()
+    {
+        if (placer != null)
+        {
+            UnityEngine.Object.Destroy(placer.gameObject);
+        }
+    }
+
+    [RPC]
+    public virtual void activelight()
+    {
+        flashconter = 100;
+        flash.light.enabled = true;
+    }
+
+    [RPC]
+    public virtual void spillblood()
+    {
+        int num = 0;
+        if (bloods < bloodalpha.Length)
+        {
+            num = bloods;
+            bloodalpha[num] = 0.4f;
+            bloodpos[num].x = UnityEngine.Random.Range(0, Screen.width);
+            bloodpos[num].y = UnityEngine.Random.Range(0, Screen.height);
+            bloodtype[num] = UnityEngine.Random.Range(0, bloodspill.Length);
+            bloods++;
+        }
+        else
+        {
+            num = 0;
+            bloodalpha[num] = 0.4f;
+            bloodpos[num].x = UnityEngine.Random.Range(0, Screen.width);
+            bloodpos[num].y = UnityEngine.Random.Range(0, Screen.height);
+            bloodtype[num] = UnityEngine.Random.Range(0, bloodspill.Length);
+        }
+    }
+
+    [RPC]
+    public virtual void changecintoitem(int itemid)
+    { 
+        gamecontrol = GameObject.Find("gamecontroler").transform;
+        if (gamecontrol != null)
+        {
+            if (cintoitem != null)
+            {
+                UnityEngine.Object.Destroy(cintoitem.gameObject);
+            }
+            if (itemid >= 0)
+            {
+                cintoitem =
+                    (Transform)
+                    UnityEngine.Object.Instantiate(
+                        ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[itemid].prefab);
+                cintoitem.parent = cintopos;
+                cintoitem.localPosition = Vector3.zero;
+                cintoitem.localEulerAngles = Vector3.zero;
+            }
+        }
+    }
+
+    [RPC]
+    public virtual void changeitem(int itemid)
+    {
+        gamecontrol = GameObject.Find("gamecontroler").transform;
+        if (gamecontrol != null)
+        {
+            if (handitem != null)
+            {
+                UnityEngine.Object.Destroy(handitem.gameObject);
+            }
+            if (itemid >= 0)
+            {
+                handitem =
+                    (Transform)
+                    UnityEngine.Object.Instantiate(
+                        ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[itemid].prefab);
+                handitem.parent = handpos;
+                handitem.localPosition = Vector3.zero;
+                handitem.localEulerAngles = Vector3.zero;
+            }
+        }
+    }
+
+    [RPC]
+    public virtual void setmyname(string RPCplayername)
+    {
+        playername = RPCplayername;
+    }
+
+    [RPC]
+    public virtual void playitemsound()
+    {
+        if (handitem.audio != null)
+        {
+            handitem.audio.Play();
+        }
+    }
+
+    [RPC]
+    public virtual void playarmanim(string anim_name, float animspeed)
+    {
+        ((Animation) chest.GetComponent(typeof (Animation))).animation.Rewind(anim_name);
+        ((Animation) chest.GetComponent(typeof (Animation))).animation[anim_name].speed = animspeed;
+        ((Animation) chest.GetComponent(typeof (Animation))).animation.Play(anim_name);
+    }
+
+    [RPC]
+    public virtual void fadearmanim(string anim_name, float time, float animspeed)
+    {
+        ((Animation) chest.GetComponent(typeof (Animation))).animation[anim_name].speed = animspeed;
+        ((Animation) chest.GetComponent(typeof (Animation))).animation.CrossFade(anim_name, time);
+    }
+
+    [RPC]
+    public virtual void playleganim(string anim_name, float animspeed)
+    {
+        ((Animation) legs.GetComponent(typeof (Animation))).animation.Rewind(anim_name);
+        ((Animation) legs.GetComponent(typeof (Animation))).animation[anim_name].speed = animspeed;
+        ((Animation) legs.GetComponent(typeof (Animation))).animation.Play(anim_name);
+    }
+
+    [RPC]
+    public virtual void fadeleganim(string anim_name, float time, float animspeed)
+    {
+        ((Animation) legs.GetComponent(typeof (Animation))).animation[anim_name].speed = animspeed;
+        ((Animation) legs.GetComponent(typeof (Animation))).animation.CrossFade(anim_name, time);
+    }
+
+    [RPC]
+    public virtual void setid(int id)
+    {
+        myid = id;
+    }
+
+    [RPC]
+    public virtual void receiveammo(int RPCid, int RPCammo)
+    {
+        if (networkView.isMine)
+        {
+            message_col = Color.white;
+            the_message = ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).language[
+                ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).languageset].frase[53] +
+                          ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[RPCid].nome;
+            message_a = 1;
+            if (item[itemselected] == RPCid)
+            {
+                ammo[itemselected] = ammo[itemselected]+RPCammo;
+            }
+            else
+            {
+                var num = -1;
+                for (var i = 0; i < item.Length; i++)
+                {
+                    if (item[i] == RPCid)
+                    {
+                        num = i;
+                        i = item.Length;
+                    }
+                }
+                if (num >= 0)
+                {
+                    ammo[num] = ammo[num] + RPCammo;
+                }
+            }
+        }
+    }
+
+    [RPC]
+    public virtual void receiveitem(int RPCid, int RPCquant, int RPCammo)
+    {
+        if (networkView.isMine)
+        {
+            var num = -1;
+            for (var i = 0; i < item.Length; i++)
+            {
+                if (item[i] == -1)
+                {
+                    num = i;
+                    i = item.Length;
+                }
+            }
+            if (num >= 0)
+            {
+                item[num] = RPCid;
+                quant[num] = RPCquant;
+                ammo[num] = RPCammo;
+                message_col = Color.white;
+                the_message = ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[
+                    RPCid].nome;
+                message_a = 1;
+                if (num == itemselected)
+                {
+                    generatehanditem();
+                }
+            }
+        }
+    }
+
+    public virtual void Main ()  {
+    }
+
+}

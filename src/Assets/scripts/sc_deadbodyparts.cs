@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class sc_deadbodyparts : MonoBehaviour {
+	
+	public Transform owner;
+	
+	
+}

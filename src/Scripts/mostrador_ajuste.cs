@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class mostrador_ajuste : MonoBehaviour
+{
+	public Vector3 rotassao;
+	public Vector3 posissao;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class sc_bufferonkill : MonoBehaviour
+{
+	void OnDestroy()
+	{
+		networkView.RPC("killmebuffered",RPCMode.AllBuffered);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class sc_dontdestroyme : MonoBehaviour
+{
+	void Start()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class sc_grounditem : MonoBehaviour
+{
+	public Transform prefab;
+	
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_haveowner : MonoBehaviour
+{
+	public int id;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class sc_hidemeshonstart : MonoBehaviour
+{
+	void Start()
+	{
+		renderer.enabled = false;
+	}
+	
+	void Update ()
+	{
+	
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_inhanditem : MonoBehaviour
+{
+	public int dropprefabid;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class sc_punchme : MonoBehaviour
+{
+	void Start()
+	{
+	}
+	
+	void Update ()
+	{
+	
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_reference : MonoBehaviour
+{
+	public GameObject refer;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class sc_particula : MonoBehaviour {
+	public Transform prefab;
+
+
+}

@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class sc_itemspawner : MonoBehaviour
+{
+	public bool nada;
+}

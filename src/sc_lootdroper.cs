@@ -1,0 +1,56 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class sc_lootdroper : MonoBehaviour
+{
+	public Transform destrosso;
+
+	public int lootid = -1;
+
+	public int lootquant;
+
+	public int lootammo = 1;
+
+	public Transform soundef;
+
+	public virtual void Start()
+	{
+		if (Network.isClient)
+		{
+			base.enabled = false;
+		}
+	}
+
+	public virtual void Update()
+	{
+		if (((sc_life)GetComponent(typeof(sc_life))).quantia <= 0f)
+		{
+			if (lootid >= 0)
+			{
+				GameObject val = GameObject.Find("matchcontroller(Clone)");
+				if (val != null)
+				{
+					((sc_matchcontroller)val.GetComponent(typeof(sc_matchcontroller))).spawnitem(lootid, ((Component)this).transform.position, ((Component)this).transform.rotation, lootquant, lootammo, true);
+				}
+			}
+			if (soundef != null)
+			{
+				Network.Instantiate(soundef, ((Component)this).transform.position, ((Component)this).transform.rotation, 11);
+			}
+			((Component)this).networkView.RPC("destroy_droploot", RPCMode.Others);
+			((Component)this).networkView.RPC("killmebuffered", RPCMode.OthersBuffered);
+			destroy_droploot();
+			((sc_killmebuffered)GetComponent(typeof(sc_killmebuffered))).killmebuffered();
+		}
+	}
+
+	[RPC]
+	public virtual void destroy_droploot()
+	{
+		if (destrosso != null)
+		{
+			UnityEngine.Object.Instantiate(destrosso, ((Component)this).transform.position, ((Component)this).transform.rotation);
+		}
+	}
+}
