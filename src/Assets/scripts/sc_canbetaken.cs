@@ -10,7 +10,7 @@ public class sc_canbetaken : MonoBehaviour {
 	public float decaytime = 15000;
 	public bool decay;
 	[RPC]
-	void grabitem(int playerid){
+	public void grabitem(int playerid){
 		if(networkView.isMine){
 			GameObject[] traveler = null;
 			traveler = GameObject.FindGameObjectsWithTag ("Player");

@@ -59,7 +59,7 @@ public class sc_deadplayer : MonoBehaviour {
 	}
 	
 	[RPC]
-	void dead_sync_aparence(int RPCbeardnum, int RPCmyskin, int RPCbeardcolor, int RPCshirtcolor){
+	public void dead_sync_aparence(int RPCbeardnum, int RPCmyskin, int RPCbeardcolor, int RPCshirtcolor){
 		myskin = RPCmyskin;
 		beardcolor = RPCbeardcolor;
 		shirtcolor = RPCshirtcolor;

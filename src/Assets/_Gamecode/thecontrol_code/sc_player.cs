@@ -1,8 +1,175 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 public partial class sc_player : MonoBehaviour {
+
+    //refs
+    public Transform cam;
+    public Transform gamecontrol;
+    public Transform myspawner;
+    public sc_timecontrol timecontroler;
+    public GameObject solaris;
+    public Transform legs;
+    public Transform chest;
+    public Transform head;
+    public Transform[] arms;
+    public Transform pivo;
+    public Transform[] bendingbones;
+    public Transform handpos;
+    public Transform cintopos;
+    public Transform lhandpos;
+    public Transform outpos;
+    public Transform backpos;
+    public Renderer[] handtohide;
+    public Transform flash;
+    public Transform luminassao;
+    public Transform deadbody;
+    public Transform std_particle;
+    public Transform campos;
+    public Transform bleedpart;
+    public Transform[] skinpos;
+    public Transform[] camisapos;
+    public Transform beardpos;
+    public Transform beard;
+    public AudioSource[] soundsources;
+    public AudioClip[] sounds;
+    //gui
+    public GUISkin guiskin;
+    public GUISkin guiskin2;
+    public GUISkin guiskin_WB;
+    public GUISkin guiskinammoL;
+    public GUISkin guiskinammoR;
+    public GUISkin whitebarskin;
+    public Texture whitecube;
+    public Texture crosshair;
+    public Texture pointcrosshair;
+    public Texture hitmarker;
+    public Texture[] bloodspill;
+    public Texture[] crouch_stand_icons;
+    public Texture[] detection_icons;
+    public Texture[] interactsign;
+    public float[] bloodalpha = new float[10];
+    public Vector2[] bloodpos = new Vector2[10];
+    public int[] bloodtype = new int[10];
+    public int bloods;
+    //aparencia
+    public Material[] skincolors;
+    public Material[] camisacolors;
+    public Material[] haircolors;
+    public Transform[] beardprefabs;
+    public int beardnum = -1;
+    public int beardcolor;
+    public int shirtcolor;
+    public int myskin;
+    public bool ap_synced;
+    //quem sou
+    public int myid;
+    public string playername;
+    public int lifes = 3;
+    public bool controled;
+    public bool autoaim;
+    public bool autoreload;
+    public float mouse_sense = 1;
+    //inventario
+    public int[] item = new int[10];
+    public int[] quant = new int[10];
+    public int[] ammo = new int[10];
+    public int itemselected;
+    public int itemtoselect;
+    public int itemtoload;
+    public Transform handitem;
+    public Transform cintoitem;
+    public Transform placer;
+    public Transform lhandmag;
+    //movimento
+    public float walkspeed = 3.5f;
+    public float walkbackmulti = 0.6f;
+    public float walkmulti = 1;
+    public float sprintspeed = 6;
+    public float sprintdecay = 20;
+    public float sprintregen = 10;
+    public float mintosrpint = 20;
+    public float sprintbar = 100;
+    public float jumpspeed = 5;
+    public float jumpmovement = 1;
+    public float grav = 12;
+    public float vy;
+    public float startjump;
+    public bool isgrounded;
+    public bool crouching;
+    public bool real_crouching;
+    public float crouch_cont;
+    public bool canspin = true;
+    public bool canmoveinladder;
+    public Vector3 movimento;
+    public int legstate = 1;
+    public int armstate;
+    public int futurearmstate;
+    public int armrottype;
+    public float animationcont;
+    public float waitingtime;
+    public float stepconter;
+    //camera
+    public int def_fov = 60;
+    public float eyey;
+    public float start_eyey;
+    public float camxmax = 0.05f;
+    public float camymax = 0.05f;
+    public float headang;
+    public float headanglim = 80;
+    public float bending;
+    public bool aiming;
+    public bool zooming;
+    public bool showscope;
+    public float hideconter;
+    //barulho e exposicao
+    public float walknoise = 40;
+    public float sprintnoise = 100;
+    public float noisemultiplier = 1;
+    public float barulho;
+    public float lastbarulho;
+    public float fakebarulho;
+    public float soundwarningcont;
+    public float exposi = 1;
+    public float exposiback = 1;
+    public float fake_exposi;
+    public GameObject[] zbs;
+    //acoes
+    public float userange = 3;
+    public float pushrange = 2;
+    public float pushspeed = 2;
+    public float spreadcoef = 1;
+    public float throw_charge;
+    public float throw_charge_min = 0.3f;
+    public float cinto_timer;
+    public float cinto_timerend;
+    public float place_conter;
+    public bool reloadact1;
+    public bool reloadact2;
+    public bool reloadact3;
+    public bool reloadact4;
+    public bool reloadact5;
+    public GameObject interact_obj;
+    public int interacttype;
+    public Transform revivetarget;
+    public float rpcbar;
+    public float rpcconter;
+    //vida
+    public float currentlife;
+    public float bleeding;
+    public float bleedingconter;
+    public float red_a;
+    public float stuntef;
+    public float stuntefcont;
+    public float hitM_conter;
+    public float flashconter;
+    public string the_message;
+    public float message_a;
+    public Color message_col;
+    //rede
+    public bool senddata = true;
+    public float sendrate = 10;
+    public float dataconter;
 
     public virtual void OnGUI()
     {
@@ -572,6 +739,163 @@ public partial class sc_player : MonoBehaviour {
                     generatehanditem();
                 }
             }
+        }
+    }
+
+    public virtual void Start()
+    {
+        timecontroler = (sc_timecontrol)FindObjectOfType(typeof (sc_timecontrol));
+        cam.parent = campos;
+        cam.localPosition = Vector3.zero;
+        cam.localEulerAngles = Vector3.zero;
+        start_eyey = cam.parent.parent.localPosition.x;
+        eyey = start_eyey;
+        currentlife = GetComponent<sc_life>().quantia;
+        sync_aparence(-1, myskin, beardcolor, shirtcolor);
+        networkView.RPC("setmyname", RPCMode.OthersBuffered, playername);
+        networkView.RPC("setid", RPCMode.OthersBuffered, myid);
+        generatehanditem();
+    }
+
+    public virtual void generatehanditem()
+    {
+        if (handitem != null)
+        {
+            UnityEngine.Object.Destroy(handitem.gameObject);
+        }
+        if (item[itemselected] >= 0)
+        {
+            handitem =
+                (Transform)
+                UnityEngine.Object.Instantiate(
+                    ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].prefab);
+            handitem.parent = handpos;
+            handitem.localPosition = Vector3.zero;
+            handitem.localEulerAngles = Vector3.zero;
+            if (handitem.GetComponent<sc_gunscript>() != null && handitem.GetComponent<sc_gunscript>().hidemagonoutammo && quant[itemselected] <= 0)
+            {
+                handitem.GetComponent<sc_gunscript>().magmesh.renderer.enabled = false;
+            }
+            animateinoptions();
+        }
+        else
+        {
+            chest.animation.CrossFade("nogunidle", 0.2f);
+            networkView.RPC("fadearmanim", RPCMode.Others, "nogunidle", 0.2f, chest.animation["nogunidle"].speed);
+        }
+        networkView.RPC("changeitem", RPCMode.Others, item[itemselected]);
+    }
+
+    public virtual void animateinoptions()
+    {
+        var anim = "nogunidle";
+        var tipo = ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].tipo;
+        if (handitem != null)
+        {
+            if (tipo == 0) anim = handitem.GetComponent<sc_gunscript>().idleanim;
+            if (tipo == 2) anim = handitem.GetComponent<sc_meelegun>().holdanim;
+            if (tipo == 3) anim = handitem.GetComponent<sc_consumable>().holdanim;
+            if (tipo == 5) anim = handitem.GetComponent<sc_fortification>().hold_anim;
+        }
+        chest.animation.CrossFade(anim, 0.2f);
+        networkView.RPC("fadearmanim", RPCMode.Others, anim, 0.2f, chest.animation[anim].speed);
+    }
+
+    [RPC]
+    public virtual void call_for_fort(int fabid, int ownerid, Vector3 pos, Quaternion rot)
+    {
+        ((sc_matchcontroller)GameObject.Find("matchcontroller(Clone)").GetComponent(typeof (sc_matchcontroller))).generate_bulding(fabid, ownerid, pos, rot);
+    }
+
+    [RPC]
+    public virtual void stun_me(float amount)
+    {
+        stuntef += amount;
+    }
+
+    [RPC]
+    public virtual void playasound(int RPCsound, int RPCsource)
+    {
+        soundsources[RPCsource].clip = sounds[RPCsound];
+        soundsources[RPCsource].Play();
+    }
+
+    [RPC]
+    public virtual void setbleeding(bool isit)
+    {
+        bleedpart.particleSystem.emissionRate = isit ? 20 : 0;
+    }
+
+    [RPC]
+    public virtual void addbleed()
+    {
+        if (networkView.isMine)
+        {
+            if (bleeding <= 0)
+            {
+                networkView.RPC("setbleeding", RPCMode.AllBuffered, true);
+            }
+            bleeding = bleeding + 1;
+            bleedingconter = 15;
+        }
+    }
+
+    [RPC]
+    public virtual void receiveammocrate()
+    {
+        if (networkView.isMine && itemtoload >= 0)
+        {
+            var gc = (sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol));
+            ammo[itemtoload] = ammo[itemtoload] + gc.itemlist[item[itemtoload]].prefab.GetComponent<sc_gunscript>().receiverammo;
+            message_col = Color.white;
+            the_message = gc.language[gc.languageset].frase[53] + gc.itemlist[item[itemtoload]].nome;
+            message_a = 1;
+        }
+    }
+
+    [RPC]
+    public virtual void ask_aparence()
+    {
+        if (networkView.isMine)
+        {
+            networkView.RPC("sync_aparence", RPCMode.Others, beardnum, myskin, beardcolor, shirtcolor);
+        }
+    }
+
+    [RPC]
+    public virtual void sync_aparence(int RPCbeardnum, int RPCmyskin, int RPCbeardcolor, int RPCshirtcolor)
+    {
+        myskin = RPCmyskin;
+        beardcolor = RPCbeardcolor;
+        shirtcolor = RPCshirtcolor;
+        for (var i = 0; i < skinpos.Length; i++)
+        {
+            skinpos[i].renderer.material = skincolors[RPCmyskin];
+        }
+        for (var i = 0; i < camisapos.Length; i++)
+        {
+            camisapos[i].renderer.material = camisacolors[RPCshirtcolor];
+        }
+        if (beard != null)
+        {
+            UnityEngine.Object.Destroy(beard.gameObject);
+        }
+        if (RPCbeardnum >= 0)
+        {
+            beard = (Transform)UnityEngine.Object.Instantiate(beardprefabs[RPCbeardnum], beardpos.position, beardpos.rotation);
+            beard.parent = beardpos;
+            beard.GetComponent<sc_reference>().refer.renderer.material = haircolors[RPCbeardcolor];
+        }
+        ap_synced = true;
+    }
+
+    [RPC]
+    public virtual void asktheplayeranim()
+    {
+        if (networkView.isMine)
+        {
+            networkView.RPC("changeitem", RPCMode.Others, item[itemselected]);
+            networkView.RPC("setrot", RPCMode.Others, armrottype);
         }
     }
 

@@ -144,7 +144,7 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 	{
 		if (n < this.bannedips)
 		{
-			((sc_spawner)((UnityEngine.Component)this.everybodyspawners[0]).GetComponent(typeof(sc_spawner))).receivechat(("Ubanned: " + this.bannedip[n]), 5);
+			((sc_spawner)this.everybodyspawners[0].GetComponent(typeof(sc_spawner))).receivechat(("Ubanned: " + this.bannedip[n]), 5);
 			this.bannedip[n] = this.bannedip[(this.bannedips - 1)];
 			this.bannedips--;
 		}
@@ -162,19 +162,19 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 			{
 				if (this.bannedips < this.bannedip.Length)
 				{
-					this.spreadchat(("Admin banned " + ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[p]).GetComponent(typeof(sc_spawner))).playername), 2);
+					this.spreadchat(("Admin banned " + ((sc_spawner)this.everybodyspawners[p].GetComponent(typeof(sc_spawner))).playername), 2);
 					this.bannedip[this.bannedips] = this.everybodyspawners[p].networkView.owner.ipAddress;
 					UnityEngine.Network.CloseConnection(this.everybodyspawners[p].networkView.owner, true);
 					this.bannedips++;
 				}
 				else
 				{
-					((sc_spawner)((UnityEngine.Component)this.everybodyspawners[0]).GetComponent(typeof(sc_spawner))).receivechat("Blacklist is full!", 2);
+					((sc_spawner)this.everybodyspawners[0].GetComponent(typeof(sc_spawner))).receivechat("Blacklist is full!", 2);
 				}
 			}
 			else
 			{
-				((sc_spawner)((UnityEngine.Component)this.everybodyspawners[0]).GetComponent(typeof(sc_spawner))).receivechat("Cant ban yourself!", 2);
+				((sc_spawner)this.everybodyspawners[0].GetComponent(typeof(sc_spawner))).receivechat("Cant ban yourself!", 2);
 			}
 		}
 	}
@@ -185,12 +185,12 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 		{
 			if (this.everybodyspawners[p].networkView.owner != UnityEngine.Network.player)
 			{
-				this.spreadchat(("Admin kicked " + ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[p]).GetComponent(typeof(sc_spawner))).playername), 2);
+				this.spreadchat(("Admin kicked " + ((sc_spawner)this.everybodyspawners[p].GetComponent(typeof(sc_spawner))).playername), 2);
 				UnityEngine.Network.CloseConnection(this.everybodyspawners[p].networkView.owner, true);
 			}
 			else
 			{
-				((sc_spawner)((UnityEngine.Component)this.everybodyspawners[0]).GetComponent(typeof(sc_spawner))).receivechat("Cant kick yourself!", 2);
+				((sc_spawner)this.everybodyspawners[0].GetComponent(typeof(sc_spawner))).receivechat("Cant kick yourself!", 2);
 			}
 		}
 	}
@@ -301,12 +301,12 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 				this.spawners
 			});
 			this.spawners++;
-			this.spreadchat((((sc_spawner)((UnityEngine.Component)this.everybodyspawners[(this.spawners - 1)]).GetComponent(typeof(sc_spawner))).playername + " connected."), 3);
+			this.spreadchat((((sc_spawner)this.everybodyspawners[(this.spawners - 1)].GetComponent(typeof(sc_spawner))).playername + " connected."), 3);
 			for (ai = 0; ai < this.spawners; ai++)
 			{
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ai] = ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[ai]).GetComponent(typeof(sc_spawner))).playername;
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills[ai] = ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[ai]).GetComponent(typeof(sc_spawner))).kills;
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys[ai] = ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[ai]).GetComponent(typeof(sc_spawner))).money;
+				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).playername;
+				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).kills;
+				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).money;
 				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playersingame = this.spawners;
 			}
 			for (ai = 0; ai < this.spawners; ai++)
@@ -342,9 +342,9 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 		this.spawners--;
 		for (ai = 0; ai < this.spawners; ai++)
 		{
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ai] = ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[ai]).GetComponent(typeof(sc_spawner))).playername;
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills[ai] = ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[ai]).GetComponent(typeof(sc_spawner))).kills;
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys[ai] = ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[ai]).GetComponent(typeof(sc_spawner))).money;
+			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).playername;
+			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).kills;
+			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).money;
 			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playersingame = this.spawners;
 		}
 		for (ai = 0; ai < this.spawners; ai++)
@@ -387,9 +387,9 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 			for (ir = 0; ir < this.spawners; ir++)
 			{
 				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerpings[ir] = UnityEngine.Network.GetAveragePing(this.everybodyspawners[ir].networkView.owner);
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ir] = ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[ir]).GetComponent(typeof(sc_spawner))).playername;
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills[ir] = ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[ir]).GetComponent(typeof(sc_spawner))).kills;
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys[ir] = ((sc_spawner)((UnityEngine.Component)this.everybodyspawners[ir]).GetComponent(typeof(sc_spawner))).money;
+				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ir] = ((sc_spawner)this.everybodyspawners[ir].GetComponent(typeof(sc_spawner))).playername;
+				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills[ir] = ((sc_spawner)this.everybodyspawners[ir].GetComponent(typeof(sc_spawner))).kills;
+				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys[ir] = ((sc_spawner)this.everybodyspawners[ir].GetComponent(typeof(sc_spawner))).money;
 				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playersingame = this.spawners;
 			}
 			this.matinfoconter = 0;
