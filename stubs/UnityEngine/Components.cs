@@ -18,6 +18,10 @@ namespace UnityEngine
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public string playing;
+        // not Unity's: the bones the clips pose; each frame they are put back in the pose they had when the object was made
+        public Transform[] bones = new Transform[0];
+        Vector3[] restpos;
+        Quaternion[] restrot;
 
         public AnimationState this[string name] { get { AnimationState s; return states.TryGetValue(name, out s) ? s : null; } }
 
@@ -65,7 +69,16 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            if (!enabled || playing == null) return;
+            if (!enabled) return;
+            if (restpos == null)
+            {
+                restpos = new Vector3[bones.Length];
+                restrot = new Quaternion[bones.Length];
+                for (int i = 0; i < bones.Length; i++) { restpos[i] = bones[i].localPosition; restrot[i] = bones[i].localRotation; }
+            }
+            for (int i = 0; i < bones.Length; i++)
+                if (Alive(bones[i])) { bones[i].localPosition = restpos[i]; bones[i].localRotation = restrot[i]; }
+            if (playing == null) return;
             AnimationState s = this[playing];
             s.time += dt * s.speed;
         }
@@ -75,6 +88,7 @@ namespace UnityEngine
             Animation a = (Animation)src;
             enabled = a.enabled;
             playing = a.playing;
+            bones = (Transform[])Remap(a.bones, map);
             foreach (AnimationState s in a.states.Values)
                 states[s.name] = new AnimationState { name = s.name, speed = s.speed, time = s.time, length = s.length, enabled = s.enabled, weight = s.weight };
         }

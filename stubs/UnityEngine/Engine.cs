@@ -67,6 +67,9 @@ namespace UnityEngine
             }
             Pass("Update");
             Physics.Simulate(dt);
+            foreach (GameObject go in scene.ToArray())
+                foreach (Component c in go.comps)
+                    if (c is Animation && go.activeInHierarchy) ((Animation)c).Step(dt);
             Pass("LateUpdate");
             GUI.Begin();
             Pass("OnGUI");
@@ -100,11 +103,13 @@ namespace UnityEngine
                 int n = pendinglevel;
                 pendinglevel = -1;
                 LoadLevel(n);
+                SendAll("OnLevelWasLoaded", n);
             }
         }
 
         internal static void RequestLevel(int index) { pendinglevel = index; }
 
+        // the first scene as the program starts: unlike Application.LoadLevel, no OnLevelWasLoaded
         public static void LoadLevel(int index)
         {
             foreach (GameObject go in scene.ToArray())
@@ -114,7 +119,6 @@ namespace UnityEngine
             Action build;
             if (levels.TryGetValue(index, out build)) build();
             Network.LevelLoaded();
-            SendAll("OnLevelWasLoaded", index);
         }
 
         // a message by name to every script of one object, whatever its access; disabled scripts get it too (as Unity's RPCs and callbacks do)

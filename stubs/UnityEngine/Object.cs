@@ -184,6 +184,12 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type);
             c.go = this;
             comps.Add(c);
+            if (type.Namespace != "UnityEngine")
+                foreach (var f in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+                {
+                    if (f.FieldType == typeof(string) && f.GetValue(c) == null) f.SetValue(c, "");
+                    if (f.FieldType.IsArray && f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                }
             if (c is Collider) Physics.Changed();
             return c;
         }

@@ -1,0 +1,46 @@
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Zumbiblocks.Tests
+{
+    // starts the game as the host program does, with its own profile file, and plays it frame by frame
+    public static class Play
+    {
+        public static sc_gamecontrol Start(string prefs = null)
+        {
+            if (prefs == null)
+            {
+                prefs = Path.Combine(Path.GetTempPath(), "zbtest", Path.GetRandomFileName(), "prefs.txt");
+            }
+            PlayerPrefs.path = prefs;
+            Game.Setup();
+            Frames(2);
+            return GameObject.Find("gamecontroler").GetComponent<sc_gamecontrol>();
+        }
+
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++) Engine.Frame(0.02f);
+        }
+
+        public static void Click(string text)
+        {
+            GUI.Drawn? b = Program.Find(text);
+            Assert.True(b.HasValue, "no button " + text);
+            Rect r = b.Value.rect;
+            GUI.Click(r.x + r.width / 2, r.y + r.height / 2);
+            Frames(2);
+        }
+
+        public static bool Shows(string text)
+        {
+            foreach (GUI.Drawn d in GUI.last)
+                if (d.text == text) return true;
+            return false;
+        }
+    }
+}
