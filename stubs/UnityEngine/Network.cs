@@ -49,7 +49,7 @@ namespace UnityEngine
 
         public void RPC(string name, RPCMode mode, params object[] args)
         {
-            if (mode == RPCMode.All || mode == RPCMode.AllBuffered || (mode == RPCMode.Server && Network.isServer))
+            if (mode == RPCMode.All || mode == RPCMode.AllBuffered)
                 Engine.Send(gameObject, name, args);
         }
     }

@@ -36,6 +36,27 @@ namespace Zumbiblocks.Tests
             Frames(2);
         }
 
+        // a quick game ([99]) as the host, with the match started by Return
+        public static sc_gamecontrol Host(bool start)
+        {
+            sc_gamecontrol gc = Start();
+            Click("Play");
+            Click("Quick game");
+            Frames(3);
+            if (start)
+            {
+                Input.Press(KeyCode.Return);
+                Frames(2);
+            }
+            return gc;
+        }
+
+        public static T Find<T>(string name) where T : Component
+        {
+            GameObject go = GameObject.Find(name);
+            return go == null ? null : go.GetComponent<T>();
+        }
+
         public static bool Shows(string text)
         {
             foreach (GUI.Drawn d in GUI.last)
