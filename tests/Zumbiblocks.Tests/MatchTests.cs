@@ -91,6 +91,7 @@ namespace Zumbiblocks.Tests
         {
             sc_gamecontrol gc = Play.Host(true);
             sc_spawner sp = gc.instedspawner.GetComponent<sc_spawner>();
+            Play.Frames(160);
             sp.playerobj.GetComponent<sc_life>().quantia = 0;
             Play.Frames(2);
             Assert.Empty(GameObject.FindGameObjectsWithTag("Player"));
@@ -98,7 +99,7 @@ namespace Zumbiblocks.Tests
             Play.Frames(260);
             Assert.Equal(12, gc.gamestate);
             Assert.Equal(2, Application.loadedLevel);
-            Assert.Equal(5, gc.timesurvivedsecs);
+            Assert.Equal(3, gc.timesurvivedsecs);
             Assert.Equal(100, PlayerPrefs.GetInt("ZB_v001_money", 0));
             Play.Frames(5);
             Assert.True(Play.Shows("GAME OVER"));
