@@ -454,9 +454,8 @@ namespace Host
             tc.skymaterial = gc.skymaterial;
             Game.Obj("sol1", null, 0, 50, 0).AddComponent<Light>();
 
-            BoxCollider escada = Game.Box("escada", null, 10, 2, 20, 1, 4, 0.2f, 27);
-            escada.transform.rotation = Quaternion.Euler(0, 180, 0);
-            Game.Box("plataforma", null, 10, 3.75f, 21.5f, 3, 0.5f, 3, 8);
+            Game.Box("escada", null, 10, 2, 20, 1, 4, 0.2f, 27);
+            Game.Box("plataforma", null, 10, 3.75f, 23, 3, 0.5f, 6, 8);
 
             GameObject caixa = Net("caixote");
             caixa.transform.position = new Vector3(-5, 0.5f, 5);
