@@ -48,6 +48,8 @@ namespace UnityEngine
             errors = 0;
             quit = false;
             Time.Reset();
+            Screen.Reset();
+            QualitySettings.Reset();
             Input.Reset();
             GUI.Reset();
             Network.Reset();

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the immediate-mode GUI. Every call is recorded into the frame's draw list for the host to print;
-// a click reaches the first Button whose rect holds it, text fields take typed text once clicked, sliders follow the mouse.
+// a click (the mouse goes down in one frame and up in the next) reaches, as the mouse goes up, the first Button whose rect holds it;
+// text fields take typed text once clicked, a slider follows the mouse while it is held down on it.
 using System;
 using System.Collections.Generic;
 
@@ -16,9 +17,9 @@ namespace UnityEngine
         }
 
         static List<Drawn> drawing = new List<Drawn>();
-        static Vector3? click;
+        static Vector3? press, click;
         static bool used;
-        static Rect? focus;
+        static Rect? focus, grabbed;
         static string typed = "";
         static GUISkin plain = new GUISkin("default");
         static GUISkin current;
@@ -30,7 +31,7 @@ namespace UnityEngine
         public static List<Drawn> last { get; private set; } = new List<Drawn>();
         public static void Click(float x, float y)
         {
-            click = new Vector3(x, y, 0);
+            press = new Vector3(x, y, 0);
             Input.SetMouse(x, Screen.height - y);
             Input.Press(KeyCode.Mouse0);
         }
@@ -45,15 +46,16 @@ namespace UnityEngine
         internal static void End()
         {
             last = drawing;
-            click = null;
+            click = press;
+            press = null;
             typed = "";
         }
         internal static void Reset()
         {
             last = new List<Drawn>();
             drawing = new List<Drawn>();
-            click = null;
-            focus = null;
+            press = click = null;
+            focus = grabbed = null;
             typed = "";
             current = null;
             color = Color.white;
@@ -66,6 +68,15 @@ namespace UnityEngine
             if (click == null || used || !rect.Contains(click.Value)) return false;
             used = true;
             return true;
+        }
+
+        // a slider taken with the mouse down over it follows the mouse, clamped, until the mouse goes up
+        static bool Grab(Rect position)
+        {
+            if (Input.GetKeyDown(KeyCode.Mouse0) && position.Contains(Pointer())) grabbed = position;
+            bool held = Input.GetKey(KeyCode.Mouse0) && grabbed.Equals(position);
+            if (!Input.GetKey(KeyCode.Mouse0) && grabbed.Equals(position)) grabbed = null;
+            return Hit(position) || held;
         }
 
         static Vector3 Pointer() { return new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y, 0); }
@@ -104,18 +115,14 @@ namespace UnityEngine
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
         {
             Record("Slider", position, value.ToString("0.##"));
-            Vector3 p = Pointer();
-            if (Hit(position) || (Input.GetKey(KeyCode.Mouse0) && position.Contains(p)))
-                value = leftValue + Mathf.Clamp01((p.x - position.x) / position.width) * (rightValue - leftValue);
+            if (Grab(position)) value = leftValue + Mathf.Clamp01((Pointer().x - position.x) / position.width) * (rightValue - leftValue);
             return value;
         }
 
         public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue)
         {
             Record("Slider", position, value.ToString("0.##"));
-            Vector3 p = Pointer();
-            if (Hit(position) || (Input.GetKey(KeyCode.Mouse0) && position.Contains(p)))
-                value = topValue + Mathf.Clamp01((p.y - position.y) / position.height) * (bottomValue - topValue);
+            if (Grab(position)) value = topValue + Mathf.Clamp01((Pointer().y - position.y) / position.height) * (bottomValue - topValue);
             return value;
         }
     }

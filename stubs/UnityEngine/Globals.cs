@@ -53,6 +53,7 @@ namespace UnityEngine
             new Resolution { width = 1920, height = 1080, refreshRate = 60 } };
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
         public static void SetResolution(int w, int h, bool full, int refreshRate) { SetResolution(w, h, full); }
+        internal static void Reset() { SetResolution(1024, 768, false); }
     }
 
     public static class QualitySettings
@@ -60,6 +61,7 @@ namespace UnityEngine
         public static int antiAliasing { get; set; }
         public static int masterTextureLimit { get; set; }
         public static int vSyncCount { get; set; } = 1;
+        internal static void Reset() { antiAliasing = 0; masterTextureLimit = 0; vSyncCount = 1; }
     }
 
     public static class RenderSettings

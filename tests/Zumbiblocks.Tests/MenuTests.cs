@@ -46,12 +46,12 @@ namespace Zumbiblocks.Tests
             Assert.False(Engine.quit);
 
             GUI.Click(20, Screen.height - 30);
-            Play.Frames(2);
+            Play.Frames(3);
             Assert.True(Play.Shows("Jogar"));
             Assert.False(Play.Shows("Play"));
 
             GUI.Click(170, Screen.height - 30);
-            Play.Frames(2);
+            Play.Frames(3);
             Assert.True(Screen.fullScreen);
 
             Play.Click("Sair");

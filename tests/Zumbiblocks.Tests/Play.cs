@@ -33,7 +33,7 @@ namespace Zumbiblocks.Tests
             Assert.True(b.HasValue, "no button " + text);
             Rect r = b.Value.rect;
             GUI.Click(r.x + r.width / 2, r.y + r.height / 2);
-            Frames(2);
+            Frames(3);
         }
 
         public static bool Shows(string text)
