@@ -32,8 +32,26 @@ namespace Zumbiblocks.Tests
             GUI.Drawn? b = Program.Find(text);
             Assert.True(b.HasValue, "no button " + text);
             Rect r = b.Value.rect;
-            GUI.Click(r.x + r.width / 2, r.y + r.height / 2);
+            ClickAt(r.x + r.width / 2, r.y + r.height / 2);
+        }
+
+        // GUI coordinates, origin top left
+        public static void ClickAt(float x, float y)
+        {
+            GUI.Click(x, y);
             Frames(3);
+        }
+
+        // as the host's drag: the mouse goes down at the first point, moves, and goes up at the second
+        public static void Drag(float x1, float y1, float x2, float y2)
+        {
+            Input.SetMouse(x1, Screen.height - y1);
+            Input.Hold(KeyCode.Mouse0);
+            Frames(1);
+            Input.SetMouse(x2, Screen.height - y2);
+            Frames(1);
+            Input.Release(KeyCode.Mouse0);
+            Frames(1);
         }
 
         public static bool Shows(string text)
