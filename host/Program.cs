@@ -66,17 +66,17 @@ namespace Host
                     GUI.Drawn? b = Find(rest);
                     if (b == null) { Console.WriteLine("no button " + rest); return false; }
                     Rect r = b.Value.rect;
-                    steps.Enqueue(() => GUI.Click(r.x + r.width / 2, r.y + r.height / 2));
+                    Click(r.x + r.width / 2, r.y + r.height / 2);
                     return true;
                 case "clickat":
-                    float cx = F(w[1]), cy = F(w[2]);
-                    steps.Enqueue(() => GUI.Click(cx, cy));
+                    Click(F(w[1]), F(w[2]));
                     return true;
                 case "drag":
                     float x1 = F(w[1]), y1 = F(w[2]), x2 = F(w[3]), y2 = F(w[4]);
                     steps.Enqueue(() => { Input.SetMouse(x1, Screen.height - y1); Input.Hold(KeyCode.Mouse0); });
                     steps.Enqueue(() => Input.SetMouse(x2, Screen.height - y2));
                     steps.Enqueue(() => Input.Release(KeyCode.Mouse0));
+                    steps.Enqueue(() => { });
                     return true;
                 case "type": GUI.Type(rest); Input.Type(rest); return true;
                 case "press": Input.Press(Input.Key(rest)); return true;
@@ -87,6 +87,14 @@ namespace Host
                 case "wait": waitframes = (int)(F(w[1]) / step); return true;
                 default: Console.WriteLine("unknown command " + w[0]); return false;
             }
+        }
+
+        // the mouse goes down, up (the button fires) and the next frame draws what the click did
+        static void Click(float x, float y)
+        {
+            steps.Enqueue(() => GUI.Click(x, y));
+            steps.Enqueue(() => { });
+            steps.Enqueue(() => { });
         }
 
         static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
