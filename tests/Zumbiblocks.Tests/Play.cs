@@ -69,6 +69,33 @@ namespace Zumbiblocks.Tests
             return gc;
         }
 
+        // replaces the text of the n-th text field on the screen
+        public static void Type(int n, string text)
+        {
+            GUI.Drawn field = GUI.last.FindAll(d => d.kind == "TextField")[n];
+            ClickAt(field.rect.x + 5, field.rect.y + 5);
+            for (int i = 0; i < field.text.Length; i++)
+            {
+                Input.Press(KeyCode.Backspace);
+                Frames(1);
+            }
+            GUI.Type(text);
+            Frames(2);
+        }
+
+        // steps frames in real time, as a peer does, until the condition holds
+        public static bool Until(System.Func<bool> condition, float seconds)
+        {
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed.TotalSeconds > seconds) return false;
+                Engine.Frame(0.02f);
+                System.Threading.Thread.Sleep(10);
+            }
+            return true;
+        }
+
         public static T Find<T>(string name) where T : Component
         {
             GameObject go = GameObject.Find(name);
