@@ -182,6 +182,7 @@ namespace UnityEngine
         {
             if (state != NetworkPeerType.Disconnected) return NetworkConnectionError.AlreadyConnectedToAnotherServer;
             TcpListener l = new TcpListener(IPAddress.Loopback, listenPort);
+                l.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             try { l.Start(); }
             catch (SocketException) { return NetworkConnectionError.CreateSocketOrThreadFailure; }
             listener = l;

@@ -120,5 +120,57 @@ namespace Zumbiblocks.Tests
                 Assert.True(Play.Until(() => client.Output.Length > 0 && System.IO.File.ReadAllText(client.prefs).Contains("ZB_v001_money\t150"), 10));
             }
         }
+    
+        // the legacy screens are reached by cancelling the connecting screen (5 -> 4 -> 1)
+        static sc_gamecontrol Legacy()
+        {
+            System.Net.Sockets.TcpListener silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            silent.Start();
+            sc_gamecontrol gc = Play.Start();
+            Play.Click("Play");
+            Play.Click("Connect by IP");
+            Play.Type(1, ((System.Net.IPEndPoint)silent.LocalEndpoint).Port.ToString());
+            Play.Click("Join");
+            Play.Frames(10);
+            Assert.Equal(5, gc.gamestate);
+            Assert.True(Play.Shows("Connecting..."));
+            Play.Click("Cancel");
+            silent.Stop();
+            Assert.Equal(4, gc.gamestate);
+            Play.Click("Back");
+            Assert.Equal(1, gc.gamestate);
+            return gc;
+        }
+
+        [Fact]
+        public void TheLegacyScreensHostAListedGame()
+        {
+            sc_gamecontrol gc = Legacy();
+            Play.Click("Create game");
+            Assert.Equal(2, gc.gamestate);
+            Play.Click("Start server");
+            Assert.Equal(3, gc.gamestate);
+            Assert.True(Network.isServer);
+            Assert.True(gc.cannat);
+            MasterServer.RequestHostList("Zumbiblocks " + gc.buildversion);
+            Assert.Contains(MasterServer.PollHostList(), h => h.gameName == "player's game");
+        }
+
+        [Fact]
+        public void TheLegacyServerListJoinsAListedGame()
+        {
+            using (Peer host = new Peer("click Play", "click Create game", "clickat 700 209", "type Zumbis", "click Create"))
+            {
+                Assert.True(host.Shows("Press Enter to start the match", 20));
+                sc_gamecontrol gc = Legacy();
+                Play.Click("Server list");
+                Assert.Equal(13, gc.gamestate);
+                Assert.True(Play.Until(() => Program.Find("Zumbis") != null, 5));
+                Play.Click("Zumbis");
+                Assert.Equal(14, gc.gamestate);
+                Play.Click("Connect");
+                Assert.True(Play.Until(() => gc.gamestate == 6, 10));
+            }
+        }
     }
 }
