@@ -1,0 +1,148 @@
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Zumbiblocks.Tests
+{
+    // nothing in the game places the vehicles: each is built here on a body, over a ground collider where contact matters
+    public class VehicleTests
+    {
+        static Rigidbody Body(string name, float y)
+        {
+            Play.Start();
+            Game.Box("chao", null, 0, -0.5f, 0, 200, 1, 200, 8);
+            return Game.Obj(name, null, 0, y, 0).AddComponent<Rigidbody>();
+        }
+
+        static Transform Obj(string name, Transform parent, float x, float y, float z)
+        {
+            return Game.Obj(name, parent, x, y, z).transform;
+        }
+
+        static Transform Yaw(Transform parent, float angle)
+        {
+            Transform t = Obj("direcao", parent, 0, 0, 0);
+            t.localRotation = Quaternion.Euler(0, angle, 0);
+            return t;
+        }
+
+        static Vector3 Lifted(Rigidbody rb)
+        {
+            Input.Release(KeyCode.D);
+            rb.transform.position += Vector3.up * 3;
+            Play.Frames(2);
+            return rb.velocity;
+        }
+
+        [Fact]
+        public void TheCarPushesAlongItsTouchingWheelsAndSteersItsSuspension()
+        {
+            Rigidbody rb = Body("carro", 0.5f);
+            rb.mass = 2;
+            sc_carro car = rb.gameObject.AddComponent<sc_carro>();
+            car.leftright = new[] { Yaw(rb.transform, -30), Yaw(rb.transform, 30), Yaw(rb.transform, 0) };
+            car.suspension = new[] { Obj("suspensao_e", rb.transform, -1, 0, 1), Obj("suspensao_d", rb.transform, 1, 0, 1) };
+            car.wheel = new[] { car.suspension[0], car.suspension[1], Obj("roda_te", rb.transform, -1, 0, -1), Obj("roda_td", rb.transform, 1, 0, -1) };
+            foreach (Transform w in car.wheel)
+            {
+                w.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+                w.gameObject.AddComponent<sc_suspension>();
+            }
+            Play.Frames(2);
+            Input.Hold(KeyCode.D);
+            Play.Frames(50);
+            Assert.InRange(car.suspension[1].localEulerAngles.y, 28, 30);
+            Assert.Equal(Vector3.zero, rb.velocity);
+
+            Input.Hold(KeyCode.W);
+            Play.Frames(25);
+            Assert.InRange(rb.velocity.x, 1.1f, 1.3f);
+            Assert.InRange(rb.velocity.z, 4.6f, 4.8f);
+            Vector3 v = Lifted(rb);
+            Assert.False(car.wheel[2].GetComponent<sc_suspension>().touching);
+            Play.Frames(25);
+            Assert.Equal(v, rb.velocity);
+        }
+
+        [Fact]
+        public void TheWheeledVehiclePushesAtItsTouchingMotorWheelsAndTurnsThem()
+        {
+            Rigidbody rb = Body("veiculo", 0.5f);
+            sc_vehicle car = rb.gameObject.AddComponent<sc_vehicle>();
+            car.wheels = new[] { Obj("eixo_f", rb.transform, 0, 0, 1), Obj("eixo_t", rb.transform, 0, 0, -1) };
+            foreach (Transform w in car.wheels)
+            {
+                sc_wheel sw = w.gameObject.AddComponent<sc_wheel>();
+                sw.thewheel = Obj("roda", w, 0, 0, 0);
+                sw.thewheel.gameObject.AddComponent<SphereCollider>();
+                sw.thewheel.gameObject.AddComponent<sc_roda>();
+            }
+            Play.Frames(2);
+            Input.Hold(KeyCode.W);
+            Play.Frames(50);
+            Assert.Equal(4, rb.velocity.x, 3);
+            Assert.Equal(0, rb.velocity.z, 3);
+
+            Input.Hold(KeyCode.D);
+            Play.Frames(50);
+            Assert.Equal(45, car.wheels[1].localEulerAngles.y, 3);
+            Assert.Equal(4.08 + 3.92 * Mathf.Sqrt(0.5f), rb.velocity.x, 0.001);
+            Assert.Equal(-3.92 * Mathf.Sqrt(0.5f), rb.velocity.z, 0.001);
+            Assert.Equal(Vector3.zero, rb.angularVelocity);
+            Vector3 v = Lifted(rb);
+            Assert.False(car.wheels[0].GetComponent<sc_wheel>().thewheel.GetComponent<sc_roda>().touching);
+            Play.Frames(25);
+            Assert.Equal(v, rb.velocity);
+        }
+
+        [Fact]
+        public void TheHelicopterEngineLiftsAndTheSticksTurnIt()
+        {
+            Rigidbody rb = Body("helicoptero", 10);
+            rb.gameObject.AddComponent<sc_veicle_control>();
+            sc_helicopter heli = rb.gameObject.AddComponent<sc_helicopter>();
+            Input.Hold(KeyCode.Space);
+            Play.Frames(60);
+            Assert.Equal(1, heli.engine);
+            Assert.Equal(0.04f * (25.5f + 10), rb.velocity.y, 3);
+            Input.Release(KeyCode.Space);
+
+            Input.Hold(KeyCode.W);
+            Input.Hold(KeyCode.D);
+            Input.Hold(KeyCode.Q);
+            Play.Frames(1);
+            Assert.Equal(new Vector3(-0.08f, 0.8f, -0.32f), rb.angularVelocity);
+            Input.Hold(KeyCode.LeftControl);
+            Play.Frames(60);
+            Assert.Equal(0, heli.engine);
+        }
+
+        [Fact]
+        public void ThePlaneThrustsWithJumpLiftsAtSpeedAndMovesEachFlapByItsAxis()
+        {
+            Rigidbody rb = Body("aviao", 50);
+            sc_plane plane = rb.gameObject.AddComponent<sc_plane>();
+            plane.jetstr = 100;
+            plane.startimpulse = new Vector3(0, 0, 50);
+            plane.wingpos = Obj("asa", rb.transform, 0, 0, 0);
+            plane.lemepos = Obj("leme", rb.transform, 0, 0.5f, -4);
+            plane.flap = new[] { Obj("profundor", rb.transform, 0, 0, -4), Obj("aileron", rb.transform, -3, 0, 0) };
+            plane.flapstr = new[] { 10f, 10f };
+            plane.flapcontrol = new[] { "Vertical", "Horizontal" };
+            Play.Frames(1);
+            Assert.Equal(new Vector3(0, 0, 50), rb.velocity);
+
+            Input.Hold(KeyCode.Space);
+            Play.Frames(10);
+            Assert.Equal(70, rb.velocity.z, 3);
+            Assert.Equal(1, plane.needspeedcoef);
+            Assert.InRange(rb.velocity.y, 1, 2);
+
+            Input.Hold(KeyCode.W);
+            Play.Frames(1);
+            Assert.InRange(rb.angularVelocity.x, 0.79f, 0.8f);
+            Assert.Equal(0, rb.angularVelocity.z);
+            Assert.Equal(0, Engine.errors);
+        }
+    }
+}
