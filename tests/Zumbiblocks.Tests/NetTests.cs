@@ -98,15 +98,16 @@ namespace Zumbiblocks.Tests
         }
 
         [Fact]
-        public void WhenTheMatchEndsAClientGetsTheScoreScreenOnceWithItsMoney()
+        public void ALateJoinerGetsTheWaveAndWhenTheMatchEndsTheScoreScreenOnceWithItsMoney()
         {
-            sc_gamecontrol gc = Play.Host(false);
+            sc_gamecontrol gc = Play.Host(true);
             using (Peer client = new Peer("click Play", "click Connect by IP", "clickat 700 350", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "type 50123", "click Join"))
             {
                 sc_matchcontroller mc = Play.Find<sc_matchcontroller>("matchcontroller(Clone)");
                 Assert.True(Play.Until(() => mc.spawners == 2 && GameObject.FindGameObjectsWithTag("Player").Length == 2, 20));
-                Input.Press(KeyCode.Return);
-                Play.Frames(2);
+                client.Say("hold Tab");
+                Assert.True(client.Shows("Wave 1", 10));
+                client.Say("release Tab");
                 mc.everybodyspawners[1].networkView.RPC("addmoney", RPCMode.All, 50);
                 foreach (GameObject p in GameObject.FindGameObjectsWithTag("Player"))
                 {
