@@ -98,9 +98,10 @@ namespace Zumbiblocks.Tests
         }
 
         [Fact]
-        public void ALateJoinerGetsTheWaveAndWhenTheMatchEndsTheScoreScreenOnceWithItsMoney()
+        public void ALateJoinerGetsTheWaveAndTheDayAndWhenTheMatchEndsTheScoreScreenOnceWithItsMoney()
         {
             sc_gamecontrol gc = Play.Host(true);
+            Play.Find<sc_timecontrol>("ciclo").timeconter = 150;
             using (Peer client = new Peer("click Play", "click Connect by IP", "clickat 700 350", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "type 50123", "click Join"))
             {
                 sc_matchcontroller mc = Play.Find<sc_matchcontroller>("matchcontroller(Clone)");
@@ -108,6 +109,7 @@ namespace Zumbiblocks.Tests
                 client.Say("hold Tab");
                 Assert.True(client.Shows("Wave 1", 10));
                 client.Say("release Tab");
+                Assert.True(client.Shows("(85,712 8", 10));
                 mc.everybodyspawners[1].networkView.RPC("addmoney", RPCMode.All, 50);
                 foreach (GameObject p in GameObject.FindGameObjectsWithTag("Player"))
                 {
