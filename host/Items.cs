@@ -175,6 +175,7 @@ namespace Host
             go.tag = "grounditem";
             go.layer = 15;
             go.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.3f, 0.6f);
+            go.AddComponent<Rigidbody>();
             go.AddComponent<Renderer>().material = new Material(name);
             go.AddComponent<NetworkView>();
             go.AddComponent<sc_updateposition>();

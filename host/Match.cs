@@ -86,6 +86,7 @@ namespace Host
 
             GameObject f = Net("sinalizador");
             f.AddComponent<Rigidbody>();
+            f.AddComponent<SphereCollider>().radius = 0.1f;
             f.AddComponent<Light>().range = 15;
             f.AddComponent<sc_timedkillme>().lifetime = 60;
             f.AddComponent<sc_killmebuffered>();
@@ -164,6 +165,7 @@ namespace Host
             ab.layer = 22;
             ab.tag = "grounditem";
             ab.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.5f, 0.5f);
+            ab.AddComponent<Rigidbody>();
             Moving(ab);
             ab.AddComponent<sc_ammocrate>().guiskin = Game.Skin("itemname");
             ab.AddComponent<sc_killmebuffered>();
@@ -223,7 +225,9 @@ namespace Host
             cc.center = new Vector3(0, -0.26f, 0);
             cc.height = 1.8f;
             cc.radius = 0.35f;
-            p.AddComponent<Rigidbody>().isKinematic = true;
+            Rigidbody rb = p.AddComponent<Rigidbody>();
+            rb.isKinematic = true;
+            rb.useGravity = false;
             p.AddComponent<sc_life>().quantia = 100;
             p.AddComponent<sc_findmyarea>();
             p.AddComponent<sc_killmebuffered>();
@@ -338,6 +342,7 @@ namespace Host
             rd.AddComponent<Rigidbody>();
             sc_ragdoll sr = rd.AddComponent<sc_ragdoll>();
             sr.parts = new[] { Game.Obj("rd_corpo", rd.transform, 0, 0, 0).transform, Game.Obj("rd_cabeca", rd.transform, 0, 0.7f, 0).transform };
+            sr.parts[0].gameObject.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.5f, 0.4f);
             sr.headpos = sr.parts[1];
             sr.headmesh = new[] { Game.Shape("rd_cabecamesh", sr.parts[1], 0, 0, 0).transform };
             sr.bloodfont = Game.Obj("rd_sangue", sr.parts[1], 0, 0, 0).AddComponent<ParticleSystem>();
@@ -356,7 +361,9 @@ namespace Host
             cc.center = new Vector3(0, -0.2f, 0);
             cc.height = 1.8f;
             cc.radius = 0.35f;
-            z.AddComponent<Rigidbody>().isKinematic = true;
+            Rigidbody rb = z.AddComponent<Rigidbody>();
+            rb.isKinematic = true;
+            rb.useGravity = false;
             z.AddComponent<sc_life>().quantia = 60;
             AAA_PATHFINDING pf = z.AddComponent<AAA_PATHFINDING>();
             pf.menorcaminho = new Transform[4];

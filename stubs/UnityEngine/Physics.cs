@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: colliders, rigidbodies, raycasts and trigger/collision messages.
+// Stand-in for the Unity engine: colliders, rigidbodies (gravity and landing on solids), raycasts and trigger/collision messages.
 using System;
 using System.Collections.Generic;
 
@@ -21,6 +21,7 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public float mass = 1;
         public bool isKinematic;
+        public bool useGravity = true;
         public RigidbodyConstraints constraints;
         [NonSerialized] Vector3[] forces = new Vector3[4];
         [NonSerialized] Vector3[] torques = new Vector3[4];
@@ -52,7 +53,7 @@ namespace UnityEngine
             {
                 float m = mass > 0 ? mass : 1;
                 int c = (int)constraints;
-                velocity = Free(velocity + Change(forces, m, dt), c >> 1);
+                velocity = Free(velocity + Change(forces, m, dt) + (useGravity ? Physics.gravity * dt : Vector3.zero), c >> 1);
                 angularVelocity = Free(angularVelocity + Change(torques, m, dt), c >> 4);
                 Transform t = transform;
                 t.position += velocity * dt;
@@ -439,6 +440,23 @@ namespace UnityEngine
         struct Item { public Collider c; public Shape s; public Rigidbody body; }
 
         static bool Dynamic(Rigidbody rb) { return rb != null && !rb.isKinematic; }
+        static bool Falls(Rigidbody rb) { return Dynamic(rb) && rb.useGravity; }
+
+        // a body that falls under gravity is put back out of the solid it entered, along the axis its bounds overlap least, and stops there
+        static void Land(Item a, Item b)
+        {
+            Vector3 push = Vector3.zero;
+            float least = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                float up = Get(b.s.max, i) - Get(a.s.min, i), down = Get(a.s.max, i) - Get(b.s.min, i);
+                float d = up < down ? up : -down;
+                if (Math.Abs(d) < least) { least = Math.Abs(d); push = new Vector3(i == 0 ? d : 0, i == 1 ? d : 0, i == 2 ? d : 0); }
+            }
+            a.body.transform.position += push;
+            a.body.velocity = Vector3.zero;
+            a.body.angularVelocity = Vector3.zero;
+        }
 
         internal static void Simulate(float dt)
         {
@@ -463,6 +481,8 @@ namespace UnityEngine
                     bool trigger = p.c.isTrigger || q.c.isTrigger;
                     if (!trigger && !Dynamic(p.body) && !Dynamic(q.body)) continue;
                     if (!Overlap(ref p.s, ref q.s)) continue;
+                    if (!trigger && Falls(p.body) && !Dynamic(q.body)) Land(p, q);
+                    if (!trigger && Falls(q.body) && !Dynamic(p.body)) Land(q, p);
                     now.Add(p.c.id < q.c.id ? (p.c, q.c, trigger) : (q.c, p.c, trigger));
                 }
             }
