@@ -161,7 +161,12 @@ namespace Host
             f.fort_fab = Match.constructions[fabid];
             f.upintheair = fabid == 0 ? 1 : 0.05f;
             GameObject ghost = Game.Obj("fantasma_" + names[id]);
-            ghost.AddComponent<BoxCollider>().isTrigger = true;
+            ghost.layer = 2;
+            BoxCollider fort = f.fort_fab.GetComponent<BoxCollider>() ?? f.fort_fab.GetChild(0).GetComponent<BoxCollider>();
+            BoxCollider box = ghost.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.center = fort.transform.localPosition + fort.center + Vector3.up * 0.05f;
+            box.size = fort.size - Vector3.up * 0.1f;
             ghost.AddComponent<Rigidbody>().isKinematic = true;
             sc_canplace cp = ghost.AddComponent<sc_canplace>();
             cp.rends = new[] { ghost.AddComponent<Renderer>() };

@@ -101,10 +101,16 @@ namespace Host
             bar.AddComponent<sc_life>().quantia = 300;
             bar.AddComponent<sc_dmgtaker>().owner = bar.transform;
             bar.AddComponent<sc_killmebuffered>();
+            sc_lootdroper bd = bar.AddComponent<sc_lootdroper>();
+            bd.destrosso = debris;
+            bd.soundef = sound;
             constructions[0] = Game.Prefab(bar);
 
             GameObject mine = Net("mina");
-            mine.AddComponent<BoxCollider>().isTrigger = true;
+            BoxCollider mb = mine.AddComponent<BoxCollider>();
+            mb.isTrigger = true;
+            mb.center = new Vector3(0, 0.1f, 0);
+            mb.size = new Vector3(0.5f, 0.2f, 0.5f);
             mine.AddComponent<sc_haveowner>();
             sc_landmine lm = mine.AddComponent<sc_landmine>();
             lm.std_particle = particle;
@@ -114,7 +120,10 @@ namespace Host
             constructions[1] = Game.Prefab(mine);
 
             GameObject trap = Net("armadilha");
-            trap.AddComponent<BoxCollider>().isTrigger = true;
+            BoxCollider tb = trap.AddComponent<BoxCollider>();
+            tb.isTrigger = true;
+            tb.center = new Vector3(0, 0.15f, 0);
+            tb.size = new Vector3(0.6f, 0.3f, 0.6f);
             trap.AddComponent<sc_haveowner>();
             trap.AddComponent<sc_beartrap>().bloodpart = blood;
             Game.Clips(trap, "chop");
