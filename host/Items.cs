@@ -27,7 +27,7 @@ namespace Host
             Consumable(7, 50, false, false);
             Melee(8, false, 20, 40, 1.6f);
             Throwable(9, Match.grenade, false, false, 100).isgrenade = true;
-            Throwable(10, Match.flare, true, true, 60);
+            Throwable(10, Match.flare, true, true, 60).gameObject.AddComponent<Light>().range = 15;
             Consumable(11, 0, false, true);
             for (int i = 12; i <= 15; i++) Fortification(i, i - 12);
             hand[16] = Hand(16);
