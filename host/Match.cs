@@ -122,8 +122,8 @@ namespace Host
             GameObject trap = Net("armadilha");
             BoxCollider tb = trap.AddComponent<BoxCollider>();
             tb.isTrigger = true;
-            tb.center = new Vector3(0, 0.15f, 0);
-            tb.size = new Vector3(0.6f, 0.3f, 0.6f);
+            tb.center = new Vector3(0, 0.075f, 0);
+            tb.size = new Vector3(0.6f, 0.15f, 0.6f);
             trap.AddComponent<sc_haveowner>();
             trap.AddComponent<sc_beartrap>().bloodpart = blood;
             Game.Clips(trap, "chop");
