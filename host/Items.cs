@@ -27,7 +27,7 @@ namespace Host
             Consumable(7, 50, false, false);
             Melee(8, false, 20, 40, 1.6f);
             Throwable(9, Match.grenade, false, false, 100).isgrenade = true;
-            Throwable(10, Match.flare, true, true, 60);
+            Throwable(10, Match.flare, true, true, 60).gameObject.AddComponent<Light>().range = 15;
             Consumable(11, 0, false, true);
             for (int i = 12; i <= 15; i++) Fortification(i, i - 12);
             hand[16] = Hand(16);
@@ -161,7 +161,12 @@ namespace Host
             f.fort_fab = Match.constructions[fabid];
             f.upintheair = fabid == 0 ? 1 : 0.05f;
             GameObject ghost = Game.Obj("fantasma_" + names[id]);
-            ghost.AddComponent<BoxCollider>().isTrigger = true;
+            ghost.layer = 2;
+            BoxCollider fort = f.fort_fab.GetComponent<BoxCollider>() ?? f.fort_fab.GetChild(0).GetComponent<BoxCollider>();
+            BoxCollider box = ghost.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.center = fort.transform.localPosition + fort.center + Vector3.up * 0.05f;
+            box.size = fort.size - Vector3.up * 0.1f;
             ghost.AddComponent<Rigidbody>().isKinematic = true;
             sc_canplace cp = ghost.AddComponent<sc_canplace>();
             cp.rends = new[] { ghost.AddComponent<Renderer>() };
@@ -175,6 +180,7 @@ namespace Host
             go.tag = "grounditem";
             go.layer = 15;
             go.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.3f, 0.6f);
+            go.AddComponent<Rigidbody>();
             go.AddComponent<Renderer>().material = new Material(name);
             go.AddComponent<NetworkView>();
             go.AddComponent<sc_updateposition>();
