@@ -20,10 +20,13 @@ namespace Zumbiblocks.Tests
             ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Zumbiblocks.Host.dll"));
             start.RedirectStandardInput = true;
             start.RedirectStandardOutput = true;
+            start.RedirectStandardError = true;
             start.Environment["ZB_PREFS"] = prefs;
             process = Process.Start(start);
             process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            process.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
             Say(commands);
         }
 

@@ -11,7 +11,9 @@ namespace Zumbiblocks.Tests
         {
             Play.Start();
             Game.Box("chao", null, 0, -0.5f, 0, 200, 1, 200, 8);
-            return Game.Obj(name, null, 0, y, 0).AddComponent<Rigidbody>();
+            Rigidbody rb = Game.Obj(name, null, 0, y, 0).AddComponent<Rigidbody>();
+            rb.useGravity = false;
+            return rb;
         }
 
         static Transform Obj(string name, Transform parent, float x, float y, float z)
