@@ -56,7 +56,7 @@ public virtual void  Update (){
 		hit3 = false;
 		if(hit2.collider.gameObject.GetComponent<sc_dmgtaker>().owner.GetComponent<sc_zumbi>().state != -1)
 		{
-		hit2.collider.gameObject.GetComponent<sc_dmgtaker>().owner.networkView.RPC("setkillerid",RPCMode.Others,shooter);
+		hit2.collider.gameObject.GetComponent<sc_dmgtaker>().owner.networkView.RPC("setkillerid",RPCMode.All,shooter);
 			hit2.collider.gameObject.GetComponent<sc_dmgtaker>().owner.GetComponent<sc_life>().hurtme(dano);
 			hit2.collider.gameObject.GetComponent<sc_dmgtaker>().owner.networkView.RPC("hurtme",RPCMode.Server,dano);
 			hit2.collider.gameObject.GetComponent<sc_dmgtaker>().owner.networkView.RPC("forcar",RPCMode.Others,transform.right*60*push);

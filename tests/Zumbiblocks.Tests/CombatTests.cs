@@ -84,6 +84,20 @@ namespace Zumbiblocks.Tests
             Assert.Equal(60 - 36, Life(z));
             Assert.Equal(60 - 18, z.GetComponent<sc_zumbi>().headlife);
             Assert.Equal(28, pl.quant[2]);
+            for (int i = 0; i < 2; i++)
+            {
+                Play.Frames(6);
+                pl.transform.rotation = Quaternion.identity;
+                pl.headang = 8;
+                z.transform.position = new Vector3(0.15f, 1.28f, 3.5f);
+                Input.Press(KeyCode.Mouse0);
+                Play.Frames(2);
+            }
+            Play.Frames(2);
+            Assert.False(z);
+            sc_spawner sp = pl.myspawner.GetComponent<sc_spawner>();
+            Assert.Equal(1, sp.kills);
+            Assert.Equal(7, sp.money);
             Assert.Equal(0, Engine.errors);
         }
 
