@@ -310,11 +310,11 @@ namespace Host
         static void DeadBody()
         {
             GameObject d = Net("corpo");
-            d.AddComponent<Rigidbody>();
+            d.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
             d.AddComponent<sc_onlinedeadplayer>().guiskin = Game.Skin("nome");
             d.AddComponent<sc_killmebuffered>();
             sc_deadplayer dp = d.AddComponent<sc_deadplayer>();
-            dp.head = Game.Obj("cabeca", d.transform, 0, 0.3f, 0.8f).transform;
+            dp.head = Game.Obj("cabeca", d.transform, 0, -0.85f, 0.8f).transform;
             dp.headmesh = Game.Shape("cabecamesh", dp.head, 0, 0, 0).transform;
             dp.luzi = Game.Obj("luz", d.transform, 0, 1, 0).transform;
             dp.luzi.gameObject.AddComponent<Light>().enabled = false;
@@ -325,7 +325,7 @@ namespace Host
             dp.invent = new int[10];
             dp.ammo = new int[10];
             dp.quant = new int[10];
-            BoxCollider part = Game.Box("torso", d.transform, 0, 0, 0, 0.6f, 0.3f, 1.8f, 20);
+            BoxCollider part = Game.Box("torso", d.transform, 0, -1, 0, 0.6f, 0.3f, 1.8f, 20);
             part.gameObject.AddComponent<sc_deadbodyparts>().owner = d.transform;
             deadbody = Game.Prefab(d);
             player.GetComponent<sc_player>().deadbody = deadbody;
@@ -400,9 +400,9 @@ namespace Host
             return v;
         }
 
-        static AI_area Area(string name, float x, float z, float sx, float sz)
+        static AI_area Area(string name, float x, float y, float z, float sx, float sz)
         {
-            BoxCollider a = Game.Box(name, null, x, -0.1f, z, sx, 0.2f, sz, 25);
+            BoxCollider a = Game.Box(name, null, x, y, z, sx, 0.2f, sz, 25);
             a.isTrigger = true;
             return a.gameObject.AddComponent<AI_area>();
         }
@@ -410,7 +410,9 @@ namespace Host
         static Transform Door(string name, float x, float z, float width, GameObject destino, float dx, float dz)
         {
             GameObject d = Game.Obj(name, null, x, 0.5f, z);
+            d.layer = 2;
             d.transform.localScale = new Vector3(width, 1, width);
+            d.AddComponent<BoxCollider>().isTrigger = true;
             AI_porta p = d.AddComponent<AI_porta>();
             p.destino = destino;
             p.direction = new Vector2(dx, dz);
@@ -426,15 +428,16 @@ namespace Host
             Game.Box("muro_l", null, 60, 2, 0, 1, 4, 120, 8);
             Game.Box("muro_o", null, -60, 2, 0, 1, 4, 120, 8);
             Game.Box("casa_parede1", null, 20, 2, 10, 0.5f, 4, 20, 8);
-            Game.Box("casa_parede2", null, 30, 2, 20, 20, 4, 0.5f, 8);
+            Game.Box("casa_parede2a", null, 24, 2, 20, 8, 4, 0.5f, 8);
+            Game.Box("casa_parede2b", null, 36, 2, 20, 8, 4, 0.5f, 8);
             Game.Box("casa_parede3", null, 40, 2, 10, 0.5f, 4, 20, 8);
             Game.Box("casa_parede4a", null, 24, 2, 0, 8, 4, 0.5f, 8);
             Game.Box("casa_parede4b", null, 36, 2, 0, 8, 4, 0.5f, 8);
 
-            AI_area fora = Area("area_fora", 0, 0, 120, 120);
-            AI_area casa = Area("area_casa", 30, 10, 19.5f, 19.5f);
-            fora.porta = new[] { Door("porta_entrada", 30, -1, 4, casa.gameObject, 0, 1) };
-            casa.porta = new[] { Door("porta_saida", 30, 1, 4, fora.gameObject, 0, -1) };
+            AI_area fora = Area("area_fora", 0, -0.1f, 0, 120, 120);
+            AI_area casa = Area("area_casa", 30, -0.05f, 10, 19.5f, 19.5f);
+            fora.porta = new[] { Door("porta_entrada", 30, -1, 4, casa.gameObject, 0, 1), Door("porta_fundos", 30, 21, 4, casa.gameObject, 0, -1) };
+            casa.porta = new[] { Door("porta_saida", 30, 1, 4, fora.gameObject, 0, -1), Door("porta_saida_fundos", 30, 19, 4, fora.gameObject, 0, 1) };
 
             GameObject sc = Game.Obj("scenecontrol");
             sc_scenecontroller scn = sc.AddComponent<sc_scenecontroller>();
