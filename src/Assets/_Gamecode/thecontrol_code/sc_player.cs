@@ -896,6 +896,15 @@ public partial class sc_player : MonoBehaviour {
         {
             networkView.RPC("changeitem", RPCMode.Others, item[itemselected]);
             networkView.RPC("setrot", RPCMode.Others, armrottype);
+            if (armstate == 0)
+            {
+                if (item[itemselected] >= 0) animateinoptions();
+                else networkView.RPC("fadearmanim", RPCMode.Others, "nogunidle", 0.2f, chest.animation["nogunidle"].speed);
+            }
+            if (legstate == 1)
+            {
+                networkView.RPC("fadeleganim", RPCMode.Others, "standing", 0.2f, legs.animation["standing"].speed);
+            }
         }
     }
 
