@@ -1,0 +1,86 @@
+using UnityEngine;
+using Xunit;
+
+namespace Zumbiblocks.Tests
+{
+    public class RemoteTests
+    {
+        // the peer hosts a quick game, this process joins it by IP and the peer starts the match
+        static sc_gamecontrol Join(Peer host)
+        {
+            Assert.True(host.Shows("Press Enter to start the match", 20));
+            sc_gamecontrol gc = Play.Start();
+            Play.Click("Play");
+            Play.Click("Connect by IP");
+            Play.Type(1, "50123");
+            Play.Click("Join");
+            Assert.True(Play.Until(() => GameObject.FindGameObjectsWithTag("Player").Length == 2, 10));
+            host.Say("press Return");
+            return gc;
+        }
+
+        [Fact]
+        public void TheHostsPlayerMovesTurnsLeansAnimatesAndShowsItsNameLooksAndHandItem()
+        {
+            using (Peer host = new Peer("click Play", "click Quick game"))
+            {
+                Join(host);
+                sc_player other = System.Array.Find(GameObject.FindGameObjectsWithTag("Player"), p => !p.networkView.isMine).GetComponent<sc_player>();
+                Assert.True(Play.Until(() => other.ap_synced && other.legs.animation.IsPlaying("standing"), 5));
+                Assert.True(other.chest.animation.IsPlaying("pistol_idle"));
+                Assert.Equal("Pistola(Clone)", other.handitem.name);
+                Assert.Equal(other.skincolors[other.myskin], other.skinpos[0].renderer.material);
+                Assert.Equal(other.camisacolors[other.shirtcolor], other.camisapos[0].renderer.material);
+
+                host.Say("hold W");
+                Assert.True(Play.Until(() => other.transform.position.z > 1, 5));
+                Assert.True(other.legs.animation.IsPlaying("walk"));
+                Assert.True(Play.Shows("player"));
+                Assert.Contains(GUI.last, d => d.text == "player" && d.color.g == 1 && d.color.r == 0);
+                host.Say("release W", "look 40 0", "hold Z", "press 2");
+                Assert.True(Play.Until(() => other.bending > 20 && other.chest.animation.IsPlaying("melee_hold"), 5));
+                Assert.Equal(40, other.transform.eulerAngles.y, 0);
+                Assert.True(other.legs.animation.IsPlaying("standing"));
+                Assert.Equal("Faca(Clone)", other.handitem.name);
+                Assert.Equal(0, Engine.errors);
+            }
+        }
+
+        [Fact]
+        public void TheHostsZombiesChaseBiteAndDieHereAndItsFallingSupplyFollows()
+        {
+            using (Peer host = new Peer("click Play", "click Quick game"))
+            {
+                sc_gamecontrol gc = Join(host);
+                sc_spawner sp = gc.instedspawner.GetComponent<sc_spawner>();
+                sc_player me = sp.playerobj.GetComponent<sc_player>();
+                Assert.True(Play.Until(() => GameObject.FindGameObjectsWithTag("zumbi").Length == 15, 5));
+                sc_zumbi z = GameObject.FindGameObjectsWithTag("zumbi")[0].GetComponent<sc_zumbi>();
+                Assert.True(Play.Until(() => z.animador.animation.IsPlaying("idle"), 10));
+                Vector3 risen = z.transform.position;
+                me.transform.position = risen + new Vector3(0, -0.12f, 6);
+                Input.Move("Mouse X", 180);
+                Play.Until(() => false, 0.5f);
+                Input.Press(KeyCode.Mouse0);
+                Assert.True(Play.Until(() => z.animador.animation.IsPlaying("walkfast"), 5));
+                Assert.True(Play.Until(() => Vector3.Distance(z.transform.position, risen) > 2, 5));
+                Assert.True(Play.Until(() => me.GetComponent<sc_life>().quantia < 100, 5));
+                int frame = 0;
+                Assert.True(Play.Until(() =>
+                {
+                    if (frame++ % 15 == 0) Input.Press(KeyCode.Mouse0);
+                    return GameObject.Find("ragdoll(Clone)") != null;
+                }, 10));
+                Assert.Equal(1, sp.kills);
+                Assert.Equal(7, sp.money);
+
+                sp.networkView.RPC("asksuplly", RPCMode.Server);
+                Assert.True(Play.Until(() => GameObject.Find("suprimento(Clone)") != null, 5));
+                Transform crate = GameObject.Find("suprimento(Clone)").transform;
+                Assert.True(Play.Until(() => crate.position.y > 12, 3));
+                Assert.True(Play.Until(() => crate.position.y < 7, 3));
+                Assert.True(Play.Until(() => GameObject.Find("bolsa(Clone)") != null, 5));
+            }
+        }
+    }
+}
