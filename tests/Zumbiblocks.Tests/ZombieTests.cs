@@ -141,7 +141,7 @@ namespace Zumbiblocks.Tests
         }
 
         [Fact]
-        public void AKillPaysSevenTimes1_11ToTheWave()
+        public void AKillPaysItsKillersSlotSevenTimes1_11ToTheWaveAndAnEmptySlotNothing()
         {
             sc_zumbi z = Risen();
             sc_matchcontroller mc = Play.Find<sc_matchcontroller>("matchcontroller(Clone)");
@@ -152,6 +152,14 @@ namespace Zumbiblocks.Tests
             Play.Frames(2);
             Assert.Equal(1, sp.kills);
             Assert.Equal(19, sp.money);
+
+            z = GameObject.FindGameObjectsWithTag("zumbi")[0].GetComponent<sc_zumbi>();
+            z.setkillerid(1);
+            z.GetComponent<sc_life>().quantia = 0;
+            Play.Frames(2);
+            Assert.True(z == null);
+            Assert.Equal(1, sp.kills);
+            Assert.Equal(0, Engine.errors);
         }
     }
 }

@@ -808,7 +808,7 @@ public class sc_zumbi : MonoBehaviour
 			{
                 ((sc_life)GetComponent(typeof(sc_life))).quantia = 0;
                 isalive = false;
-				if(killerid>=0)
+				if(killerid>=0 && ((sc_matchcontroller)matchcontrol.GetComponent(typeof(sc_matchcontroller))).everybodyspawners[killerid]!=null)
 				{
 					((sc_matchcontroller)matchcontrol.GetComponent(typeof(sc_matchcontroller))).everybodyspawners[killerid].networkView.RPC("addkill", RPCMode.All);
 					distt = 7 * Mathf.Pow(1.11f, ((sc_matchcontroller)matchcontrol.GetComponent(typeof(sc_matchcontroller))).wave);
