@@ -335,7 +335,7 @@ namespace Host
         {
             GameObject rd = Game.Obj("ragdoll");
             rd.tag = "bode";
-            rd.AddComponent<Rigidbody>();
+            rd.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
             sc_ragdoll sr = rd.AddComponent<sc_ragdoll>();
             sr.parts = new[] { Game.Obj("rd_corpo", rd.transform, 0, 0, 0).transform, Game.Obj("rd_cabeca", rd.transform, 0, 0.7f, 0).transform };
             sr.headpos = sr.parts[1];

@@ -148,10 +148,14 @@ namespace Zumbiblocks.Tests
             sc_spawner sp = player.myspawner.GetComponent<sc_spawner>();
             mc.wave = 10;
             z.setkillerid(0);
+            z.forcar(Vector3.forward * 300);
+            Vector3 at = z.transform.position;
             z.GetComponent<sc_life>().quantia = 0;
             Play.Frames(2);
             Assert.Equal(1, sp.kills);
             Assert.Equal(19, sp.money);
+            Play.Frames(50);
+            Assert.Equal(at, GameObject.Find("ragdoll(Clone)").transform.position);
 
             z = GameObject.FindGameObjectsWithTag("zumbi")[0].GetComponent<sc_zumbi>();
             z.setkillerid(1);
