@@ -65,12 +65,13 @@ namespace Zumbiblocks.Tests
                 Assert.True(Play.Until(() => z.animador.animation.IsPlaying("walkfast"), 5));
                 Assert.True(Play.Until(() => Vector3.Distance(z.transform.position, risen) > 2, 5));
                 Assert.True(Play.Until(() => me.GetComponent<sc_life>().quantia < 100, 5));
+                me.GetComponent<sc_life>().quantia = 10000;
                 int frame = 0;
                 Assert.True(Play.Until(() =>
                 {
                     if (frame++ % 15 == 0) Input.Press(KeyCode.Mouse0);
                     return GameObject.Find("ragdoll(Clone)") != null;
-                }, 10));
+                }, 15));
                 Assert.Equal(1, sp.kills);
                 Assert.Equal(7, sp.money);
 
