@@ -5,7 +5,7 @@ namespace Zumbiblocks.Tests
 {
     public class ReviveTests
     {
-        public static readonly string[] join = { "click Play", "click Connect by IP", "clickat 700 350", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "type 50123", "click Join" };
+        static readonly string[] join = { "click Play", "click Connect by IP", "clickat 700 350", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "type 50123", "click Join" };
 
         // this process hosts the quick game, the peer joins, the match starts and the host's player dies where both spawned
         static sc_deadplayer HostDies(sc_gamecontrol gc)

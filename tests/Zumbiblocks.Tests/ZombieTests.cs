@@ -31,7 +31,7 @@ namespace Zumbiblocks.Tests
         }
 
         [Fact]
-        public void AZombieRisesSeesAPlayerChasesBitesStepsBackAndDiesHeadlessPayingItsKiller()
+        public void AZombieRisesSeesAPlayerChasesBitesTillItBleedsStepsBackAndDiesHeadlessPayingItsKiller()
         {
             sc_zumbi z = Risen();
             Assert.Equal(1, z.state);
@@ -44,6 +44,13 @@ namespace Zumbiblocks.Tests
             Assert.Equal(3, z.state);
             Assert.True(player.GetComponent<sc_life>().quantia < 100);
             Assert.Contains(player.bloodalpha, a => a > 0);
+            player.GetComponent<sc_life>().quantia = 10000;
+            for (int i = 0; i < 8000 && player.bleeding <= 0; i++)
+            {
+                z.transform.position = player.transform.position + new Vector3(0, 0.12f, 1.2f);
+                Play.Frames(1);
+            }
+            Assert.Equal(20, player.bleedpart.particleSystem.emissionRate);
 
             z.networkView.RPC("pushme", RPCMode.All);
             Play.Frames(2);
