@@ -409,9 +409,9 @@ namespace Host
 
         static Transform Door(string name, float x, float z, float width, GameObject destino, float dx, float dz)
         {
-            GameObject d = Game.Obj(name, null, x, 0.5f, z);
+            GameObject d = Game.Obj(name, null, x, -0.1f, z);
             d.layer = 2;
-            d.transform.localScale = new Vector3(width, 1, width);
+            d.transform.localScale = new Vector3(width, 0.2f, width);
             d.AddComponent<BoxCollider>().isTrigger = true;
             AI_porta p = d.AddComponent<AI_porta>();
             p.destino = destino;
