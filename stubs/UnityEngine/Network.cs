@@ -56,7 +56,7 @@ namespace UnityEngine
 
         public NetworkViewID viewID { get { return new NetworkViewID(id); } }
         public NetworkPlayer owner { get { return new NetworkPlayer(ownerid); } }
-        public bool isMine { get { return id == 0 || !Network.connected || ownerid == Network.player.id; } }
+        public bool isMine { get { return id == 0 || ownerid == Network.player.id; } }
 
         public void RPC(string name, RPCMode mode, params object[] args)
         {
@@ -140,6 +140,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             Shut();
+            me = 0;
             inbox.Clear();
             views.Clear();
             lastPlayer = 0;
@@ -308,7 +309,7 @@ namespace UnityEngine
             MasterServer.Withdraw();
             buffer.Clear();
             state = NetworkPeerType.Disconnected;
-            me = 0;
+            me = -1;
         }
 
         static void Accept(TcpListener l)

@@ -69,7 +69,13 @@ namespace Zumbiblocks.Tests
                 int frame = 0;
                 Assert.True(Play.Until(() =>
                 {
-                    if (frame++ % 15 == 0) Input.Press(KeyCode.Mouse0);
+                    if (frame++ % 15 == 0)
+                    {
+                        Vector3 to = z.transform.position - me.transform.position;
+                        me.transform.rotation = Quaternion.LookRotation(new Vector3(to.x, 0, to.z));
+                        me.headang = 0;
+                        Input.Press(KeyCode.Mouse0);
+                    }
                     return GameObject.Find("ragdoll(Clone)") != null;
                 }, 15));
                 Assert.Equal(1, sp.kills);

@@ -81,7 +81,8 @@ namespace Zumbiblocks.Tests
             sc_gamecontrol gc = Play.Host(true);
             sc_spawner sp = gc.instedspawner.GetComponent<sc_spawner>();
             sc_player pl = sp.playerobj.GetComponent<sc_player>();
-            Network.Instantiate(Host.Match.deadbody, pl.transform.position, pl.transform.rotation, 0);
+            Transform body = (Transform)Network.Instantiate(Host.Match.deadbody, pl.transform.position, pl.transform.rotation, 0);
+            body.GetComponent<sc_deadplayer>().gamecontrol = gc.transform;
             Input.Move("Mouse Y", -100);
             Play.Frames(5);
             Assert.Equal(1, pl.interacttype);
