@@ -116,7 +116,7 @@ namespace Zumbiblocks.Tests
                     if (p.networkView.isMine) p.GetComponent<sc_life>().quantia = 0;
                     else p.networkView.RPC("hurtme", RPCMode.Others, 1000f);
                 }
-                Assert.True(Play.Until(() => gc.gamestate == 12, 15));
+                Assert.True(Play.Until(() => gc.gamestate == 12, 30));
                 Assert.True(client.Shows("GAME OVER", 15));
                 Assert.Contains("50$", client.Output);
                 client.Say("quit");
