@@ -33,7 +33,6 @@ namespace UnityEngine
             return s;
         }
 
-        public bool isPlaying { get { return playing != null; } }
         public bool IsPlaying(string name) { return playing == name; }
 
         public bool Play(string name)

@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public static GameObject Prefab(GameObject go)
         {
-            foreach (GameObject g in Hierarchy(go)) { scene.Remove(g); g.prefab = true; }
+            foreach (GameObject g in Hierarchy(go)) scene.Remove(g);
             prefabs[go.name] = go;
             Physics.Changed();
             return go;

@@ -9,11 +9,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float time { get; private set; }
-        public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
-        internal static void Advance(float dt) { deltaTime = dt; time += dt; frameCount++; }
-        internal static void Reset() { deltaTime = 0; time = 0; frameCount = 0; timeScale = 1; }
+        internal static void Advance(float dt) { deltaTime = dt; }
+        internal static void Reset() { deltaTime = 0; timeScale = 1; }
     }
 
     public static class Debug
@@ -116,6 +114,5 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue) { int v; return int.TryParse(Get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : defaultValue; }
         public static float GetFloat(string key, float defaultValue) { float v; return float.TryParse(Get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : defaultValue; }
         public static string GetString(string key, string defaultValue) { return Get(key) ?? defaultValue; }
-        public static bool HasKey(string key) { return Get(key) != null; }
     }
 }

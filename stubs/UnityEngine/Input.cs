@@ -69,7 +69,6 @@ namespace UnityEngine
 
         public static bool GetButton(string buttonName) { return held.Contains(Button(buttonName)); }
         public static bool GetButtonDown(string buttonName) { return down.Contains(Button(buttonName)); }
-        public static bool GetButtonUp(string buttonName) { return up.Contains(Button(buttonName)); }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKey(string name) { return held.Contains(Key(name)); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }

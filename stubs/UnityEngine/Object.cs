@@ -132,19 +132,11 @@ namespace UnityEngine
     {
         internal List<Component> comps = new List<Component>();
         internal bool keep;
-        internal bool prefab;
         bool active = true;
         Transform tr;
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name)
-        {
-            this.name = name;
-            tr = new Transform();
-            tr.go = this;
-            comps.Add(tr);
-            Engine.Add(this);
-        }
+        public GameObject(string name) : this(name, true) { }
         internal GameObject(string name, bool register)
         {
             this.name = name;

@@ -27,7 +27,6 @@ namespace UnityEngine
         }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
-        public Transform root { get { return par == null ? this : par.root; } }
 
         public Vector3 localPosition { get { return lpos; } set { lpos = value; } }
         public Quaternion localRotation { get { return lrot; } set { lrot = value; } }
@@ -60,7 +59,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
         public void Rotate(Vector3 eulers, Space relativeTo)
