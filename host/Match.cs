@@ -225,18 +225,24 @@ namespace Host
             beardpos = Game.Obj("barbapos", head, 0, -0.1f, 0).transform;
         }
 
+        // a body the scripts move themselves, with their own gravity
+        static void Body(GameObject go, float center)
+        {
+            CapsuleCollider cc = go.AddComponent<CapsuleCollider>();
+            cc.center = new Vector3(0, center, 0);
+            cc.height = 1.8f;
+            cc.radius = 0.35f;
+            Rigidbody rb = go.AddComponent<Rigidbody>();
+            rb.isKinematic = true;
+            rb.useGravity = false;
+        }
+
         static void Player()
         {
             GameObject p = Net("player");
             p.tag = "Player";
             p.layer = 9;
-            CapsuleCollider cc = p.AddComponent<CapsuleCollider>();
-            cc.center = new Vector3(0, -0.26f, 0);
-            cc.height = 1.8f;
-            cc.radius = 0.35f;
-            Rigidbody rb = p.AddComponent<Rigidbody>();
-            rb.isKinematic = true;
-            rb.useGravity = false;
+            Body(p, -0.26f);
             p.AddComponent<sc_life>().quantia = 100;
             p.AddComponent<sc_findmyarea>();
             p.AddComponent<sc_killmebuffered>();
@@ -366,13 +372,7 @@ namespace Host
             GameObject z = Net("zumbi");
             z.tag = "zumbi";
             z.layer = 11;
-            CapsuleCollider cc = z.AddComponent<CapsuleCollider>();
-            cc.center = new Vector3(0, -0.2f, 0);
-            cc.height = 1.8f;
-            cc.radius = 0.35f;
-            Rigidbody rb = z.AddComponent<Rigidbody>();
-            rb.isKinematic = true;
-            rb.useGravity = false;
+            Body(z, -0.2f);
             z.AddComponent<sc_life>().quantia = 60;
             AAA_PATHFINDING pf = z.AddComponent<AAA_PATHFINDING>();
             pf.menorcaminho = new Transform[4];

@@ -759,19 +759,9 @@ public partial class sc_player : MonoBehaviour {
 
     public virtual void generatehanditem()
     {
-        if (handitem != null)
-        {
-            UnityEngine.Object.Destroy(handitem.gameObject);
-        }
+        changeitem(item[itemselected]);
         if (item[itemselected] >= 0)
         {
-            handitem =
-                (Transform)
-                UnityEngine.Object.Instantiate(
-                    ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].prefab);
-            handitem.parent = handpos;
-            handitem.localPosition = Vector3.zero;
-            handitem.localEulerAngles = Vector3.zero;
             if (handitem.GetComponent<sc_gunscript>() != null && handitem.GetComponent<sc_gunscript>().hidemagonoutammo && quant[itemselected] <= 0)
             {
                 handitem.GetComponent<sc_gunscript>().magmesh.renderer.enabled = false;
