@@ -8,7 +8,7 @@ namespace Zumbiblocks.Tests
         // the host's avatar once the first wave has risen, with the given items in its slots as the spawner fills them
         public static sc_player Avatar(params int[] items)
         {
-            sc_player pl = Play.Host(true).instedspawner.GetComponent<sc_spawner>().playerobj.GetComponent<sc_player>();
+            sc_player pl = Play.Avatar(Play.Host(true));
             for (int i = 2; i < items.Length; i++)
             {
                 sc_gunscript gun = Host.Items.hand[items[i]].GetComponent<sc_gunscript>();

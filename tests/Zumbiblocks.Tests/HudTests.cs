@@ -16,7 +16,7 @@ namespace Zumbiblocks.Tests
         public void TheHudShowsLifeBleedingBloodAndTheNoiseZombiesHear()
         {
             sc_gamecontrol gc = Play.Host(true);
-            sc_player pl = gc.instedspawner.GetComponent<sc_spawner>().playerobj.GetComponent<sc_player>();
+            sc_player pl = Play.Avatar(gc);
             Assert.True(Play.Shows("100%"));
             Assert.True(Play.Shows("Pistola"));
             Assert.True(Draws("sprite_Faca"));

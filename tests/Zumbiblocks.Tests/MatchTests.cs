@@ -111,7 +111,7 @@ namespace Zumbiblocks.Tests
         {
             sc_gamecontrol gc = Play.Host(true);
             sc_timecontrol tc = Play.Find<sc_timecontrol>("ciclo");
-            sc_player pl = gc.instedspawner.GetComponent<sc_spawner>().playerobj.GetComponent<sc_player>();
+            sc_player pl = Play.Avatar(gc);
             tc.timeconter = 150;
             Play.Frames(2);
             Assert.Equal(1, tc.timecoef);

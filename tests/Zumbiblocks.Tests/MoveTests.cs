@@ -5,11 +5,6 @@ namespace Zumbiblocks.Tests
 {
     public class MoveTests
     {
-        static sc_player Avatar(sc_gamecontrol gc)
-        {
-            return gc.instedspawner.GetComponent<sc_spawner>().playerobj.GetComponent<sc_player>();
-        }
-
         static void Hold(KeyCode key, int frames)
         {
             Input.Hold(key);
@@ -21,7 +16,7 @@ namespace Zumbiblocks.Tests
         [Fact]
         public void WalkStrafeCrouchSprintAndLean()
         {
-            sc_player pl = Avatar(Play.Host(true));
+            sc_player pl = Play.Avatar(Play.Host(true));
             Hold(KeyCode.W, 50);
             Assert.Equal(3.5f, pl.transform.position.z, 1);
             Hold(KeyCode.D, 50);
@@ -56,7 +51,7 @@ namespace Zumbiblocks.Tests
         [Fact]
         public void AJumpLandsAndAFallFromHighHurts()
         {
-            sc_player pl = Avatar(Play.Host(true));
+            sc_player pl = Play.Avatar(Play.Host(true));
             Input.Press(KeyCode.Space);
             Play.Frames(5);
             Assert.Equal(0, pl.legstate);
@@ -74,7 +69,7 @@ namespace Zumbiblocks.Tests
         [Fact]
         public void ALadderIsClimbedAndLeftAtTheTop()
         {
-            sc_player pl = Avatar(Play.Host(true));
+            sc_player pl = Play.Avatar(Play.Host(true));
             pl.transform.position = new Vector3(10, 1.16f, 18.8f);
             Play.Frames(2);
             Input.Press(KeyCode.E);

@@ -88,7 +88,7 @@ namespace Zumbiblocks.Tests
             using (Peer first = new Peer())
             {
                 Assert.True(host.Shows("Press Enter to start the match", 20));
-                first.Say("click Play", "click Connect by IP", "clickat 700 350", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "type 50123", "click Join");
+                first.Say(Peer.join);
                 Assert.True(first.Shows("Waiting for the host to start the match", 20));
                 Play.Type(1, "50123");
                 Play.Click("Join");
@@ -102,7 +102,7 @@ namespace Zumbiblocks.Tests
         {
             sc_gamecontrol gc = Play.Host(true);
             Play.Find<sc_timecontrol>("ciclo").timeconter = 150;
-            using (Peer client = new Peer("click Play", "click Connect by IP", "clickat 700 350", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "type 50123", "click Join"))
+            using (Peer client = new Peer(Peer.join))
             {
                 sc_matchcontroller mc = Play.Find<sc_matchcontroller>("matchcontroller(Clone)");
                 Assert.True(Play.Until(() => mc.spawners == 2 && GameObject.FindGameObjectsWithTag("Player").Length == 2, 20));

@@ -9,6 +9,8 @@ namespace Zumbiblocks.Tests
     public sealed class Peer : IDisposable
     {
         public static readonly string hosts = Path.Combine(Path.GetTempPath(), "zbtest", Path.GetRandomFileName(), "hosts.txt");
+        // what a copy types to join the quick game ([99], port 50123) on this machine by IP
+        public static readonly string[] join = { "click Play", "click Connect by IP", "clickat 700 350", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "type 50123", "click Join" };
         public readonly string prefs = Path.Combine(Path.GetTempPath(), "zbtest", Path.GetRandomFileName(), "prefs.txt");
         readonly Process process;
         readonly StringBuilder output = new StringBuilder();

@@ -96,6 +96,12 @@ namespace Zumbiblocks.Tests
             return true;
         }
 
+        // the avatar the player slot spawned
+        public static sc_player Avatar(sc_gamecontrol gc)
+        {
+            return gc.instedspawner.GetComponent<sc_spawner>().playerobj.GetComponent<sc_player>();
+        }
+
         public static T Find<T>(string name) where T : Component
         {
             GameObject go = GameObject.Find(name);

@@ -5,8 +5,6 @@ namespace Zumbiblocks.Tests
 {
     public class ReviveTests
     {
-        static readonly string[] join = { "click Play", "click Connect by IP", "clickat 700 350", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "press Backspace", "type 50123", "click Join" };
-
         // this process hosts the quick game, the peer joins, the match starts and the host's player dies where both spawned
         static sc_deadplayer HostDies(sc_gamecontrol gc)
         {
@@ -24,7 +22,7 @@ namespace Zumbiblocks.Tests
         public void ATeammatesCprRevivesTheDownedHostWithALifeLessAndPaysTheReviverFifty()
         {
             sc_gamecontrol gc = Play.Host(false);
-            using (Peer client = new Peer(join))
+            using (Peer client = new Peer(Peer.join))
             {
                 sc_deadplayer dp = HostDies(gc);
                 Assert.Equal(2, dp.lifes);
@@ -49,7 +47,7 @@ namespace Zumbiblocks.Tests
         public void BleedingOutDropsTheItemsTurnsTheViewToTheObserverAndTheBodyGoesForEveryone()
         {
             sc_gamecontrol gc = Play.Host(false);
-            using (Peer client = new Peer(join))
+            using (Peer client = new Peer(Peer.join))
             {
                 sc_deadplayer dp = HostDies(gc);
                 Play.Until(() => false, 0.5f);

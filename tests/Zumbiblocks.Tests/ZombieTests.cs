@@ -11,7 +11,7 @@ namespace Zumbiblocks.Tests
         static sc_zumbi Risen()
         {
             sc_gamecontrol gc = Play.Host(true);
-            player = gc.instedspawner.GetComponent<sc_spawner>().playerobj.GetComponent<sc_player>();
+            player = Play.Avatar(gc);
             Play.Find<sc_timecontrol>("ciclo").timeconter = 150;
             sc_zumbi z = GameObject.FindGameObjectsWithTag("zumbi")[0].GetComponent<sc_zumbi>();
             Play.Frames(1);
