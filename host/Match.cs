@@ -473,8 +473,8 @@ namespace Host
             tc.skymaterial = gc.skymaterial;
             Game.Obj("sol1", null, 0, 50, 0).AddComponent<Light>();
 
-            Game.Box("escada", null, 10, 2, 20, 1, 4, 0.2f, 27);
-            Game.Box("plataforma", null, 10, 3.75f, 23, 3, 0.5f, 6, 8);
+            Game.Box("escada", null, 10, 3.25f, 20, 1, 6.5f, 0.2f, 27).isTrigger = true;
+            Game.Box("plataforma", null, 10, 5.25f, 23, 3, 0.5f, 6, 8);
 
             GameObject caixa = Net("caixote");
             caixa.transform.position = new Vector3(-5, 0.5f, 5);

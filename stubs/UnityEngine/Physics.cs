@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: colliders, rigidbodies (gravity and landing on solids), raycasts and trigger/collision messages.
+// Stand-in for the Unity engine: colliders, rigidbodies (gravity, solids that stop them), raycasts and trigger/collision messages.
 using System;
 using System.Collections.Generic;
 
@@ -440,22 +440,65 @@ namespace UnityEngine
         struct Item { public Collider c; public Shape s; public Rigidbody body; }
 
         static bool Dynamic(Rigidbody rb) { return rb != null && !rb.isKinematic; }
-        static bool Falls(Rigidbody rb) { return Dynamic(rb) && rb.useGravity; }
+        static bool Moves(Rigidbody rb) { return Dynamic(rb) && (rb.constraints & RigidbodyConstraints.FreezePosition) != RigidbodyConstraints.FreezePosition; }
 
-        // a body that falls under gravity is put back out of the solid it entered, along the axis its bounds overlap least, and stops there
-        static void Land(Item a, Item b)
+        // how deep the shape a has entered b, and the unit normal out of b that takes it back out
+        static float Depth(Shape a, Shape b, out Vector3 n)
         {
-            Vector3 push = Vector3.zero;
-            float least = float.PositiveInfinity;
-            for (int i = 0; i < 3; i++)
+            n = Vector3.up;
+            if (a.box && b.box)
             {
-                float up = Get(b.s.max, i) - Get(a.s.min, i), down = Get(a.s.max, i) - Get(b.s.min, i);
-                float d = up < down ? up : -down;
-                if (Math.Abs(d) < least) { least = Math.Abs(d); push = new Vector3(i == 0 ? d : 0, i == 1 ? d : 0, i == 2 ? d : 0); }
+                float least = float.PositiveInfinity;
+                for (int k = 0; k < 6; k++)
+                {
+                    Vector3 l = k < 3 ? b.Axis(k) : a.Axis(k - 3);
+                    float s = Vector3.Dot(a.a - b.a, l), d = Spread(a, l) + Spread(b, l) - Math.Abs(s);
+                    if (d < least) { least = d; n = s < 0 ? -l : l; }
+                }
+                return least;
             }
-            a.body.transform.position += push;
-            a.body.velocity = Vector3.zero;
-            a.body.angularVelocity = Vector3.zero;
+            if (a.box) { float d = Depth(b, a, out n); n = -n; return d; }
+            Vector3 lo = a.a, hi = a.b;
+            for (int i = 0; i < 40; i++)
+            {
+                Vector3 m1 = lo + (hi - lo) * 0.381966f, m2 = hi - (hi - lo) * 0.381966f;
+                if ((m1 - b.Core(m1)).sqrMagnitude < (m2 - b.Core(m2)).sqrMagnitude) hi = m2; else lo = m1;
+            }
+            Vector3 p = (lo + hi) * 0.5f, v = p - b.Core(p);
+            float m = v.magnitude;
+            if (m > 1e-6f) { n = v / m; return a.r + b.r - m; }
+            if (!b.box)
+            {
+                Vector3 u = (a.b - a.a).normalized, w = (a.a + a.b - b.a - b.b) * 0.5f;
+                w -= u * Vector3.Dot(w, u);
+                n = w.sqrMagnitude > 1e-12f ? w.normalized : Vector3.forward;
+                return a.r + b.r;
+            }
+            n = b.Normal(p, 0, Vector3.zero);
+            Vector3 e = b.Local(p);
+            return a.r + Math.Min(b.h.x - Math.Abs(e.x), Math.Min(b.h.y - Math.Abs(e.y), b.h.z - Math.Abs(e.z)));
+        }
+
+        static float Spread(Shape s, Vector3 l) { return s.h.x * Math.Abs(Vector3.Dot(s.x, l)) + s.h.y * Math.Abs(Vector3.Dot(s.y, l)) + s.h.z * Math.Abs(Vector3.Dot(s.z, l)); }
+
+        // a moving body is put back out of the solid it entered and loses the part of its velocity that goes into it; two moving bodies share the way back by their masses
+        static void Part(Item a, Item b)
+        {
+            Vector3 n;
+            float d = Depth(a.c.World(), b.c.World(), out n);
+            if (!(d > 0)) return;
+            if (!Moves(b.body)) { if (Moves(a.body)) Out(a.body, n, d); return; }
+            if (!Moves(a.body)) { Out(b.body, -n, d); return; }
+            float share = b.body.mass / (a.body.mass + b.body.mass);
+            Out(a.body, n, d * share);
+            Out(b.body, -n, d * (1 - share));
+        }
+
+        static void Out(Rigidbody rb, Vector3 n, float d)
+        {
+            rb.transform.position += n * d;
+            float into = Vector3.Dot(rb.velocity, n);
+            if (into < 0) rb.velocity -= n * into;
         }
 
         internal static void Simulate(float dt)
@@ -481,8 +524,7 @@ namespace UnityEngine
                     bool trigger = p.c.isTrigger || q.c.isTrigger;
                     if (!trigger && !Dynamic(p.body) && !Dynamic(q.body)) continue;
                     if (!Overlap(ref p.s, ref q.s)) continue;
-                    if (!trigger && Falls(p.body) && !Dynamic(q.body)) Land(p, q);
-                    if (!trigger && Falls(q.body) && !Dynamic(p.body)) Land(q, p);
+                    if (!trigger) Part(p, q);
                     now.Add(p.c.id < q.c.id ? (p.c, q.c, trigger) : (q.c, p.c, trigger));
                 }
             }

@@ -227,6 +227,7 @@ namespace Zumbiblocks.Tests
         {
             sc_player pl = Avatar(0, 8, 9);
             pl.ammo[2] = 2;
+            pl.transform.position = new Vector3(24, 1.16f, 16);
             Select(2);
             Input.Hold(KeyCode.Mouse0);
             Play.Frames(30);
@@ -239,12 +240,12 @@ namespace Zumbiblocks.Tests
             Assert.Equal(1, pl.ammo[2]);
             Assert.Equal("Granada(Clone)", pl.handitem.name);
             Assert.InRange(g.transform.position.y, 0, 0.2f);
-            Assert.InRange(g.transform.position.z, 2, 5);
+            Assert.InRange(g.transform.position.z, 19, 19.8f);
 
-            GameObject z = Zombie(0, g.transform.position.x, g.transform.position.z + 1);
+            GameObject z = Zombie(0, g.transform.position.x, g.transform.position.z - 1);
             for (int i = 0; i < 250 && g; i++)
             {
-                z.transform.position = new Vector3(g.transform.position.x, 1.28f, g.transform.position.z + 1);
+                z.transform.position = new Vector3(g.transform.position.x, 1.28f, g.transform.position.z - 1);
                 Play.Frames(1);
             }
             Assert.True(z == null);

@@ -37,7 +37,7 @@ namespace Zumbiblocks.Tests
             Play.Frames(1);
             GameObject[] mounds = Object.FindObjectsOfType(typeof(sc_terraanim)).Select(t => ((Component)t).gameObject).ToArray();
             Assert.Equal(15, mounds.Length);
-            Assert.All(mounds, m => Assert.Contains(zs, z => z.transform.position - Vector3.up * 1.75f == m.transform.position));
+            Assert.All(mounds, m => Assert.Contains(zs, z => Vector3.Distance(z.transform.position - Vector3.up * 1.75f, m.transform.position) < 0.7f));
             Assert.Equal(0.8f, mounds[0].animation["rise2"].speed);
             Play.Frames(220);
             Assert.NotNull(GameObject.Find("terra(Clone)"));

@@ -111,10 +111,17 @@ namespace Zumbiblocks.Tests
             pl.transform.position = new Vector3(0, 1.16f, 0);
             mc.generate_bulding(0, 0, new Vector3(0, 1, 4), Quaternion.identity);
             sc_life barricade = Play.Find<sc_life>("barricada(Clone)");
-            barricade.quantia = 5;
-            CombatTests.Zombie(3, 0, 8).GetComponent<sc_zumbi>().hearnoise(0);
-            Play.Frames(150);
+            barricade.quantia = 20;
+            GameObject z = CombatTests.Zombie(3, 0, 8);
+            z.GetComponent<sc_zumbi>().hearnoise(0);
+            for (int i = 0; i < 600 && barricade != null; i++)
+            {
+                Play.Frames(1);
+                Assert.True(barricade == null || z.transform.position.z > 4.4f);
+            }
             Assert.True(barricade == null);
+            Play.Frames(100);
+            Assert.True(z.transform.position.z < 2);
             Assert.NotNull(GameObject.Find("destrosso(Clone)"));
 
             mc.generate_bulding(2, 0, new Vector3(-40, 0.05f, -20), Quaternion.identity);
@@ -132,7 +139,8 @@ namespace Zumbiblocks.Tests
             Play.Frames(40);
             Assert.Equal(-1, pl.item[0]);
             Transform pistol = GameObject.Find("chao_Pistola(Clone)").transform;
-            Assert.Equal(new Vector3(0, 0.15f, 0.4f), pistol.position);
+            Assert.Equal(0.15f, pistol.position.y, 3);
+            Assert.InRange(pistol.position.z, 0.4f, 0.8f);
             pl.headang = -75;
             Play.Frames(2);
             Assert.Equal(0, pl.interacttype);

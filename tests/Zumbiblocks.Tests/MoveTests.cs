@@ -45,6 +45,12 @@ namespace Zumbiblocks.Tests
             Input.Hold(KeyCode.Z);
             Play.Frames(100);
             Assert.InRange(pl.bending, 24, 25);
+            Input.Release(KeyCode.Z);
+
+            pl.transform.position = new Vector3(18, 1.16f, 10);
+            Hold(KeyCode.D, 50);
+            Assert.Equal(20 - 0.25f - 0.35f, pl.transform.position.x, 2);
+            Assert.Equal(10, pl.transform.position.z, 2);
             Assert.Equal(0, Engine.errors);
         }
 
@@ -79,7 +85,7 @@ namespace Zumbiblocks.Tests
             Play.Frames(140);
             Input.Release(KeyCode.W);
             Play.Frames(100);
-            Assert.True(pl.transform.position.y > 4.5f, pl.transform.position.ToString());
+            Assert.True(pl.transform.position.y > 6, pl.transform.position.ToString());
             Assert.Equal(1, pl.legstate);
         }
     }

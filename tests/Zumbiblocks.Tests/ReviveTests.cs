@@ -26,7 +26,7 @@ namespace Zumbiblocks.Tests
             {
                 sc_deadplayer dp = HostDies(gc);
                 Assert.Equal(2, dp.lifes);
-                client.Say("look 0 -100", "press E");
+                client.Say("look 0 -45", "press E");
                 Assert.True(Play.Until(() => dp.reviving, 10));
                 Play.Frames(1);
                 Assert.True(Play.Shows("Being revived..."));

@@ -4,15 +4,20 @@ using Xunit;
 
 namespace Zumbiblocks.Tests
 {
-    // nothing in the game places the vehicles: each is built here on a body, over a ground collider where contact matters
+    // nothing in the game places the vehicles: each is built here on a body that stands on a floor, by its hull or its wheels
     public class VehicleTests
     {
-        static Rigidbody Body(string name, float y)
+        static Rigidbody Body(string name, float length)
         {
             Play.Start();
             Game.Box("chao", null, 0, -0.5f, 0, 200, 1, 200, 8);
-            Rigidbody rb = Game.Obj(name, null, 0, y, 0).AddComponent<Rigidbody>();
-            rb.useGravity = false;
+            Rigidbody rb = Game.Obj(name, null, 0, 0.5f, 0).AddComponent<Rigidbody>();
+            if (length > 0)
+            {
+                BoxCollider hull = rb.gameObject.AddComponent<BoxCollider>();
+                hull.center = new Vector3(0, -0.25f, 0);
+                hull.size = new Vector3(2, 0.5f, length);
+            }
             return rb;
         }
 
@@ -39,7 +44,7 @@ namespace Zumbiblocks.Tests
         [Fact]
         public void TheCarPushesAlongItsTouchingWheelsAndSteersItsSuspension()
         {
-            Rigidbody rb = Body("carro", 0.5f);
+            Rigidbody rb = Body("carro", 3);
             rb.mass = 2;
             sc_carro car = rb.gameObject.AddComponent<sc_carro>();
             car.leftright = new[] { Yaw(rb.transform, -30), Yaw(rb.transform, 30), Yaw(rb.transform, 0) };
@@ -63,13 +68,14 @@ namespace Zumbiblocks.Tests
             Vector3 v = Lifted(rb);
             Assert.False(car.wheel[2].GetComponent<sc_suspension>().touching);
             Play.Frames(25);
-            Assert.Equal(v, rb.velocity);
+            Assert.Equal(v.x, rb.velocity.x, 5);
+            Assert.Equal(v.z, rb.velocity.z, 5);
         }
 
         [Fact]
         public void TheWheeledVehiclePushesAtItsTouchingMotorWheelsAndTurnsThem()
         {
-            Rigidbody rb = Body("veiculo", 0.5f);
+            Rigidbody rb = Body("veiculo", 0);
             sc_vehicle car = rb.gameObject.AddComponent<sc_vehicle>();
             car.wheels = new[] { Obj("eixo_f", rb.transform, 0, 0, 1), Obj("eixo_t", rb.transform, 0, 0, -1) };
             foreach (Transform w in car.wheels)
@@ -94,19 +100,23 @@ namespace Zumbiblocks.Tests
             Vector3 v = Lifted(rb);
             Assert.False(car.wheels[0].GetComponent<sc_wheel>().thewheel.GetComponent<sc_roda>().touching);
             Play.Frames(25);
-            Assert.Equal(v, rb.velocity);
+            Assert.Equal(v.x, rb.velocity.x, 5);
+            Assert.Equal(v.z, rb.velocity.z, 5);
         }
 
         [Fact]
         public void TheHelicopterEngineLiftsAndTheSticksTurnIt()
         {
-            Rigidbody rb = Body("helicoptero", 10);
+            Rigidbody rb = Body("helicoptero", 4);
             rb.gameObject.AddComponent<sc_veicle_control>();
             sc_helicopter heli = rb.gameObject.AddComponent<sc_helicopter>();
+            heli.eng_force = 1000;
             Input.Hold(KeyCode.Space);
-            Play.Frames(60);
+            Play.Frames(20);
+            Assert.Equal(0, rb.velocity.y);
+            Play.Frames(40);
             Assert.Equal(1, heli.engine);
-            Assert.Equal(0.04f * (25.5f + 10), rb.velocity.y, 3);
+            Assert.True(rb.velocity.y > 1 && rb.transform.position.y > 0.6f);
             Input.Release(KeyCode.Space);
 
             Input.Hold(KeyCode.W);
@@ -122,7 +132,7 @@ namespace Zumbiblocks.Tests
         [Fact]
         public void ThePlaneThrustsWithJumpLiftsAtSpeedAndMovesEachFlapByItsAxis()
         {
-            Rigidbody rb = Body("aviao", 50);
+            Rigidbody rb = Body("aviao", 8);
             sc_plane plane = rb.gameObject.AddComponent<sc_plane>();
             plane.jetstr = 100;
             plane.startimpulse = new Vector3(0, 0, 50);
@@ -138,7 +148,9 @@ namespace Zumbiblocks.Tests
             Play.Frames(10);
             Assert.Equal(70, rb.velocity.z, 3);
             Assert.Equal(1, plane.needspeedcoef);
-            Assert.InRange(rb.velocity.y, 1, 2);
+            rb.transform.position += Vector3.up * 3;
+            Play.Frames(10);
+            Assert.Equal(0, rb.velocity.y, 3);
 
             Input.Hold(KeyCode.W);
             Play.Frames(1);

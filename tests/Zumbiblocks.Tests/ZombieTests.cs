@@ -45,11 +45,8 @@ namespace Zumbiblocks.Tests
             Assert.True(player.GetComponent<sc_life>().quantia < 100);
             Assert.Contains(player.bloodalpha, a => a > 0);
             player.GetComponent<sc_life>().quantia = 10000;
-            for (int i = 0; i < 8000 && player.bleeding <= 0; i++)
-            {
-                z.transform.position = player.transform.position + new Vector3(0, 0.12f, 1.2f);
-                Play.Frames(1);
-            }
+            for (int i = 0; i < 8000 && player.bleeding <= 0; i++) Play.Frames(1);
+            Assert.InRange(Vector3.Distance(z.transform.position, player.transform.position), 0.7f, 1.1f);
             Assert.Equal(20, player.bleedpart.particleSystem.emissionRate);
 
             z.networkView.RPC("pushme", RPCMode.All);
@@ -74,7 +71,7 @@ namespace Zumbiblocks.Tests
             Assert.Equal(7, sp.money);
             Assert.Equal(1, Play.Find<sc_matchdata>("matchdata(Clone)").zombieskilled);
             GameObject loot = System.Array.Find(GameObject.FindGameObjectsWithTag("grounditem"), g => g.GetComponent<sc_canbetaken>() != null && g.GetComponent<sc_canbetaken>().decay);
-            Assert.True(Vector3.Distance(loot.transform.position, rd.transform.position) < 0.01f);
+            Assert.True(Vector3.Distance(loot.transform.position, rd.transform.position) < 1);
             Assert.Equal(0, Engine.errors);
         }
 
