@@ -474,6 +474,8 @@ namespace UnityEngine
                 n = w.sqrMagnitude > 1e-12f ? w.normalized : Vector3.forward;
                 return a.r + b.r;
             }
+            Vector3 c = OnSegment(b.a, a.a, a.b);
+            if ((c - b.Core(c)).sqrMagnitude < 1e-12f) p = c;
             n = b.Normal(p, 0, Vector3.zero);
             Vector3 e = b.Local(p);
             return a.r + Math.Min(b.h.x - Math.Abs(e.x), Math.Min(b.h.y - Math.Abs(e.y), b.h.z - Math.Abs(e.z)));
