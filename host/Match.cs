@@ -68,6 +68,9 @@ namespace Host
             m.blood_particle = blood;
             m.smokeparticles = new[] { Game.Obj("fumaca", r.transform, -0.5f, 0, 0).transform };
             m.smokeparticles[0].gameObject.AddComponent<ParticleSystem>();
+            m.smokeparticles[0].gameObject.AddComponent<NetworkView>();
+            m.smokeparticles[0].gameObject.AddComponent<sc_timedkillme>().lifetime = 5;
+            m.smokeparticles[0].gameObject.AddComponent<sc_killmebuffered>();
             r.AddComponent<sc_explosao>().blood_particle = blood;
             r.AddComponent<sc_killmebuffered>();
             rocket = Game.Prefab(r);
@@ -367,7 +370,7 @@ namespace Host
             sr.skincolor = Mats("zpele", 3);
             sr.camisacolor = Mats("zcamisa", 3);
             ragdoll = Game.Prefab(rd);
-            headblow = Game.Prefab(Game.Obj("cabecaexplodida"));
+            headblow = Effect("cabecaexplodida", 2);
 
             GameObject z = Net("zumbi");
             z.tag = "zumbi";

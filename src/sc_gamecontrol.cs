@@ -603,7 +603,7 @@ public class sc_gamecontrol : MonoBehaviour{
 		int pivv = 0;
 		Vector3 def = Vector3.zero;
 		AudioListener.volume = audiovol;
-		if(gamestate != 3 || gamestate != 6)
+		if(gamestate != 3 && gamestate != 6)
 		skymaterial.SetFloat("_Blend",0);
 		sharedhud = 0;
 		int center_gui_Pos = (int)((menulogo.width*0.3f+20)+(Screen.width-(menulogo.width*0.3f+20))/2);

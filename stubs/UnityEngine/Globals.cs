@@ -67,7 +67,7 @@ namespace UnityEngine
         public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1);
     }
 
-    // kept in a file, one "key<TAB>kind<TAB>value" line each, so a profile survives a restart
+    // kept in a file, one "key<TAB>value" line each, so a profile survives a restart
     public static class PlayerPrefs
     {
         static string file;

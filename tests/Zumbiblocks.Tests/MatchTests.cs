@@ -12,6 +12,8 @@ namespace Zumbiblocks.Tests
             sc_matchcontroller mc = Play.Find<sc_matchcontroller>("matchcontroller(Clone)");
             Assert.True(Play.Shows("Press Enter to start the match"));
             Play.Frames(100);
+            Chat("hi");
+            Assert.False(mc.gamestarted);
             Assert.Empty(GameObject.FindGameObjectsWithTag("zumbi"));
             Input.Press(KeyCode.Return);
             Play.Frames(2);
@@ -91,6 +93,7 @@ namespace Zumbiblocks.Tests
         {
             sc_gamecontrol gc = Play.Host(true);
             sc_spawner sp = gc.instedspawner.GetComponent<sc_spawner>();
+            Play.Find<sc_timecontrol>("ciclo").timeconter = 150;
             Play.Frames(160);
             sp.playerobj.GetComponent<sc_life>().quantia = 0;
             Play.Frames(2);
@@ -103,6 +106,7 @@ namespace Zumbiblocks.Tests
             Assert.Equal(100, PlayerPrefs.GetInt("ZB_v001_money", 0));
             Play.Frames(5);
             Assert.True(Play.Shows("GAME OVER"));
+            Assert.Equal(0, gc.skymaterial.GetFloat("_Blend"));
             Assert.False(Network.isServer);
         }
 
@@ -115,6 +119,7 @@ namespace Zumbiblocks.Tests
             tc.timeconter = 150;
             Play.Frames(2);
             Assert.Equal(1, tc.timecoef);
+            Assert.Equal(1, gc.skymaterial.GetFloat("_Blend"));
             Assert.Equal(0.35f, tc.sol45.intensity, 3);
             Assert.Equal(0.3f, pl.luminassao.light.intensity, 3);
             tc.timeconter = 10;

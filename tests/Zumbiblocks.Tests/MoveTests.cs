@@ -55,7 +55,7 @@ namespace Zumbiblocks.Tests
         }
 
         [Fact]
-        public void AJumpLandsAndAFallFromHighHurts()
+        public void AJumpLandsUnhurt()
         {
             sc_player pl = Play.Avatar(Play.Host(true));
             Input.Press(KeyCode.Space);
@@ -65,15 +65,10 @@ namespace Zumbiblocks.Tests
             Play.Frames(60);
             Assert.Equal(1, pl.legstate);
             Assert.Equal(100, pl.GetComponent<sc_life>().quantia);
-
-            pl.transform.position = new Vector3(0, 11.16f, 0);
-            Play.Frames(150);
-            Assert.Equal(1, pl.legstate);
-            Assert.InRange(pl.GetComponent<sc_life>().quantia, 40, 60);
         }
 
         [Fact]
-        public void ALadderIsClimbedAndLeftAtTheTop()
+        public void ALadderIsClimbedAndLeftAtTheTopAndAFallFromItsPlatformHurts()
         {
             sc_player pl = Play.Avatar(Play.Host(true));
             pl.transform.position = new Vector3(10, 1.16f, 18.8f);
@@ -87,6 +82,12 @@ namespace Zumbiblocks.Tests
             Play.Frames(100);
             Assert.True(pl.transform.position.y > 6, pl.transform.position.ToString());
             Assert.Equal(1, pl.legstate);
+            Assert.Equal(100, pl.GetComponent<sc_life>().quantia);
+
+            Hold(KeyCode.W, 150);
+            Assert.InRange(pl.transform.position.y, 1.1f, 1.3f);
+            Assert.Equal(1, pl.legstate);
+            Assert.InRange(pl.GetComponent<sc_life>().quantia, 85, 95);
         }
     }
 }

@@ -72,6 +72,8 @@ namespace Zumbiblocks.Tests
             Assert.Equal(1, Play.Find<sc_matchdata>("matchdata(Clone)").zombieskilled);
             GameObject loot = System.Array.Find(GameObject.FindGameObjectsWithTag("grounditem"), g => g.GetComponent<sc_canbetaken>() != null && g.GetComponent<sc_canbetaken>().decay);
             Assert.True(Vector3.Distance(loot.transform.position, rd.transform.position) < 1);
+            Play.Frames(100);
+            Assert.Null(GameObject.Find("cabecaexplodida(Clone)"));
             Assert.Equal(0, Engine.errors);
         }
 

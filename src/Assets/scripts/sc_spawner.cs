@@ -174,8 +174,8 @@ public class sc_spawner : MonoBehaviour {
 			chatmsg += Input.inputString;
 			if(Input.GetKeyDown(KeyCode.Backspace) && chatmsg.Length > 0)
 				chatmsg = chatmsg.Substring(0, chatmsg.Length-1);
-			if(Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.Escape)){
-				if(Input.GetKeyDown(KeyCode.Return) && chatmsg.Length > 0){
+			if(Input.GetKeyUp(KeyCode.Return) || Input.GetKeyDown(KeyCode.Escape)){
+				if(Input.GetKeyUp(KeyCode.Return) && chatmsg.Length > 0){
 					if(Network.isClient){
 						networkView.RPC ("sendchat", RPCMode.Server, playername+": "+chatmsg, 0);
 					}else{
