@@ -331,13 +331,14 @@ namespace UnityEngine
         static void Dial(Peer p, string ip, int remotePort, byte[] hello)
         {
             TcpClient tcp = new TcpClient();
-            try { tcp.Connect(ip, remotePort); tcp.NoDelay = true; }
+            string address;
+            try { tcp.Connect(ip, remotePort); tcp.NoDelay = true; address = Address(tcp); }
             catch (Exception) { tcp.Close(); inbox.Enqueue(() => Lost(p)); return; }
             lock (p.sending)
             {
                 if (p.closed) { tcp.Close(); return; }
                 p.tcp = tcp;
-                p.address = Address(tcp);
+                p.address = address;
             }
             p.Send(hello);
             Read(p);

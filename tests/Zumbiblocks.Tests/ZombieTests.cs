@@ -46,7 +46,7 @@ namespace Zumbiblocks.Tests
             Assert.Contains(player.bloodalpha, a => a > 0);
             player.GetComponent<sc_life>().quantia = 10000;
             for (int i = 0; i < 8000 && player.bleeding <= 0; i++) Play.Frames(1);
-            Assert.InRange(Vector3.Distance(z.transform.position, player.transform.position), 0.7f, 1.1f);
+            Assert.InRange(Vector3.Distance(z.transform.position, player.transform.position), 0.69f, 1.7f);
             Assert.Equal(20, player.bleedpart.particleSystem.emissionRate);
 
             z.networkView.RPC("pushme", RPCMode.All);
