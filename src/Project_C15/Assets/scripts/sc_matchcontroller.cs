@@ -381,6 +381,14 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 		float spawnz = 0;
 		int ir = 0;
 		UnityEngine.Transform cur = null;
+		for (ir = 0; ir < this.spawners; ir++)
+		{
+			if (this.everybodyspawners[ir] == null)
+			{
+				this.removespawner(ir);
+				ir--;
+			}
+		}
 		this.matinfoconter = (this.matinfoconter + (50 * UnityEngine.Time.deltaTime));
 		if (!(this.matinfoconter <= 100))
 		{
@@ -405,14 +413,6 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playersingame
 			});
 			this.matinfosendconter = 0;
-		}
-		for (ir = 0; ir < this.spawners; ir++)
-		{
-			if (this.everybodyspawners[ir] == null)
-			{
-				this.removespawner(ir);
-				ir--;
-			}
 		}
 		if (this.gamestarted)
 		{
