@@ -66,11 +66,12 @@ namespace Host
             SC_MISSILE m = r.AddComponent<SC_MISSILE>();
             m.std_particle = particle;
             m.blood_particle = blood;
-            m.smokeparticles = new[] { Game.Obj("fumaca", r.transform, -0.5f, 0, 0).transform };
-            m.smokeparticles[0].gameObject.AddComponent<ParticleSystem>();
-            m.smokeparticles[0].gameObject.AddComponent<NetworkView>();
-            m.smokeparticles[0].gameObject.AddComponent<sc_timedkillme>().lifetime = 5;
-            m.smokeparticles[0].gameObject.AddComponent<sc_killmebuffered>();
+            GameObject smoke = Game.Obj("fumaca", r.transform, -0.5f, 0, 0);
+            smoke.AddComponent<ParticleSystem>();
+            smoke.AddComponent<NetworkView>();
+            smoke.AddComponent<sc_timedkillme>().lifetime = 5;
+            smoke.AddComponent<sc_killmebuffered>();
+            m.smokeparticles = new[] { smoke.transform };
             r.AddComponent<sc_explosao>().blood_particle = blood;
             r.AddComponent<sc_killmebuffered>();
             rocket = Game.Prefab(r);

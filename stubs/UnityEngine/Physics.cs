@@ -400,14 +400,20 @@ namespace UnityEngine
             if (p.box && q.box) return BoxBox(ref p, ref q);
             if (p.box) return Overlap(ref q, ref p);
             if ((p.a - p.b).sqrMagnitude < 1e-12f) return q.Gap(p.a) <= p.r + Touch;
+            return Math.Min(q.Gap(Nearest(p, q)), Math.Min(q.Gap(p.a), q.Gap(p.b))) <= p.r + Touch;
+        }
+
+        // the point of the round shape p's segment nearest to q's core, by golden-section search
+        static Vector3 Nearest(Shape p, Shape q)
+        {
             Vector3 lo = p.a, hi = p.b;
             const float g = 0.381966f;
             for (int i = 0; i < 40; i++)
             {
                 Vector3 m1 = lo + (hi - lo) * g, m2 = hi - (hi - lo) * g;
-                if (q.Gap(m1) < q.Gap(m2)) hi = m2; else lo = m1;
+                if ((m1 - q.Core(m1)).sqrMagnitude < (m2 - q.Core(m2)).sqrMagnitude) hi = m2; else lo = m1;
             }
-            return Math.Min(q.Gap((lo + hi) * 0.5f), Math.Min(q.Gap(p.a), q.Gap(p.b))) <= p.r + Touch;
+            return (lo + hi) * 0.5f;
         }
 
         static float Get(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
@@ -458,13 +464,7 @@ namespace UnityEngine
                 return least;
             }
             if (a.box) { float d = Depth(b, a, out n); n = -n; return d; }
-            Vector3 lo = a.a, hi = a.b;
-            for (int i = 0; i < 40; i++)
-            {
-                Vector3 m1 = lo + (hi - lo) * 0.381966f, m2 = hi - (hi - lo) * 0.381966f;
-                if ((m1 - b.Core(m1)).sqrMagnitude < (m2 - b.Core(m2)).sqrMagnitude) hi = m2; else lo = m1;
-            }
-            Vector3 p = (lo + hi) * 0.5f, v = p - b.Core(p);
+            Vector3 p = Nearest(a, b), v = p - b.Core(p);
             float m = v.magnitude;
             if (m > 1e-6f) { n = v / m; return a.r + b.r - m; }
             if (!b.box)
