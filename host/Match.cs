@@ -443,16 +443,16 @@ namespace Host
         {
             sc_gamecontrol gc = GameObject.Find("gamecontroler").GetComponent<sc_gamecontrol>();
             Game.Box("chao", null, 0, -0.5f, 0, 120, 1, 120, 8);
-            Game.Box("muro_n", null, 0, 2, 60, 120, 4, 1, 8);
-            Game.Box("muro_s", null, 0, 2, -60, 120, 4, 1, 8);
-            Game.Box("muro_l", null, 60, 2, 0, 1, 4, 120, 8);
-            Game.Box("muro_o", null, -60, 2, 0, 1, 4, 120, 8);
-            Game.Box("casa_parede1", null, 20, 2, 10, 0.5f, 4, 20, 8);
-            Game.Box("casa_parede2a", null, 24, 2, 20, 8, 4, 0.5f, 8);
-            Game.Box("casa_parede2b", null, 36, 2, 20, 8, 4, 0.5f, 8);
-            Game.Box("casa_parede3", null, 40, 2, 10, 0.5f, 4, 20, 8);
-            Game.Box("casa_parede4a", null, 24, 2, 0, 8, 4, 0.5f, 8);
-            Game.Box("casa_parede4b", null, 36, 2, 0, 8, 4, 0.5f, 8);
+            Game.Box("muro_n", null, 0, 1.5f, 60, 120, 5, 1, 8);
+            Game.Box("muro_s", null, 0, 1.5f, -60, 120, 5, 1, 8);
+            Game.Box("muro_l", null, 60, 1.5f, 0, 1, 5, 120, 8);
+            Game.Box("muro_o", null, -60, 1.5f, 0, 1, 5, 120, 8);
+            Game.Box("casa_parede1", null, 20, 1.5f, 10, 0.5f, 5, 20, 8);
+            Game.Box("casa_parede2a", null, 24, 1.5f, 20, 8, 5, 0.5f, 8);
+            Game.Box("casa_parede2b", null, 36, 1.5f, 20, 8, 5, 0.5f, 8);
+            Game.Box("casa_parede3", null, 40, 1.5f, 10, 0.5f, 5, 20, 8);
+            Game.Box("casa_parede4a", null, 24, 1.5f, 0, 8, 5, 0.5f, 8);
+            Game.Box("casa_parede4b", null, 36, 1.5f, 0, 8, 5, 0.5f, 8);
 
             AI_area fora = Area("area_fora", 0, -0.1f, 0, 120, 120);
             AI_area casa = Area("area_casa", 30, -0.05f, 10, 19.5f, 19.5f);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: colliders, rigidbodies (gravity, solids that stop them), raycasts and trigger/collision messages.
+// Stand-in for the Unity engine: colliders, rigidbodies (gravity, solids that stop them, with friction), raycasts and trigger/collision messages.
 using System;
 using System.Collections.Generic;
 
@@ -262,7 +262,7 @@ namespace UnityEngine
     {
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
-        const float Touch = 1e-4f;
+        const float Touch = 1e-4f, Friction = 0.6f;
         static List<Collider> colliders;
         static HashSet<Collider> present = new HashSet<Collider>();
         static List<(Collider, Collider, bool)> touching = new List<(Collider, Collider, bool)>();
@@ -483,7 +483,7 @@ namespace UnityEngine
 
         static float Spread(Shape s, Vector3 l) { return s.h.x * Math.Abs(Vector3.Dot(s.x, l)) + s.h.y * Math.Abs(Vector3.Dot(s.y, l)) + s.h.z * Math.Abs(Vector3.Dot(s.z, l)); }
 
-        // a moving body is put back out of the solid it entered and loses the part of its velocity that goes into it; two moving bodies share the way back by their masses
+        // a moving body is put back out of the solid it entered and loses the part of its velocity that goes into it, and up to 0.6 times that of its velocity along the surface; two moving bodies share the way back by their masses
         static void Part(Item a, Item b)
         {
             Vector3 n;
@@ -500,7 +500,10 @@ namespace UnityEngine
         {
             rb.transform.position += n * d;
             float into = Vector3.Dot(rb.velocity, n);
-            if (into < 0) rb.velocity -= n * into;
+            if (!(into < 0)) return;
+            Vector3 along = rb.velocity - n * into;
+            float s = along.magnitude;
+            rb.velocity = s > -Friction * into ? along * (1 + Friction * into / s) : Vector3.zero;
         }
 
         internal static void Simulate(float dt)

@@ -227,27 +227,24 @@ namespace Zumbiblocks.Tests
         {
             sc_player pl = Avatar(0, 8, 9);
             pl.ammo[2] = 2;
-            pl.transform.position = new Vector3(24, 1.16f, 16);
+            pl.transform.position = new Vector3(0, 1.16f, -20);
             Select(2);
             Input.Hold(KeyCode.Mouse0);
-            Play.Frames(30);
+            Play.Frames(20);
             Assert.Equal(15, pl.armstate);
             Assert.True(pl.throw_charge > pl.throw_charge_min);
             Assert.Contains(GUI.last, d => d.kind == "Box" && d.rect.width == pl.throw_charge * 90);
             Input.Release(KeyCode.Mouse0);
-            Play.Frames(60);
+            Play.Frames(100);
             GameObject g = GameObject.Find("granada(Clone)");
             Assert.Equal(1, pl.ammo[2]);
             Assert.Equal("Granada(Clone)", pl.handitem.name);
-            Assert.InRange(g.transform.position.y, 0, 0.2f);
-            Assert.InRange(g.transform.position.z, 19, 19.8f);
+            Assert.Equal(Vector3.zero, g.rigidbody.velocity);
+            Assert.InRange(g.transform.position.y, 0.09f, 0.11f);
+            Assert.InRange(g.transform.position.z, -17, -15);
 
-            GameObject z = Zombie(0, g.transform.position.x, g.transform.position.z - 1);
-            for (int i = 0; i < 250 && g; i++)
-            {
-                z.transform.position = new Vector3(g.transform.position.x, 1.28f, g.transform.position.z - 1);
-                Play.Frames(1);
-            }
+            GameObject z = Zombie(0, g.transform.position.x, g.transform.position.z + 1);
+            for (int i = 0; i < 350 && g; i++) Play.Frames(1);
             Assert.True(z == null);
             Assert.True(pl.GetComponent<sc_life>().quantia < 100);
             Assert.True(pl.stuntef > 5);

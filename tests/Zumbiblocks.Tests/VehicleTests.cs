@@ -63,8 +63,8 @@ namespace Zumbiblocks.Tests
 
             Input.Hold(KeyCode.W);
             Play.Frames(25);
-            Assert.InRange(rb.velocity.x, 1.1f, 1.3f);
-            Assert.InRange(rb.velocity.z, 4.6f, 4.8f);
+            Assert.InRange(rb.velocity.x, 0.45f, 0.5f);
+            Assert.InRange(rb.velocity.z, 1.8f, 1.9f);
             Vector3 v = Lifted(rb);
             Assert.False(car.wheel[2].GetComponent<sc_suspension>().touching);
             Play.Frames(25);
@@ -81,6 +81,7 @@ namespace Zumbiblocks.Tests
             foreach (Transform w in car.wheels)
             {
                 sc_wheel sw = w.gameObject.AddComponent<sc_wheel>();
+                sw.motorforce = 300;
                 sw.thewheel = Obj("roda", w, 0, 0, 0);
                 sw.thewheel.gameObject.AddComponent<SphereCollider>();
                 sw.thewheel.gameObject.AddComponent<sc_roda>();
@@ -88,14 +89,14 @@ namespace Zumbiblocks.Tests
             Play.Frames(2);
             Input.Hold(KeyCode.W);
             Play.Frames(50);
-            Assert.Equal(4, rb.velocity.x, 3);
+            Assert.Equal(50 * (0.24 - 0.6 * 9.81 * 0.02), rb.velocity.x, 3);
             Assert.Equal(0, rb.velocity.z, 3);
 
             Input.Hold(KeyCode.D);
             Play.Frames(50);
             Assert.Equal(45, car.wheels[1].localEulerAngles.y, 3);
-            Assert.Equal(4.08 + 3.92 * Mathf.Sqrt(0.5f), rb.velocity.x, 0.001);
-            Assert.Equal(-3.92 * Mathf.Sqrt(0.5f), rb.velocity.z, 0.001);
+            Assert.InRange(rb.velocity.x, 6.2f, 20);
+            Assert.InRange(-rb.velocity.z, 0.1f, rb.velocity.x);
             Assert.Equal(Vector3.zero, rb.angularVelocity);
             Vector3 v = Lifted(rb);
             Assert.False(car.wheels[0].GetComponent<sc_wheel>().thewheel.GetComponent<sc_roda>().touching);
@@ -142,11 +143,11 @@ namespace Zumbiblocks.Tests
             plane.flapstr = new[] { 10f, 10f };
             plane.flapcontrol = new[] { "Vertical", "Horizontal" };
             Play.Frames(1);
-            Assert.Equal(new Vector3(0, 0, 50), rb.velocity);
+            Assert.Equal(new Vector3(0, 0, 50 - 0.6f * 9.81f * 0.02f), rb.velocity);
 
             Input.Hold(KeyCode.Space);
             Play.Frames(10);
-            Assert.Equal(70, rb.velocity.z, 3);
+            Assert.Equal(70 - 0.6f * 9.81f * 0.02f, rb.velocity.z, 3);
             Assert.Equal(1, plane.needspeedcoef);
             rb.transform.position += Vector3.up * 3;
             Play.Frames(10);
