@@ -203,9 +203,9 @@ public class sc_gamecontrol : MonoBehaviour{
 		}
 		int typechecker=0;
 		int checkerpos=0;
-		for(i = 0 ; i < shoparray.Length-1; i++)
+		for(i = 0 ; i <= shoparray.Length; i++)
 		{
-			if(itemlist[itemtosell[shoparray[i]]].tipo>typechecker)
+			if(i == shoparray.Length || itemlist[itemtosell[shoparray[i]]].tipo>typechecker)
 			{
 				for(int k=checkerpos;k < i-1;)
 				{
@@ -222,6 +222,7 @@ public class sc_gamecontrol : MonoBehaviour{
 						k++;
 					}
 				}
+				if(i < shoparray.Length)
 				typechecker=itemlist[itemtosell[shoparray[i]]].tipo;
 				checkerpos=i;
 			}
@@ -536,6 +537,7 @@ public class sc_gamecontrol : MonoBehaviour{
 		cam.parent = null;
 		cam.localPosition = Vector3.zero;
 		cam.localEulerAngles = Vector3.zero;
+		if(gamestate != 5 || trynow==(ipstotry-1))
 		Application.LoadLevel(2);
 		if(gamestate == 3)
 		{

@@ -30,7 +30,7 @@ public class sc_landmine : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (!activated)
+		if (base.enabled && !activated)
 		{
 			((sc_explosao)GetComponent(typeof(sc_explosao))).blow_up("Player", exp_range, ((sc_haveowner)GetComponent(typeof(sc_haveowner))).id, (int)dano, push);
 			((sc_explosao)GetComponent(typeof(sc_explosao))).blow_up("zumbi", exp_range, ((sc_haveowner)GetComponent(typeof(sc_haveowner))).id, (int)dano, push);

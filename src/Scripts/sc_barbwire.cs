@@ -8,6 +8,8 @@ public class sc_barbwire : MonoBehaviour
 	public Transform soundef;
 	void OnTriggerStay(Collider other)
 	{
+		if(!enabled)
+			return;
 		if(other.GetComponent<sc_zumbi>() != null)
 		{
 			if(other.GetComponent<sc_zumbi>().state != 4)
@@ -28,6 +30,8 @@ public class sc_barbwire : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other)
 	{
+		if(!enabled)
+			return;
 		if(other.GetComponent<sc_player>() != null)
 		{
 			if(!(dmgtime > 0))

@@ -14,6 +14,8 @@ public class sc_beartrap : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other)
 	{
+		if(!enabled)
+			return;
 		if(other.GetComponent<sc_player>() != null)
 		{
 			if(!activated)

@@ -4,6 +4,7 @@ public class sc_bufferonkill : MonoBehaviour
 {
 	void OnDestroy()
 	{
-		networkView.RPC("killmebuffered",RPCMode.AllBuffered);
+		if(networkView.isMine)
+			networkView.RPC("killmebuffered",RPCMode.AllBuffered);
 	}
 }

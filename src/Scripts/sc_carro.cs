@@ -37,7 +37,7 @@ public class sc_carro : MonoBehaviour
 			for(;i < wheel.Length ;i ++)
 			{
 				if(wheel[i].GetComponent<sc_suspension>().touching && wheel[i].GetComponent<sc_suspension>().trassao)
-				rigidbody.AddForce(wheel[i].forward*wheel[i].GetComponent<sc_suspension>().wheelforce*Input.GetAxis("Vertical"));
+				rigidbody.AddForce(wheel[i].forward*wheel[i].GetComponent<sc_suspension>().wheelforce*Input.GetAxis("Vertical")*Time.deltaTime,ForceMode.Impulse);
 			}
 
 			i = 0;

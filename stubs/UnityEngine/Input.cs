@@ -29,7 +29,14 @@ namespace UnityEngine
         // not Unity's: what the host does in place of a keyboard, a mouse and the input settings
         public static void Define(string axis, KeyCode positive, KeyCode negative) { axes[axis] = new[] { positive, negative }; }
         public static void Press(KeyCode key) { Hold(key); releasing.Add(key); }
-        public static void Hold(KeyCode key) { if (held.Add(key)) down.Add(key); }
+        // as Unity's inputString, a key going down types backspace as '\b' and enter as '\n'
+        public static void Hold(KeyCode key)
+        {
+            if (!held.Add(key)) return;
+            down.Add(key);
+            if (key == KeyCode.Backspace) inputString += "\b";
+            if (key == KeyCode.Return) inputString += "\n";
+        }
         public static void Release(KeyCode key) { if (held.Remove(key)) up.Add(key); }
         public static void Move(string axis, float value) { float v; moved.TryGetValue(axis, out v); moved[axis] = v + value; }
         public static void SetMouse(float x, float y) { mousePosition = new Vector3(x, y, 0); }

@@ -56,7 +56,12 @@ namespace Zumbiblocks.Tests
             Assert.True(pl.controled);
             Assert.Equal("player", Play.Find<sc_matchdata>("matchdata(Clone)").playernames[0]);
 
-            Chat("hello");
+            Input.Press(KeyCode.T);
+            Play.Frames(1);
+            Input.Type("hellp");
+            Input.Press(KeyCode.Backspace);
+            Play.Frames(1);
+            Chat("o");
             Assert.Contains("player: hello", Play.Find<sc_matchdata>("matchdata(Clone)").themessage);
             Assert.True(pl.controled);
             Chat("/say Run");

@@ -169,10 +169,13 @@ namespace Zumbiblocks.Tests
                 Play.Click("Server list");
                 Assert.Equal(13, gc.gamestate);
                 Assert.True(Play.Until(() => Program.Find("Zumbis") != null, 5));
+                foreach (HostData h in MasterServer.PollHostList()) h.ip = new[] { "127.0.0.2", h.ip[0] };
                 Play.Click("Zumbis");
                 Assert.Equal(14, gc.gamestate);
                 Play.Click("Connect");
                 Assert.True(Play.Until(() => gc.gamestate == 6, 10));
+                Assert.Equal(1, gc.trynow);
+                Assert.Equal(1, Application.loadedLevel);
             }
         }
     }

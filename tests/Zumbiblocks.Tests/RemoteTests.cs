@@ -46,6 +46,32 @@ namespace Zumbiblocks.Tests
             }
         }
 
+        // effects this peer put in the world itself
+        static bool OwnEffects()
+        {
+            return System.Array.Exists(Object.FindObjectsOfType(typeof(sc_timedkillme)), t => ((sc_timedkillme)t).networkView.isMine);
+        }
+
+        [Fact]
+        public void TrapsTheHostBuiltActOnThisClientsPlayerFromTheHostOnly()
+        {
+            using (Peer host = new Peer("click Play", "click Quick game"))
+            {
+                sc_player me = Play.Avatar(Join(host));
+                sc_life life = me.GetComponent<sc_life>();
+                me.networkView.RPC("call_for_fort", RPCMode.Server, 3, 1, new Vector3(0, 0.05f, 30), Quaternion.identity);
+                me.networkView.RPC("call_for_fort", RPCMode.Server, 1, 1, new Vector3(10, 0.05f, 30), Quaternion.identity);
+                Assert.True(Play.Until(() => GameObject.Find("arame(Clone)") != null && GameObject.Find("mina(Clone)") != null, 5));
+                me.transform.position = new Vector3(0, 1.16f, 30);
+                Assert.True(Play.Until(() => life.quantia < 100, 5));
+                Assert.Equal(90, life.quantia);
+                Assert.False(OwnEffects());
+                me.transform.position = new Vector3(10, 1.16f, 30);
+                Assert.True(Play.Until(() => GameObject.Find("particula(Clone)") != null, 5));
+                Assert.False(OwnEffects());
+            }
+        }
+
         [Fact]
         public void TheHostsZombiesChaseBiteAndDieHereAndItsFallingSupplyFollows()
         {

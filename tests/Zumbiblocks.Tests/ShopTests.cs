@@ -20,7 +20,7 @@ namespace Zumbiblocks.Tests
         static void ShopSlot(int i) { Play.ClickAt(i < 5 ? 396 : 521, Screen.height - 184 + 35 * (i % 5)); }
 
         [Fact]
-        public void TheListIsSortedByTypeThenPriceButTheLastTypeGroupKeepsItsOrder()
+        public void TheListIsSortedByTypeThenPrice()
         {
             sc_gamecontrol gc = Shop();
             Assert.Equal(21, gc.gamestate);
@@ -28,9 +28,9 @@ namespace Zumbiblocks.Tests
             for (int i = 1; i < list.Length; i++)
             {
                 Assert.True(list[i - 1].tipo <= list[i].tipo);
-                if (list[i - 1].tipo == list[i].tipo && list[i].tipo < 5) Assert.True(list[i - 1].price <= list[i].price);
+                if (list[i - 1].tipo == list[i].tipo) Assert.True(list[i - 1].price <= list[i].price);
             }
-            Assert.Equal(new[] { 120, 200, 150, 100 }, list.Where(it => it.tipo == 5).Select(it => it.price));
+            Assert.Equal(new[] { 100, 120, 150, 200 }, list.Where(it => it.tipo == 5).Select(it => it.price));
             Assert.Equal(new[] { "Pistola", "Espingarda", "Fuzil", "Bazuca", "Tabua", "Faca" },
                 GUI.last.Where(d => d.kind == "Label" && d.rect.x == 350).Select(d => d.text).Take(6));
 

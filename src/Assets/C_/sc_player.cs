@@ -1665,7 +1665,7 @@ if(armstate == 0)
 					handitem.GetComponent<sc_gunscript>().RFS = false;
 					quant[itemselected] -= 1;
 					if(handitem.GetComponent<sc_gunscript>().hidemagonoutammo == true)
-						if(quant[itemtoselect] <= 0)
+						if(quant[itemselected] <= 0)
 							if(handitem.GetComponent<sc_gunscript>().magmesh != null)
 							handitem.GetComponent<sc_gunscript>().magmesh.renderer.enabled = false;
 					
@@ -1949,7 +1949,7 @@ if(armstate == 8)
 	if(reloadact1 == false)
 	if(animationcont > handitem.GetComponent<sc_meelegun>().endtime[atk]*handitem.GetComponent<sc_meelegun>().hittime[atk])
 		{
-		lay = 1 << 10 | 1 << 21;
+		lay = 1 << 8 | 1 << 10 | 1 << 21;
 		detected = Physics.Raycast(cam.position,cam.forward,out hitback,handitem.GetComponent<sc_meelegun>().range,lay);
 		if(detected == true)
 			{

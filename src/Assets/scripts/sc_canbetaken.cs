@@ -25,9 +25,9 @@ public class sc_canbetaken : MonoBehaviour {
 			}
 			if(orderium >= 0){
 				traveler[orderium].networkView.RPC("receiveitem", RPCMode.All, itemid, quant, ammo);
+				networkView.RPC("destroymeitem",RPCMode.OthersBuffered);
+				Destroy (this.gameObject);
 			}
-			networkView.RPC("destroymeitem",RPCMode.OthersBuffered);
-			Destroy (this.gameObject);
 		}
 	}
 	

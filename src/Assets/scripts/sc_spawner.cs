@@ -171,7 +171,7 @@ public class sc_spawner : MonoBehaviour {
 				playerobj.GetComponent<sc_player>().controled = false;
 		}
 		else if(state == 2){
-			chatmsg += Input.inputString;
+			chatmsg += Input.inputString.Replace("\b", "").Replace("\n", "").Replace("\r", "");
 			if(Input.GetKeyDown(KeyCode.Backspace) && chatmsg.Length > 0)
 				chatmsg = chatmsg.Substring(0, chatmsg.Length-1);
 			if(Input.GetKeyUp(KeyCode.Return) || Input.GetKeyDown(KeyCode.Escape)){

@@ -76,6 +76,7 @@ public class sc_zumbi : MonoBehaviour
 		if(!(networkView.isMine))
 		{
 			enabled = false;
+			return;
 		}
 		animadorcomp = (Animation)animador.GetComponent(typeof(Animation));
 		animadorcomp.animation["idle"].speed = 0.2f;
@@ -101,6 +102,7 @@ public class sc_zumbi : MonoBehaviour
                 RigidbodyConstraints.FreezeRotationY | 
                 RigidbodyConstraints.FreezeRotationZ;
 		animador.animation.Play("born");
+		cur_anim = "born";
 		networkView.RPC("playanim", RPCMode.Others, "born", animadorcomp.animation["born"].speed);
 		skinnum = UnityEngine.Random.Range(0, skincolor.Length );
 		camisanum = UnityEngine.Random.Range(0, camisacolor.Length);
