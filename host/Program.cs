@@ -41,7 +41,10 @@ namespace Host
                 {
                     string line;
                     while (!quit && waitframes == 0 && steps.Count == 0 && lines.TryDequeue(out line))
-                        if (Command(line.Trim())) break;
+                    {
+                        try { if (Command(line.Trim())) break; }
+                        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine("bad arguments: " + line); }
+                    }
                     if (steps.Count > 0) steps.Dequeue()();
                 }
                 Engine.Frame(step);
@@ -82,7 +85,7 @@ namespace Host
                 case "press": Input.Press(Input.Key(rest)); return true;
                 case "hold": Input.Hold(Input.Key(rest)); return false;
                 case "release": Input.Release(Input.Key(rest)); return false;
-                case "look": Input.Move("Mouse X", F(w[1])); Input.Move("Mouse Y", F(w[2])); return true;
+                case "look": float dx = F(w[1]), dy = F(w[2]); Input.Move("Mouse X", dx); Input.Move("Mouse Y", dy); return true;
                 case "wheel": Input.Move("MouseWheel", F(w[1])); return true;
                 case "wait": waitframes = (int)(F(w[1]) / step); return true;
                 default: Console.WriteLine("unknown command " + w[0]); return false;

@@ -57,5 +57,16 @@ namespace Zumbiblocks.Tests
             Play.Click("Sair");
             Assert.True(Engine.quit);
         }
+
+        [Fact]
+        public void TheStartReportsACommandWithTooFewOrWrongNumbersAndGoesOn()
+        {
+            using (Peer p = new Peer("clickat 5", "look 1 x", "click Play", "show"))
+            {
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => p.Output.Contains("Quick game"), 20000));
+                Assert.Contains("bad arguments: clickat 5", p.Output);
+                Assert.Contains("bad arguments: look 1 x", p.Output);
+            }
+        }
     }
 }
