@@ -695,15 +695,13 @@ public class sc_gamecontrol : MonoBehaviour{
 			for(ccount = 0; ccount < 5; ccount++)
 			{
 				GUI.color = Color.white;
-				float quad1;
 				Color quad2;
 				def = Input.mousePosition;
 				def.y = Screen.height - Input.mousePosition.y;
 				if(new Rect(center_gui_Pos-110,(Screen.height/2)-120+35*ccount,96,33).Contains(def))
 				{
-					quad1 = 0.2f;
 					quad2 = GUI.color;
-					quad2.a=quad1;
+					quad2.a=0.2f;
 					GUI.color=quad2;
 					if(Input.GetKeyDown(KeyCode.Mouse0))
 					onmouse = ccount;
@@ -720,25 +718,22 @@ public class sc_gamecontrol : MonoBehaviour{
 					}
 					
 					GUI.color = Color.white;
-					quad1 = 0.2f;
 					quad2 = GUI.color;
-					quad2.a=quad1;
+					quad2.a=0.2f;
 					GUI.color=quad2;
 				}
 				else
 				{
-					quad1 = 0.05f;
 					quad2 = GUI.color;
-					quad2.a=quad1;
+					quad2.a=0.05f;
 					GUI.color=quad2;
 				}
 				GUI.DrawTexture(new Rect(center_gui_Pos-110,(Screen.height/2)-120+35*ccount,96,33),SL_line);
 					if((invent[ccount]>=0) && (onmouse != ccount))
 					{
 						GUI.color = Color.white;
-						quad1 = 1;
 						quad2 = GUI.color;
-						quad2.a=quad1;
+						quad2.a=1;
 						GUI.color=quad2;
 						GUI.DrawTexture(new Rect(center_gui_Pos-110,(Screen.height/2)-120+35*ccount,itemlist[invent[ccount]].sprite.width,itemlist[invent[ccount]].sprite.height),itemlist[invent[ccount]].sprite);
 					}
@@ -751,9 +746,8 @@ public class sc_gamecontrol : MonoBehaviour{
 				def2.y = Screen.height - Input.mousePosition.y;
 				if(new Rect(center_gui_Pos+5,(Screen.height/2)-120+35*(ccount-5),96,33).Contains(def2))
 				{
-					float quad2_1 = 0.2f;
 					Color quad2_2 = GUI.color;
-					quad2_2.a=quad2_1;
+					quad2_2.a=0.2f;
 					GUI.color=quad2_2;
 					if(Input.GetKeyDown(KeyCode.Mouse0))
 					{
@@ -771,25 +765,22 @@ public class sc_gamecontrol : MonoBehaviour{
 						GUI.Label(new Rect(center_gui_Pos-200,(Screen.height/2)+65,400,32), itemlist[invent[ccount]].nome);
 					}
 					GUI.color = Color.white;
-					float quad2_3 = 0.2f;
 					Color quad2_4 = GUI.color;
-					quad2_4.a=quad2_3;
+					quad2_4.a=0.2f;
 					GUI.color=quad2_4;
 				}
 				else
 				{
-					float quad2_5 = 0.05f;
 					Color quad2_6 = GUI.color;
-					quad2_6.a=quad2_5;
+					quad2_6.a=0.05f;
 					GUI.color=quad2_6;
 				}
 				GUI.DrawTexture(new Rect(center_gui_Pos+5,(Screen.height/2)-120+35*(ccount-5),96,33),SL_line);
 					if((invent[ccount]>=0) && (onmouse != ccount))
 					{
 						GUI.color = Color.white;
-						float quad2_7 = 1;
 						Color quad2_8 = GUI.color;
-						quad2_8.a=quad2_7;
+						quad2_8.a=1;
 						GUI.color=quad2_8;
 						GUI.DrawTexture(new Rect(center_gui_Pos+5,(Screen.height/2)-120+35*(ccount-5),itemlist[invent[ccount]].sprite.width,itemlist[invent[ccount]].sprite.height),itemlist[invent[ccount]].sprite);
 					}
@@ -935,15 +926,13 @@ public class sc_gamecontrol : MonoBehaviour{
 			GUI.Box(new Rect(Screen.width-25,5,20,Screen.height-249),"");
 			GUI.Box(new Rect(Screen.width-25,5,20,30),"");
 			GUI.color = Color.white;
-			float quad3 = 0.02f;
 			Color quad4 = GUI.color;
-			quad4.a=quad3;
+			quad4.a=0.02f;
 			GUI.color=quad4;
 			GUI.DrawTexture(new Rect(center_gui_Pos-260,Screen.height-240,250,230),SL_line);
 			GUI.skin = guiskinerr;
-			int quad5 = 1;
 			Color quad6 = GUI.color;
-			quad6.a=quad5;
+			quad6.a=1;
 			GUI.color=quad6;
 			GUI.Label(new Rect(center_gui_Pos-255,Screen.height-240,250,30),language[languageset].frase[60]);
 			i =0;
@@ -973,9 +962,8 @@ public class sc_gamecontrol : MonoBehaviour{
 			i = 0;
 			while((i+shopadicional < shoparray.Length)&&(79+40*i < Screen.height-240))
 			{
-				float quad7 = 0.2f;
 				Color quad8 = GUI.color;
-				quad8.a=quad7;
+				quad8.a=0.2f;
 				GUI.color=quad8;
 				GUI.DrawTexture(new Rect(350,33+40*i, 2, 37),SL_line);
 				GUI.DrawTexture(new Rect(550,33+40*i, 2, 37),SL_line);
@@ -994,21 +982,18 @@ public class sc_gamecontrol : MonoBehaviour{
 				if((i+shopadicional==shoparrayselected)&&(shoptype==0))
 				{
 					GUI.color=Color.yellow;
-					float quad9 = 0.2f;
 					Color quad10 = GUI.color;
-					quad10.a=quad9;
+					quad10.a=0.2f;
 					GUI.color=quad10;
 					GUI.DrawTexture(new Rect(228,34+40*i,Screen.width-265,35),SL_line);
 					GUI.color = Color.white;
 				}
-				float quad11 = 0.3f;
 				Color quad12 = GUI.color;
-				quad12.a=quad11;
+				quad12.a=0.3f;
 				GUI.color=quad12;
 				GUI.DrawTexture(new Rect(230,70+40*i, Screen.width-300, 2),SL_line);
-				int quad13 = 1;
 				Color quad14 = GUI.color;
-				quad14.a=quad13;
+				quad14.a=1;
 				GUI.color=quad14;
 				GUI.DrawTexture(new Rect(240,34+40*i, itemlist[itemtosell[shoparray[i+shopadicional]]].sprite.width, itemlist[itemtosell[shoparray[i+shopadicional]]].sprite.height),itemlist[itemtosell[shoparray[i+shopadicional]]].sprite);
 				GUI.Label(new Rect(350,35+40*i, 200,30), itemlist[itemtosell[shoparray[i+shopadicional]]].nome);
@@ -1023,9 +1008,8 @@ public class sc_gamecontrol : MonoBehaviour{
 				def.y = Screen.height - Input.mousePosition.y;
 				if(new Rect(center_gui_Pos-250,Screen.height-200+35*i,96,33).Contains(def))
 				{
-					float quad15 = 0.2f;
 					Color quad16 = GUI.color;
-					quad16.a=quad15;
+					quad16.a=0.2f;
 					GUI.color=quad16;
 					if(Input.GetKeyDown(KeyCode.Mouse0))
 					{
@@ -1037,26 +1021,23 @@ public class sc_gamecontrol : MonoBehaviour{
 				}
 				else
 				{
-					float quad17 = 0.05f;
 					Color quad18 = GUI.color;
-					quad18.a=quad17;
+					quad18.a=0.05f;
 					GUI.color=quad18;
 				}
 				if((shoptype==1)&&(shoparrayselected==i))
 				{
 					GUI.color = Color.yellow;
-					float quad19 = 0.2f;
 					Color quad20 = GUI.color;
-					quad20.a=quad19;
+					quad20.a=0.2f;
 					GUI.color=quad20;
 				}
 				GUI.DrawTexture(new Rect(center_gui_Pos-250,Screen.height-200+35*i,96,33),SL_line);
 					if(invent[i]>=0)
 					{
 						GUI.color = Color.white;
-						int quad21 = 1;
 						Color quad22 = GUI.color;
-						quad22.a=quad21;
+						quad22.a=1;
 						GUI.color=quad22;
 						GUI.DrawTexture(new Rect(center_gui_Pos-250,Screen.height-200+35*i,itemlist[invent[i]].sprite.width,itemlist[invent[i]].sprite.height),itemlist[invent[i]].sprite);
 					}
@@ -1068,9 +1049,8 @@ public class sc_gamecontrol : MonoBehaviour{
 				def.y = Screen.height - Input.mousePosition.y;
 				if(new Rect(center_gui_Pos-125,Screen.height-200+35*(i-5),96,33).Contains(def))
 				{
-					float quad23 = 0.2f;
 					Color quad24 = GUI.color;
-					quad24.a=quad23;
+					quad24.a=0.2f;
 					GUI.color=quad24;
 					if(Input.GetKeyDown(KeyCode.Mouse0))
 					{
@@ -1082,26 +1062,23 @@ public class sc_gamecontrol : MonoBehaviour{
 				}
 				else
 				{
-					float quad25 = 0.05f;
 					Color quad26 = GUI.color;
-					quad26.a=quad25;
+					quad26.a=0.05f;
 					GUI.color=quad26;
 				}
 				if((shoptype==1)&&(shoparrayselected==i))
 				{
 					GUI.color = Color.yellow;
-					float quad27 = 0.2f;
 					Color quad28 = GUI.color;
-					quad28.a=quad27;
+					quad28.a=0.2f;
 					GUI.color=quad28;
 				}
 				GUI.DrawTexture(new Rect(center_gui_Pos-125,Screen.height-200+35*(i-5),96,33),SL_line);
 					if(invent[i]>=0)
 					{
 						GUI.color = Color.white;
-						int quad29 = 1;
 						Color quad30 = GUI.color;
-						quad30.a=quad29;
+						quad30.a=1;
 						GUI.color=quad30;
 						GUI.DrawTexture(new Rect(center_gui_Pos-125,Screen.height-200+35*(i-5),itemlist[invent[i]].sprite.width,itemlist[invent[i]].sprite.height),itemlist[invent[i]].sprite);
 					}
@@ -1297,9 +1274,8 @@ public class sc_gamecontrol : MonoBehaviour{
 			GUI.Box(new Rect(Screen.width-25,5,20,30),"");
 			GUI.skin = newgui_square2;
 			GUI.color = Color.white;
-			float quad31 = 0.2f;
 			Color quad32 = GUI.color;
-			quad32.a=quad31;
+			quad32.a=0.2f;
 			GUI.color=quad32;
 			GUI.DrawTexture(new Rect(270,10,1,20),SL_line);
 			GUI.DrawTexture(new Rect(Screen.width-110,10,1,20),SL_line);
@@ -1334,24 +1310,21 @@ public class sc_gamecontrol : MonoBehaviour{
 						if(server_select == pivv)
 						{
 							GUI.color = Color.yellow;
-							float quad33 = 0.2f;
 							Color quad34 = GUI.color;
-							quad34.a=quad33;
+							quad34.a=0.2f;
 							GUI.color=quad34;
 							GUI.DrawTexture(new Rect(228,37+20*i, Screen.width-255,17),SL_line);
 						}
 						GUI.color = Color.white;
-						float quad35 = 0.2f;
 						Color quad36 = GUI.color;
-						quad36.a=quad35;
+						quad36.a=0.2f;
 						GUI.color=quad36;
 						GUI.DrawTexture(new Rect(228,55+20*i, Screen.width-255,1),SL_line);
 						GUI.DrawTexture(new Rect(270,35+20*i, 1,20),SL_line);
 						GUI.DrawTexture(new Rect(Screen.width-110,35+20*i,1,20),SL_line);
 						GUI.DrawTexture(new Rect(Screen.width-48,35+20*i,1,20),SL_line);
-						int quad37 = 1;
 						Color quad38 = GUI.color;
-						quad38.a=quad37;
+						quad38.a=1;
 						GUI.color=quad38;
 						if(hostData[pivv].passwordProtected)
 						GUI.DrawTexture(new Rect(Screen.width-43,37+20*i,13,16),lockicon);
@@ -1980,9 +1953,8 @@ public class sc_gamecontrol : MonoBehaviour{
 					}
 					for(numero = 0; !(numero*10 >= (itemlist[shopselected].prefab.GetComponent<sc_gunscript>().dano*itemlist[shopselected].prefab.GetComponent<sc_gunscript>().bullets)) && (numero*6 < 150); numero++)
 					{
-						float quad39 = 0.5f;
 						Color quad40 = GUI.color;
-						quad40.a=quad39;
+						quad40.a=0.5f;
 						GUI.color=quad40;
 						if(itemlist[shopselected].prefab.GetComponent<sc_gunscript>().dano*itemlist[shopselected].prefab.GetComponent<sc_gunscript>().bullets - numero*10 > 10)
 						GUI.DrawTexture(new Rect(50+numero*6,280,5,10),SL_line);
@@ -1996,9 +1968,8 @@ public class sc_gamecontrol : MonoBehaviour{
 					GUI.color = Color.green;
 					for(numero = 0;!(numero*5 >= itemlist[shopselected].prefab.GetComponent<sc_gunscript>().rate) && (numero*6 < 150); numero++)
 					{
-						float quad41 = 0.5f;
 						Color quad42 = GUI.color;
-						quad42.a=quad41;
+						quad42.a=0.5f;
 						GUI.color=quad42;
 						if(itemlist[shopselected].prefab.GetComponent<sc_gunscript>().rate - numero*5 > 5)
 						GUI.DrawTexture(new Rect(50+numero*6,300,5,10),SL_line);
@@ -2013,9 +1984,8 @@ public class sc_gamecontrol : MonoBehaviour{
 					{
 						for(numero = 0;!(numero*10 >= (3-itemlist[shopselected].prefab.GetComponent<sc_gunscript>().spread)*50) && (numero*6 < 150); numero++)
 						{
-							float quad43 = 0.5f;
 							Color quad44 = GUI.color;
-							quad44.a=quad43;
+							quad44.a=0.5f;
 							GUI.color=quad44;
 							if((3-itemlist[shopselected].prefab.GetComponent<sc_gunscript>().spread)*50 - numero*10 > 10)
 							GUI.DrawTexture(new Rect(50+numero*6,320,5,10),SL_line);
@@ -2030,9 +2000,8 @@ public class sc_gamecontrol : MonoBehaviour{
 					{
 						for(numero = 0;!(numero*3 >= itemlist[shopselected].prefab.GetComponent<sc_gunscript>().rangeofexp) && (numero*6 < 150); numero++)
 						{
-							float quad45 = 0.5f;
 							Color quad46 = GUI.color;
-							quad46.a=quad45;
+							quad46.a=0.5f;
 							GUI.color=quad46;
 							if(itemlist[shopselected].prefab.GetComponent<sc_gunscript>().rangeofexp - numero*3 > 3)
 							GUI.DrawTexture(new Rect(50+numero*6,320,5,10),SL_line);
@@ -2046,9 +2015,8 @@ public class sc_gamecontrol : MonoBehaviour{
 					//magazine
 					for(numero = 0;numero*10 < itemlist[shopselected].prefab.GetComponent<sc_gunscript>().maxammo && (numero*6 < 150); numero++)
 					{
-						float quad47 = 0.5f;
 						Color quad48 = GUI.color;
-						quad48.a=quad47;
+						quad48.a=0.5f;
 						GUI.color=quad48;
 						if(itemlist[shopselected].prefab.GetComponent<sc_gunscript>().maxammo - numero*10 > 0.5f)
 						GUI.DrawTexture(new Rect(50+numero*6,340,5,10),SL_line);
@@ -2071,9 +2039,8 @@ public class sc_gamecontrol : MonoBehaviour{
 					GUI.color = Color.green;
 					for(numero = 0;numero*10 < itemlist[shopselected].prefab.GetComponent<sc_meelegun>().dmg && (numero*6 < 150); numero++)
 					{
-						float quad49 = 0.5f;
 						Color quad50 = GUI.color;
-						quad50.a=quad49;
+						quad50.a=0.5f;
 						GUI.color=quad50;
 						if(itemlist[shopselected].prefab.GetComponent<sc_meelegun>().dmg - numero*10 > 10)
 						GUI.DrawTexture(new Rect(50+numero*6,280,5,10),SL_line);
@@ -2085,9 +2052,8 @@ public class sc_gamecontrol : MonoBehaviour{
 					}
 					for(numero = 0;numero*10 < 100-itemlist[shopselected].prefab.GetComponent<sc_meelegun>().endtime[0] && (numero*6 < 150); numero++)
 					{
-						float quad51 = 0.5f;
 						Color quad52 = GUI.color;
-						quad52.a=quad51;
+						quad52.a=0.5f;
 						GUI.color=quad52;
 						if(100-itemlist[shopselected].prefab.GetComponent<sc_meelegun>().endtime[0] - numero*10 > 10)
 						GUI.DrawTexture(new Rect(50+numero*6,300,5,10),SL_line);
@@ -2100,9 +2066,8 @@ public class sc_gamecontrol : MonoBehaviour{
 					float cnt;
 					for(numero = 0, cnt = 0; !(cnt*0.2f >= itemlist[shopselected].prefab.GetComponent<sc_meelegun>().range) && (numero*6 < 150); numero++, cnt = numero)
 					{
-						float quad53 = 0.5f;
 						Color quad54 = GUI.color;
-						quad54.a=quad53;
+						quad54.a=0.5f;
 						GUI.color=quad54;
 						if(itemlist[shopselected].prefab.GetComponent<sc_meelegun>().range - cnt*0.2f > 0.2f)
 						GUI.DrawTexture(new Rect(50+numero*6,320,5,10),SL_line);
@@ -2124,9 +2089,8 @@ public class sc_gamecontrol : MonoBehaviour{
 					float cnt_cent;
 					for(numero = 0, cnt_cent = 0;!(cnt_cent*35 >= granada.dano) && (numero*6 < 150); numero++, cnt_cent = numero)
 					{
-						float quad55 = 0.5f;
 						Color quad56 = GUI.color;
-						quad56.a=quad55;
+						quad56.a=0.5f;
 						GUI.color=quad56;
 						if(granada.dano - cnt_cent*35 > 35)
 						GUI.DrawTexture(new Rect(50+numero*6,280,5,10),SL_line);
@@ -2138,9 +2102,8 @@ public class sc_gamecontrol : MonoBehaviour{
 					}
 					for(numero = 0, cnt_cent = 0;!(cnt_cent*4 >= granada.exp_range) && (numero*6 < 150); numero++, cnt_cent = numero)
 					{
-						float quad57 = 0.5f;
 						Color quad58 = GUI.color;
-						quad58.a=quad57;
+						quad58.a=0.5f;
 						GUI.color=quad58;
 						if(granada.exp_range - cnt_cent*4 > 4)
 						GUI.DrawTexture(new Rect(50+numero*6,300,5,10),SL_line);
@@ -2169,26 +2132,23 @@ public class sc_gamecontrol : MonoBehaviour{
 						languageset = i;
 					}
 				}
-			float quad59 = 0.5f;
 			Color quad60 = GUI.color;
-			quad60.a=quad59;
+			quad60.a=0.5f;
 			GUI.color=quad60;
 			def = Input.mousePosition;
 			def.y = Screen.height - Input.mousePosition.y;
 			if(new Rect(160,Screen.height-fscreenbuton.height-8,fscreenbuton.width,fscreenbuton.height).Contains(def))
 			{
-				int quad61 = 1;
 				Color quad62 = GUI.color;
-				quad62.a=quad61;
+				quad62.a=1;
 				GUI.color=quad62;
 				GUI.skin = guiSlist;
 				GUI.Label(new Rect(130,Screen.height-fscreenbuton.height-35,100,25),"Fullscreen");
 				GUI.skin = guiskin;
 			}
 			GUI.DrawTexture(new Rect(160,Screen.height-fscreenbuton.height-8,fscreenbuton.width,fscreenbuton.height),fscreenbuton);
-			int quad63 = 1;
 			Color quad64 = GUI.color;
-			quad64.a=quad63;
+			quad64.a=1;
 			GUI.color=quad64;
 			if(GUI.Button(new Rect(160,Screen.height-fscreenbuton.height-8,fscreenbuton.width,fscreenbuton.height),""))
 				{
@@ -2251,26 +2211,23 @@ public class sc_gamecontrol : MonoBehaviour{
 						languageset = i;
 					}
 				}
-			float quad65 = 0.5f;
 			Color quad66 = GUI.color;
-			quad66.a=quad65;
+			quad66.a=0.5f;
 			GUI.color=quad66;
 			def = Input.mousePosition;
 			def.y = Screen.height - Input.mousePosition.y;
 			if(new Rect(160,Screen.height-fscreenbuton.height-8,fscreenbuton.width,fscreenbuton.height).Contains(def))
 			{
-				int quad67 = 1;
 				Color quad68 = GUI.color;
-				quad68.a=quad67;
+				quad68.a=1;
 				GUI.color=quad68;
 				GUI.skin = guiSlist;
 				GUI.Label(new Rect(130,Screen.height-fscreenbuton.height-35,100,25),"Fullscreen");
 				GUI.skin = guiskin;
 			}
 			GUI.DrawTexture(new Rect(160,Screen.height-fscreenbuton.height-8,fscreenbuton.width,fscreenbuton.height),fscreenbuton);
-			int quad69 = 1;
 			Color quad70 = GUI.color;
-			quad70.a=quad69;
+			quad70.a=1;
 			GUI.color=quad70;
 			if(GUI.Button(new Rect(160,Screen.height-fscreenbuton.height-8,fscreenbuton.width,fscreenbuton.height),""))
 				{
