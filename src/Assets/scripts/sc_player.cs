@@ -174,7 +174,7 @@ public partial class sc_player : MonoBehaviour {
     public virtual void OnGUI()
     {
         var num = 0;
-        var num2 = 0;
+        var sprint = 0;
         num = 0;
         float num3 = 0;
         if (item[itemselected] >= 0 && ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].tipo == 0 && showscope)
@@ -187,16 +187,14 @@ public partial class sc_player : MonoBehaviour {
             num3 = Mathf.Cos(red_a*(float) Math.PI)*0.2f;
             if (num3 < 0)
             {
-                float a = -num3;
                 Color cod3 = GUI.color;
-                cod3.a = a;
+                cod3.a = -num3;
                 GUI.color = cod3;
             }
             else
             {
-                float a = num3;
                 Color cod3 = GUI.color;
-                cod3.a = a;
+                cod3.a = num3;
                 GUI.color = cod3;
             }
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), whitecube, ScaleMode.StretchToFill, true, 0f);
@@ -205,9 +203,8 @@ public partial class sc_player : MonoBehaviour {
         num = 0;
         while (num < bloods)
         {
-            float a = bloodalpha[num];
             Color cod3 = GUI.color;
-            cod3.a = a;
+            cod3.a = bloodalpha[num];
             GUI.color = cod3;
             GUI.DrawTexture(
                 new Rect(bloodpos[num].x - (bloodspill[bloodtype[num]].width*4),
@@ -233,17 +230,15 @@ public partial class sc_player : MonoBehaviour {
         if (armstate == 15)
         {
             GUI.skin = guiskin_WB;
-            float a = 0.4f;
             Color cod3 = GUI.color;
-            cod3.a = a;
+            cod3.a = 0.4f;
             GUI.color = cod3;
             GUI.Box(
                 new Rect((Screen.width/2) - ((throw_charge*90f)/2f), Screen.height - 45, throw_charge*90f, 9f),
                 string.Empty);
         }
-        int a2 = 1;
         Color cod31 = GUI.color;
-        cod31.a = a2;
+        cod31.a = 1;
         GUI.color = cod31;
         if (real_crouching)
         {
@@ -272,32 +267,28 @@ public partial class sc_player : MonoBehaviour {
         GUI.Box(new Rect(85, Screen.height - 79, 10 + (75*num3), 10), string.Empty);
         GUI.Box(new Rect(85, Screen.height - 56, 10 + (75*((fake_exposi + exposiback)/2)), 10), string.Empty);
         num = (int) currentlife;
-        num2 = (int) sprintbar;
+        sprint = (int) sprintbar;
         GUI.skin = guiskinammoL;
-        float a3 = 0.6f;
         Color cod32 = GUI.color;
-        cod32.a = a3;
+        cod32.a = 0.6f;
         GUI.color = cod32;
         GUI.Box(new Rect(5, Screen.height - 30, 210, 20), string.Empty);
-        int a4 = 1;
         Color cod33 = GUI.color;
-        cod33.a = a4;
+        cod33.a = 1;
         GUI.color = cod33;
         GUI.skin = guiskin;
         GUI.Label(new Rect(15 + (num*2), Screen.height - 35, 400f, 25f), string.Empty + num + "%");
         GUI.Box(new Rect(5, Screen.height - 30, 10 + (num*2), 20), string.Empty);
         GUI.skin = guiskin2;
-        if (num2 < mintosrpint)
+        if (sprint < mintosrpint)
         {
-            float a = 0.2f;
             Color cod3 = GUI.color;
-            cod3.a = a;
+            cod3.a = 0.2f;
             GUI.color = cod3;
         }
-        GUI.Box(new Rect(5, Screen.height - 40, 10 + (num2*2), 10), string.Empty);
-        int a5 = 1;
+        GUI.Box(new Rect(5, Screen.height - 40, 10 + (sprint*2), 10), string.Empty);
         Color cod34 = GUI.color;
-        cod34.a = a5;
+        cod34.a = 1;
         GUI.color = cod34;
         if (item[itemselected] >= 0)
         {
@@ -342,24 +333,23 @@ public partial class sc_player : MonoBehaviour {
             }
         }
         LayerMask layers;
-        var flag = false;
+        var aimhit = false;
         RaycastHit hitInfo;
-        var vector = new Vector2();
-        vector = new Vector2(Screen.width/2, Screen.height/2);
+        var aimpoint = new Vector2(Screen.width/2, Screen.height/2);
         if (item[itemselected] >= 0 && armstate == 0 &&
             ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[itemselected]].tipo == 0 &&
             handitem != null)
         {
             layers = 2099456;
-            flag = Physics.Raycast(
+            aimhit = Physics.Raycast(
                 ((sc_gunscript)handitem.GetComponent(typeof (sc_gunscript))).output.position,
                 ((sc_gunscript)handitem.GetComponent(typeof (sc_gunscript))).output.right, out hitInfo, 80f,
                 layers);
-            if (flag)
+            if (aimhit)
             {
-                vector.x = cam.camera.WorldToScreenPoint(hitInfo.point).x;
-                vector.y = cam.camera.WorldToScreenPoint(hitInfo.point).y;
-                vector.y = Screen.height - vector.y;
+                aimpoint.x = cam.camera.WorldToScreenPoint(hitInfo.point).x;
+                aimpoint.y = cam.camera.WorldToScreenPoint(hitInfo.point).y;
+                aimpoint.y = Screen.height - aimpoint.y;
             }
         }
         if (((sc_spawner)myspawner.GetComponent(typeof (sc_spawner))).state == 1)
@@ -377,51 +367,45 @@ public partial class sc_player : MonoBehaviour {
                             if (((sc_gunscript)handitem.GetComponent(typeof (sc_gunscript))).crosshair)
                             {
                                 GUI.color = Color.white;
-                                float a = 0.4f;
                                 Color cod3 = GUI.color;
-                                cod3.a = a;
+                                cod3.a = 0.4f;
                                 GUI.color = cod3;
                                 GUI.DrawTexture(
                                     new Rect((Screen.width/2) - 8, (Screen.height/2) - 8, 16, 16),
                                     pointcrosshair, ScaleMode.StretchToFill, true);
-                                var num7 = 1;
                                 Color cod36 = GUI.color;
-                                cod36.a = num7;
+                                cod36.a = 1;
                                 GUI.color = cod36;
                                 GUI.DrawTexture(
-                                    new Rect(vector.x - 16, vector.y - 16, 32, 32),
+                                    new Rect(aimpoint.x - 16, aimpoint.y - 16, 32, 32),
                                     crosshair, ScaleMode.StretchToFill, true);
                                 GUI.color = Color.red;
-                                float num8 = hitM_conter;
                                 Color cod37 = GUI.color;
-                                cod37.a = num8;
+                                cod37.a = hitM_conter;
                                 GUI.color = cod37;
-                                GUI.DrawTexture(new Rect(vector.x - 16, vector.y - 16, 32, 32), hitmarker,
+                                GUI.DrawTexture(new Rect(aimpoint.x - 16, aimpoint.y - 16, 32, 32), hitmarker,
                                                 ScaleMode.StretchToFill, true);
                             }
                         }
                         else
                         {
                             GUI.color = Color.white;
-                            var num9 = 0.4f;
                             Color cod38 = GUI.color;
-                            cod38.a = num9;
+                            cod38.a = 0.4f;
                             GUI.color = cod38;
                             GUI.DrawTexture(
                                 new Rect((Screen.width/2) - 8, (Screen.height/2) - 8, 16, 16),
                                 pointcrosshair, ScaleMode.StretchToFill, true);
-                            var num10 = 1;
                             Color cod39 = GUI.color;
-                            cod39.a = num10;
+                            cod39.a = 1;
                             GUI.color = cod39;
-                            GUI.DrawTexture(new Rect(vector.x - 16, vector.y - 16, 32, 32),
+                            GUI.DrawTexture(new Rect(aimpoint.x - 16, aimpoint.y - 16, 32, 32),
                                             crosshair, ScaleMode.StretchToFill, true);
                             GUI.color = Color.red;
-                            var num11 = hitM_conter;
                             Color cod310 = GUI.color;
-                            cod310.a = num11;
+                            cod310.a = hitM_conter;
                             GUI.color = cod310;
-                            GUI.DrawTexture(new Rect(vector.x - 16, vector.y - 16, 32, 32), hitmarker,
+                            GUI.DrawTexture(new Rect(aimpoint.x - 16, aimpoint.y - 16, 32, 32), hitmarker,
                                             ScaleMode.StretchToFill, true);
                         }
                     }
@@ -451,9 +435,8 @@ public partial class sc_player : MonoBehaviour {
             }
             GUI.skin = guiskin2;
             GUI.color = message_col;
-            var a6 = message_a;
             Color cod311 = GUI.color;
-            cod311.a = a6;
+            cod311.a = message_a;
             GUI.color = cod311;
             GUI.Label(new Rect((Screen.width/2) - 300, (Screen.height/2) - 25, 600f, 50f),
                       the_message);
@@ -497,36 +480,32 @@ public partial class sc_player : MonoBehaviour {
         {
             if (num == itemtoselect)
             {
-                float a = 0.3f;
                 Color cod3 = GUI.color;
-                cod3.a = a;
+                cod3.a = 0.3f;
                 GUI.color = cod3;
             }
             else
             {
-                float a = 0.1f;
                 Color cod3 = GUI.color;
-                cod3.a = a;
+                cod3.a = 0.1f;
                 GUI.color = cod3;
             }
             GUI.DrawTexture(
                 new Rect(Screen.width - 100, (Screen.height/2) - 175 + (35*num), 96, 33),
                 ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).backsprite,
                 ScaleMode.StretchToFill, true);
-            if (item[num] >= 0 && ((UnityEngine.Object)((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[num]].sprite != null))
+            if (item[num] >= 0 && (((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[item[num]].sprite != null))
             {
                 if (num == itemselected)
                 {
-                    int a = 1;
                     Color cod3 = GUI.color;
-                    cod3.a = a;
+                    cod3.a = 1;
                     GUI.color = cod3;
                 }
                 else
                 {
-                    float a = 0.6f;
                     Color cod3 = GUI.color;
-                    cod3.a = a;
+                    cod3.a = 0.6f;
                     GUI.color = cod3;
                 }
                 GUI.DrawTexture(
@@ -561,23 +540,23 @@ public partial class sc_player : MonoBehaviour {
     [RPC]
     public virtual void spillblood()
     {
-        int num = 0;
+        int slot = 0;
         if (bloods < bloodalpha.Length)
         {
-            num = bloods;
-            bloodalpha[num] = 0.4f;
-            bloodpos[num].x = UnityEngine.Random.Range(0, Screen.width);
-            bloodpos[num].y = UnityEngine.Random.Range(0, Screen.height);
-            bloodtype[num] = UnityEngine.Random.Range(0, bloodspill.Length);
+            slot = bloods;
+            bloodalpha[slot] = 0.4f;
+            bloodpos[slot].x = UnityEngine.Random.Range(0, Screen.width);
+            bloodpos[slot].y = UnityEngine.Random.Range(0, Screen.height);
+            bloodtype[slot] = UnityEngine.Random.Range(0, bloodspill.Length);
             bloods++;
         }
         else
         {
-            num = 0;
-            bloodalpha[num] = 0.4f;
-            bloodpos[num].x = UnityEngine.Random.Range(0, Screen.width);
-            bloodpos[num].y = UnityEngine.Random.Range(0, Screen.height);
-            bloodtype[num] = UnityEngine.Random.Range(0, bloodspill.Length);
+            slot = 0;
+            bloodalpha[slot] = 0.4f;
+            bloodpos[slot].x = UnityEngine.Random.Range(0, Screen.width);
+            bloodpos[slot].y = UnityEngine.Random.Range(0, Screen.height);
+            bloodtype[slot] = UnityEngine.Random.Range(0, bloodspill.Length);
         }
     }
 
@@ -694,18 +673,18 @@ public partial class sc_player : MonoBehaviour {
             }
             else
             {
-                var num = -1;
+                var slot = -1;
                 for (var i = 0; i < item.Length; i++)
                 {
                     if (item[i] == RPCid)
                     {
-                        num = i;
+                        slot = i;
                         i = item.Length;
                     }
                 }
-                if (num >= 0)
+                if (slot >= 0)
                 {
-                    ammo[num] = ammo[num] + RPCammo;
+                    ammo[slot] = ammo[slot] + RPCammo;
                 }
             }
         }
@@ -716,25 +695,25 @@ public partial class sc_player : MonoBehaviour {
     {
         if (networkView.isMine)
         {
-            var num = -1;
+            var slot = -1;
             for (var i = 0; i < item.Length; i++)
             {
                 if (item[i] == -1)
                 {
-                    num = i;
+                    slot = i;
                     i = item.Length;
                 }
             }
-            if (num >= 0)
+            if (slot >= 0)
             {
-                item[num] = RPCid;
-                quant[num] = RPCquant;
-                ammo[num] = RPCammo;
+                item[slot] = RPCid;
+                quant[slot] = RPCquant;
+                ammo[slot] = RPCammo;
                 message_col = Color.white;
                 the_message = ((sc_gamecontrol)gamecontrol.GetComponent(typeof (sc_gamecontrol))).itemlist[
                     RPCid].nome;
                 message_a = 1;
-                if (num == itemselected)
+                if (slot == itemselected)
                 {
                     generatehanditem();
                 }
