@@ -88,11 +88,9 @@ public class sc_zumbi : MonoBehaviour
 		animadorcomp.animation["born"].speed = 0.35f;
 		animadorcomp.animation["stepback"].speed = 0.5f;
 		int eyangle = UnityEngine.Random.Range(0, 360);
-		Vector3 temp323_13 = transform.eulerAngles;
-		float temp326_30 = eyangle;
-		temp323_13.y = temp326_30;
-		Vector3 temp328_7 = temp323_13;
-		transform.eulerAngles = temp328_7;
+		Vector3 angles = transform.eulerAngles;
+		angles.y = eyangle;
+		transform.eulerAngles = angles;
 		animationcont = 0;
 		state = -1;
 		rigidbody.constraints = RigidbodyConstraints.FreezePositionX | 
@@ -144,10 +142,10 @@ public class sc_zumbi : MonoBehaviour
 			i = 0;
 			while( i < (brains.Length) )
 			{
-				if(((sc_player)((GameObject)brains[i]).GetComponent(typeof(sc_player))).myid==pid)
+				if(((sc_player)brains[i].GetComponent(typeof(sc_player))).myid==pid)
 				{
-					alvo = ((GameObject)brains[i]).transform;
-					lastalvoarea = ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea;
+					alvo = brains[i].transform;
+					lastalvoarea = ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea;
 					break;
 				}
 				i++;
@@ -169,13 +167,13 @@ public class sc_zumbi : MonoBehaviour
 		i = 0;
 		while( i < (peles.Length) )
 		{
-			((Transform)peles[i]).renderer.material = skincolor[skin];
+			peles[i].renderer.material = skincolor[skin];
 			i++;
 		}
 		i = 0;
 		while( i < (camisas.Length) )
 		{
-			((Transform)camisas[i]).renderer.material = camisacolor[camisa];
+			camisas[i].renderer.material = camisacolor[camisa];
 			i++;
 		}
 	}
@@ -184,12 +182,9 @@ public class sc_zumbi : MonoBehaviour
 	{
 		int i = 0;
 		RaycastHit hit = new RaycastHit();
-		LayerMask temp178_15 = ((LayerMask)(new LayerMask()));
-		int temp179_15 = 1 << 8;
-		temp178_15.value = temp179_15;
-		LayerMask temp180_12 = temp178_15;
-		temp180_12.value = temp180_12.value | 2 << 8;
-		LayerMask maskshoot =  temp180_12;
+		LayerMask maskshoot = new LayerMask();
+		maskshoot.value = 1 << 8;
+		maskshoot.value = maskshoot.value | 2 << 8;
 		int numdmgtaken = 0;
 		float distt = 0;
 		Ray sdir=new Ray();
@@ -216,15 +211,14 @@ public class sc_zumbi : MonoBehaviour
 								distt = backsight * ((sc_player)brains[targetnum].GetComponent(typeof(sc_player))).exposiback;
 							}
 							distt = distt + 0.005f;
-							LayerMask temp1761_32 = ((LayerMask)maskshoot);
-							if(Physics.Raycast(eyepos.position, brains[targetnum].transform.position - transform.position, out hit, distt, temp1761_32))
+							if(Physics.Raycast(eyepos.position, brains[targetnum].transform.position - transform.position, out hit, distt, maskshoot))
 							{
 								if(hit.collider.gameObject==brains[targetnum])
 								{
 									if(!(Vector3.Distance(alvo.position, transform.position)<=Vector3.Distance(brains[targetnum].transform.position, transform.position)*1.5f))
 									{
 										alvo = brains[targetnum].transform;
-										lastalvoarea = ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea;
+										lastalvoarea = ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea;
 									}
 								}
 								if(hit.collider.gameObject.transform.parent!=null)
@@ -232,7 +226,7 @@ public class sc_zumbi : MonoBehaviour
 									if(hit.collider.gameObject.transform.parent.gameObject==brains[targetnum])
 									{
 										alvo = brains[targetnum].transform;
-										lastalvoarea = ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea;
+										lastalvoarea = ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea;
 									}
 								}
 							}
@@ -249,16 +243,12 @@ public class sc_zumbi : MonoBehaviour
 				}
 			}
 			movimento = Vector3.zero;
-			LayerMask temp241_10 = ((LayerMask)(new LayerMask()));
-			int temp242_10 = 1 << 8;
-			temp241_10.value = temp242_10;
-			LayerMask temp243_5 = temp241_10;
-			isgrounded = Physics.Raycast(transform.position, - Vector3.up, out hit, 1.4f, temp243_5);
-			LayerMask temp248_10 = ((LayerMask)(new LayerMask()));
-			int temp249_10 = 1 << 25;
-			temp248_10.value = temp249_10;
-			LayerMask temp250_7 = temp248_10;
-			if(Physics.Raycast(transform.position, - Vector3.up, out hit, 1.4f, temp250_7))
+			LayerMask groundmask = new LayerMask();
+			groundmask.value = 1 << 8;
+			isgrounded = Physics.Raycast(transform.position, - Vector3.up, out hit, 1.4f, groundmask);
+			LayerMask areamask = new LayerMask();
+			areamask.value = 1 << 25;
+			if(Physics.Raycast(transform.position, - Vector3.up, out hit, 1.4f, areamask))
 			{
 				aaa_pf_component.atual = hit.collider.gameObject;
 				timetogiveup = 0;
@@ -276,14 +266,14 @@ public class sc_zumbi : MonoBehaviour
 			{
 				if(alvo!=null)
 				{
-					if(aaa_pf_component.atual!=null && ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea!=null)
+					if(aaa_pf_component.atual!=null && ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea!=null)
 					{
-						if(((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea!=lastalvoarea)
+						if(((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea!=lastalvoarea)
 						{
-							if(aaa_pf_component.atual!=((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea)
+							if(aaa_pf_component.atual!=((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea)
 							{
 								//SEARCH NEW PATH
-								aaa_pf_component.destino = ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea;
+								aaa_pf_component.destino = ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea;
 								aaa_pf_component.menordist = 1.0f/0.0f;
 								aaa_pf_component.achou = false;
 								aaa_pf_component.search(aaa_pf_component.atual, 0, aaa_pf_component.menorcaminho.Length);
@@ -305,7 +295,7 @@ public class sc_zumbi : MonoBehaviour
 							}
 							if(alvo!=null)
 							{
-								lastalvoarea = ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea;
+								lastalvoarea = ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea;
 							}
 						}
 					}
@@ -331,20 +321,19 @@ public class sc_zumbi : MonoBehaviour
 							distt = backsight * ((sc_player)brains[targetnum].GetComponent(typeof(sc_player))).exposiback;
 						}
 						distt = distt + 0.005f;
-						LayerMask temp1156_32 = ((LayerMask)maskshoot);
-						if(Physics.Raycast(eyepos.position, brains[targetnum].transform.position - transform.position, out hit, distt, temp1156_32))
+						if(Physics.Raycast(eyepos.position, brains[targetnum].transform.position - transform.position, out hit, distt, maskshoot))
 						{
 							if(hit.collider.gameObject==brains[targetnum])
 							{
 								alvo = brains[targetnum].transform;
-								lastalvoarea = ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea;
+								lastalvoarea = ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea;
 							}
 							if(hit.collider.gameObject.transform.parent!=null)
 							{
 								if(hit.collider.gameObject.transform.parent.gameObject==brains[targetnum])
 								{
 									alvo = brains[targetnum].transform;
-									lastalvoarea = ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea;
+									lastalvoarea = ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea;
 								}
 							}
 						}
@@ -362,11 +351,11 @@ public class sc_zumbi : MonoBehaviour
 			{
 				if(alvo!=null)
 				{
-					if(aaa_pf_component.atual!=null && ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea!=null)
+					if(aaa_pf_component.atual!=null && ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea!=null)
 					{
-						if(aaa_pf_component.atual!=((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea)
+						if(aaa_pf_component.atual!=((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea)
 						{
-							aaa_pf_component.destino = ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea;
+							aaa_pf_component.destino = ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea;
 							aaa_pf_component.menordist = 1.0f/0.0f;
 							aaa_pf_component.achou = false;
 							aaa_pf_component.search(aaa_pf_component.atual, 0, aaa_pf_component.menorcaminho.Length);
@@ -392,13 +381,13 @@ public class sc_zumbi : MonoBehaviour
 			}
 			if(alvo!=null)
 			{
-				if(aaa_pf_component.atual!=null && ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea!=null)
+				if(aaa_pf_component.atual!=null && ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea!=null)
 				{
-					if(((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea!=lastalvoarea)
+					if(((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea!=lastalvoarea)
 					{
-						if(aaa_pf_component.atual!=((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea)
+						if(aaa_pf_component.atual!=((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea)
 						{
-							aaa_pf_component.destino = ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea;
+							aaa_pf_component.destino = ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea;
 							aaa_pf_component.menordist = 1.0f/0.0f;
 							aaa_pf_component.achou = false;
 							aaa_pf_component.search(aaa_pf_component.atual, 0, aaa_pf_component.menorcaminho.Length);
@@ -413,7 +402,7 @@ public class sc_zumbi : MonoBehaviour
 						{
 							path_state = 2;
 						}
-						lastalvoarea = ((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea;
+						lastalvoarea = ((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea;
 					}
 				}
 				else
@@ -423,9 +412,9 @@ public class sc_zumbi : MonoBehaviour
 			}
 			if(alvo!=null)
 			{
-				if(((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).realarea==null)
+				if(((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).realarea==null)
 				{
-					if(aaa_pf_component.atual==((sc_findmyarea)((Transform)alvo).GetComponent(typeof(sc_findmyarea))).myarea)
+					if(aaa_pf_component.atual==((sc_findmyarea)alvo.GetComponent(typeof(sc_findmyarea))).myarea)
 					{
 						timetogiveup2 = timetogiveup2 + 1 * Time.deltaTime;
 						if(timetogiveup2>4)
@@ -663,13 +652,9 @@ public class sc_zumbi : MonoBehaviour
 			if(state==2)
 			{
 				movimento.z = walkspeed;
-				LayerMask temp76_28 = ((LayerMask)(new LayerMask()));
-				int temp77_28 = 1<<8;
-				temp76_28.value = temp77_28;
-				LayerMask temp78_24 = temp76_28;
-				int temp79_24 = 2<<10;
-				temp78_24.value = temp78_24.value | temp79_24;
-				LayerMask mask = temp78_24;
+				LayerMask mask = new LayerMask();
+				mask.value = 1<<8;
+				mask.value = mask.value | 2<<10;
 				if(Physics.Raycast(transform.position, transform.forward, out hit, 1, mask))
 				{
 					movimento.x = walkspeed * 0.7f;
@@ -723,29 +708,26 @@ public class sc_zumbi : MonoBehaviour
 				{
 					if(!(animationcont<=40 || animationcont>=75))
 					{
-						LayerMask temp159_26 = ((LayerMask)(new LayerMask()));
-						int temp160_26 = 1 << 8;
-						temp159_26.value = temp160_26;
-						LayerMask temp161_22 = temp159_26;
-						temp161_22.value = temp161_22.value | 2 << 8;
-						LayerMask mask1 =  temp161_22;
+						LayerMask mask1 = new LayerMask();
+						mask1.value = 1 << 8;
+						mask1.value = mask1.value | 2 << 8;
 						if(Physics.Raycast(armpos.position, transform.TransformDirection(Vector3.forward), out hit, atackreach, mask1))
 						{
 							if(((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker)))!=null)
 							{
 								distt = UnityEngine.Random.Range(dmgmin, dmgmax);
-								((sc_life)((Transform)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner).GetComponent(typeof(sc_life))).quantia = ((sc_life)((Transform)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner).GetComponent(typeof(sc_life))).quantia - distt;
-								((Transform)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner).networkView.RPC("hurtme", RPCMode.Others, distt);
-								if((sc_punchme)((Transform)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner).GetComponent(typeof(sc_punchme))!=null)
+								((sc_life)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner.GetComponent(typeof(sc_life))).quantia = ((sc_life)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner.GetComponent(typeof(sc_life))).quantia - distt;
+								((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner.networkView.RPC("hurtme", RPCMode.Others, distt);
+								if((sc_punchme)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner.GetComponent(typeof(sc_punchme))!=null)
 								{
 									soundsources[0].clip = sounds[1];
 									soundsources[0].pitch = UnityEngine.Random.Range(0.9f, 1.1f);
 									soundsources[0].Play();
 									networkView.RPC("playzombiesound", RPCMode.Others, 0, 1);
 								}
-								if((sc_player)((Transform)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner).GetComponent(typeof(sc_player))!=null)
+								if((sc_player)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner.GetComponent(typeof(sc_player))!=null)
 								{
-									((Transform)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner).networkView.RPC("spillblood", RPCMode.All);
+									((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner.networkView.RPC("spillblood", RPCMode.All);
 									soundsources[0].clip = sounds[0];
 									soundsources[0].pitch = UnityEngine.Random.Range(0.9f, 1.1f);
 									soundsources[0].Play();
@@ -753,7 +735,7 @@ public class sc_zumbi : MonoBehaviour
 									numdmgtaken = UnityEngine.Random.Range(0, 100);
 									if(numdmgtaken<5)
 									{
-										((Transform)((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner).networkView.RPC("addbleed", RPCMode.All);
+										((sc_dmgtaker)hit.collider.gameObject.GetComponent(typeof(sc_dmgtaker))).owner.networkView.RPC("addbleed", RPCMode.All);
 									}
 								}
 								RTH = false;
