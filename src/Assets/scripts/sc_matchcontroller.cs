@@ -119,7 +119,7 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 	public virtual void generate_bulding (int bid, int ownerid, UnityEngine.Vector3 pos, UnityEngine.Quaternion rot)
 	{
 		UnityEngine.Transform obj = ((UnityEngine.Transform)(UnityEngine.Network.Instantiate(this.contructions[bid], pos, rot, 10)));
-		((sc_haveowner)((UnityEngine.Component)obj).GetComponent(typeof(sc_haveowner))).id = ownerid;
+		((sc_haveowner)obj.GetComponent(typeof(sc_haveowner))).id = ownerid;
 	}
 	 
 	public virtual void OnPlayerConnected (UnityEngine.NetworkPlayer pl)
@@ -232,7 +232,7 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 	 
 	public virtual void spawnsuplly ()
 	{
-		if (((UnityEngine.Component)this).networkView.isMine)
+		if (this.networkView.isMine)
 		{
 			UnityEngine.Transform currentsuplly = null;
 			this.bagspawnpoints = UnityEngine.GameObject.FindGameObjectsWithTag("bagspawn");
@@ -241,13 +241,12 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 			pos.x = this.bagspawnpoints[msp].transform.position.x;
 			pos.y = this.bagspawnpoints[msp].transform.position.z;
 			currentsuplly = ((UnityEngine.Transform)(UnityEngine.Network.Instantiate(this.supllyprefab, new UnityEngine.Vector3(pos.x, this.bagspawnpoints[msp].transform.position.y, pos.y), this.bagspawnpoints[msp].transform.rotation, 5)));
-			float dhill = (currentsuplly.position.y + ((sc_suplly)((UnityEngine.Component)currentsuplly).GetComponent(typeof(sc_suplly))).height);
+			float dhill = (currentsuplly.position.y + ((sc_suplly)currentsuplly.GetComponent(typeof(sc_suplly))).height);
 			UnityEngine.Vector3 nposu = currentsuplly.position;
-			float nposy = dhill;
-			nposu.y = nposy;
+			nposu.y = dhill;
 			currentsuplly.position = nposu;
-			((sc_sendpositionupdate)((UnityEngine.Component)currentsuplly).GetComponent(typeof(sc_sendpositionupdate))).enabled = true;
-			((sc_updateposition)((UnityEngine.Component)currentsuplly).GetComponent(typeof(sc_updateposition))).enabled = false;
+			((sc_sendpositionupdate)currentsuplly.GetComponent(typeof(sc_sendpositionupdate))).enabled = true;
+			((sc_updateposition)currentsuplly.GetComponent(typeof(sc_updateposition))).enabled = false;
 		}
 	}
 	 
@@ -257,19 +256,19 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 		if (id >= 0)
 		{
 			currentitem = ((UnityEngine.Transform)(UnityEngine.Network.Instantiate(this.grounditens[id], pos, rot, 6)));
-			((sc_updateposition)((UnityEngine.Component)currentitem).GetComponent(typeof(sc_updateposition))).enabled = false;
-			((sc_sendpositionupdate)((UnityEngine.Component)currentitem).GetComponent(typeof(sc_sendpositionupdate))).enabled = true;
-			((sc_canbetaken)((UnityEngine.Component)currentitem).GetComponent(typeof(sc_canbetaken))).decaytime = 30000;
-			((sc_canbetaken)((UnityEngine.Component)currentitem).GetComponent(typeof(sc_canbetaken))).quant = quant;
-			((sc_canbetaken)((UnityEngine.Component)currentitem).GetComponent(typeof(sc_canbetaken))).ammo = ammo;
-			((sc_canbetaken)((UnityEngine.Component)currentitem).GetComponent(typeof(sc_canbetaken))).decay = decay;
+			((sc_updateposition)currentitem.GetComponent(typeof(sc_updateposition))).enabled = false;
+			((sc_sendpositionupdate)currentitem.GetComponent(typeof(sc_sendpositionupdate))).enabled = true;
+			((sc_canbetaken)currentitem.GetComponent(typeof(sc_canbetaken))).decaytime = 30000;
+			((sc_canbetaken)currentitem.GetComponent(typeof(sc_canbetaken))).quant = quant;
+			((sc_canbetaken)currentitem.GetComponent(typeof(sc_canbetaken))).ammo = ammo;
+			((sc_canbetaken)currentitem.GetComponent(typeof(sc_canbetaken))).decay = decay;
 		}
 	}
 	 
 	public virtual void updatepermission (UnityEngine.GameObject Fspawner)
 	{
 		int ai = 0;
-		bool isnew = false;
+		bool found = false;
 		for (; ai < this.spawners; ai++)
 		{
 			if (this.everybodyspawners[ai].gameObject == Fspawner)
@@ -279,11 +278,11 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 					true,
 					ai
 				});
-				isnew = true;
+				found = true;
 				ai = this.spawners;
 			}
 		}
-		if (!isnew)
+		if (!found)
 		{
 			this.addspawner(Fspawner);
 		}
@@ -304,25 +303,25 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 			this.spreadchat((((sc_spawner)this.everybodyspawners[(this.spawners - 1)].GetComponent(typeof(sc_spawner))).playername + " connected."), 3);
 			for (ai = 0; ai < this.spawners; ai++)
 			{
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).playername;
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).kills;
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).money;
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playersingame = this.spawners;
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playernames[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).playername;
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playerkills[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).kills;
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playermoneys[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).money;
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playersingame = this.spawners;
 			}
 			for (ai = 0; ai < this.spawners; ai++)
 			{
-				((UnityEngine.Component)this.matchdata).networkView.RPC("syncnames", UnityEngine.RPCMode.Others, new object[]
+				this.matchdata.networkView.RPC("syncnames", UnityEngine.RPCMode.Others, new object[]
 				{
-					((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ai],
+					((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playernames[ai],
 					ai
 				});
 			}
-			((UnityEngine.Component)this.matchdata).networkView.RPC("syncinfo", UnityEngine.RPCMode.Others, new object[]
+			this.matchdata.networkView.RPC("syncinfo", UnityEngine.RPCMode.Others, new object[]
 			{
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills,
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys,
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerpings,
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playersingame
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playerkills,
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playermoneys,
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playerpings,
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playersingame
 			});
 		}
 	}
@@ -342,25 +341,25 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 		this.spawners--;
 		for (ai = 0; ai < this.spawners; ai++)
 		{
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).playername;
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).kills;
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).money;
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playersingame = this.spawners;
+			((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playernames[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).playername;
+			((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playerkills[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).kills;
+			((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playermoneys[ai] = ((sc_spawner)this.everybodyspawners[ai].GetComponent(typeof(sc_spawner))).money;
+			((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playersingame = this.spawners;
 		}
 		for (ai = 0; ai < this.spawners; ai++)
 		{
-			((UnityEngine.Component)this.matchdata).networkView.RPC("syncnames", UnityEngine.RPCMode.Others, new object[]
+			this.matchdata.networkView.RPC("syncnames", UnityEngine.RPCMode.Others, new object[]
 			{
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ai],
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playernames[ai],
 				ai
 			});
 		}
-		((UnityEngine.Component)this.matchdata).networkView.RPC("syncinfo", UnityEngine.RPCMode.Others, new object[]
+		this.matchdata.networkView.RPC("syncinfo", UnityEngine.RPCMode.Others, new object[]
 		{
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills,
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys,
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerpings,
-			((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playersingame
+			((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playerkills,
+			((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playermoneys,
+			((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playerpings,
+			((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playersingame
 		});
 	}
 	 
@@ -394,23 +393,23 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 		{
 			for (ir = 0; ir < this.spawners; ir++)
 			{
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerpings[ir] = UnityEngine.Network.GetAveragePing(this.everybodyspawners[ir].networkView.owner);
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playernames[ir] = ((sc_spawner)this.everybodyspawners[ir].GetComponent(typeof(sc_spawner))).playername;
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills[ir] = ((sc_spawner)this.everybodyspawners[ir].GetComponent(typeof(sc_spawner))).kills;
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys[ir] = ((sc_spawner)this.everybodyspawners[ir].GetComponent(typeof(sc_spawner))).money;
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playersingame = this.spawners;
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playerpings[ir] = UnityEngine.Network.GetAveragePing(this.everybodyspawners[ir].networkView.owner);
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playernames[ir] = ((sc_spawner)this.everybodyspawners[ir].GetComponent(typeof(sc_spawner))).playername;
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playerkills[ir] = ((sc_spawner)this.everybodyspawners[ir].GetComponent(typeof(sc_spawner))).kills;
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playermoneys[ir] = ((sc_spawner)this.everybodyspawners[ir].GetComponent(typeof(sc_spawner))).money;
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playersingame = this.spawners;
 			}
 			this.matinfoconter = 0;
 		}
 		this.matinfosendconter = (this.matinfosendconter + (100 * UnityEngine.Time.deltaTime));
 		if (!(this.matinfosendconter <= 75))
 		{
-			((UnityEngine.Component)this.matchdata).networkView.RPC("syncinfo", UnityEngine.RPCMode.Others, new object[]
+			this.matchdata.networkView.RPC("syncinfo", UnityEngine.RPCMode.Others, new object[]
 			{
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerkills,
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playermoneys,
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playerpings,
-				((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).playersingame
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playerkills,
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playermoneys,
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playerpings,
+				((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).playersingame
 			});
 			this.matinfosendconter = 0;
 		}
@@ -445,14 +444,14 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 							this.randomcont = (this.randomcont + this.itensprob[ir]);
 						}
 						cur = ((UnityEngine.Transform)(UnityEngine.Network.Instantiate(this.itemsrand[pick], new UnityEngine.Vector3(spawnx, (this.itemspawnpoints[sspaw].transform.position.y + 1.28f), spawnz), this.itemsrand[pick].rotation, 5)));
-						((sc_updateposition)((UnityEngine.Component)cur).GetComponent(typeof(sc_updateposition))).enabled = false;
-						((sc_sendpositionupdate)((UnityEngine.Component)cur).GetComponent(typeof(sc_sendpositionupdate))).enabled = true;
+						((sc_updateposition)cur.GetComponent(typeof(sc_updateposition))).enabled = false;
+						((sc_sendpositionupdate)cur.GetComponent(typeof(sc_sendpositionupdate))).enabled = true;
 					}
 					else
 					{
 						cur = ((UnityEngine.Transform)(UnityEngine.Network.Instantiate(this.ammoboxprefab, new UnityEngine.Vector3(spawnx, (this.itemspawnpoints[sspaw].transform.position.y + 1.28f), spawnz), this.ammoboxprefab.rotation, 5)));
-						((sc_updateposition)((UnityEngine.Component)cur).GetComponent(typeof(sc_updateposition))).enabled = false;
-						((sc_sendpositionupdate)((UnityEngine.Component)cur).GetComponent(typeof(sc_sendpositionupdate))).enabled = true;
+						((sc_updateposition)cur.GetComponent(typeof(sc_updateposition))).enabled = false;
+						((sc_sendpositionupdate)cur.GetComponent(typeof(sc_sendpositionupdate))).enabled = true;
 					}
 					this.isinscene = UnityEngine.GameObject.FindGameObjectsWithTag("grounditem");
 					this.itemspawncont = 0;
@@ -475,7 +474,7 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 					this.canlongwave = false;
 				}
 				this.wave++;
-				((UnityEngine.Component)this.matchdata).networkView.RPC("syncwave", UnityEngine.RPCMode.All, new object[]
+				this.matchdata.networkView.RPC("syncwave", UnityEngine.RPCMode.All, new object[]
 				{
 					this.wave
 				});
@@ -496,31 +495,31 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 				{
 					if (this.zsinscene.Length < this.zsmax)
 					{
-						if (((System.Array)(this.zspawnpoints)).Length > 0)
+						if (this.zspawnpoints.Length > 0)
 						{
-							zspaw = UnityEngine.Random.Range(0, ((System.Array)(this.zspawnpoints)).Length);
+							zspaw = UnityEngine.Random.Range(0, this.zspawnpoints.Length);
 						}
 						spawnx = (this.zspawnpoints[zspaw].transform.position.x + UnityEngine.Random.Range(-(this.zspawnpoints[zspaw].transform.localScale.x / 2), (this.zspawnpoints[zspaw].transform.localScale.x / 2)));
 						spawnz = (this.zspawnpoints[zspaw].transform.position.z + UnityEngine.Random.Range(-(this.zspawnpoints[zspaw].transform.localScale.z / 2), (this.zspawnpoints[zspaw].transform.localScale.z / 2)));
 						cur = ((UnityEngine.Transform)(UnityEngine.Network.Instantiate(this.zumbifab, new UnityEngine.Vector3(spawnx, (this.zspawnpoints[zspaw].transform.position.y + 1.28f), spawnz), this.zumbifab.rotation, 5)));
-						((UnityEngine.Component)cur).rigidbody.isKinematic = false;
-						((sc_zumbionlinecontroller)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbionlinecontroller))).enabled = false;
-						((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).enabled = true;
-						((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).gamecontrol = this.gamecontrol;
-						((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).matchcontrol = ((UnityEngine.Component)this).transform;
-						((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).headlife = (((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).headlife + (4 * (this.wave - 1)));
-						((sc_life)((UnityEngine.Component)cur).GetComponent(typeof(sc_life))).quantia = (((sc_life)((UnityEngine.Component)cur).GetComponent(typeof(sc_life))).quantia + (10 * (this.wave - 1)));
-						((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).dmgmin = (((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).dmgmin + (0.5f * (this.wave - 1)));
-						((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).dmgmax = (((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).dmgmax + (0.5f * (this.wave - 1)));
-						((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).walkspeed = (((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).walkspeed + (0.06f * (this.wave - 1)));
-						if (!(((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).walkspeed <= 6))
+						cur.rigidbody.isKinematic = false;
+						((sc_zumbionlinecontroller)cur.GetComponent(typeof(sc_zumbionlinecontroller))).enabled = false;
+						((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).enabled = true;
+						((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).gamecontrol = this.gamecontrol;
+						((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).matchcontrol = this.transform;
+						((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).headlife = (((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).headlife + (4 * (this.wave - 1)));
+						((sc_life)cur.GetComponent(typeof(sc_life))).quantia = (((sc_life)cur.GetComponent(typeof(sc_life))).quantia + (10 * (this.wave - 1)));
+						((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).dmgmin = (((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).dmgmin + (0.5f * (this.wave - 1)));
+						((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).dmgmax = (((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).dmgmax + (0.5f * (this.wave - 1)));
+						((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).walkspeed = (((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).walkspeed + (0.06f * (this.wave - 1)));
+						if (!(((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).walkspeed <= 6))
 						{
-							((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).walkspeed = 6;
+							((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).walkspeed = 6;
 						}
 						wpaw = UnityEngine.Random.Range(0, this.backpackprobmax);
 						if (wpaw < this.backpackprobmin)
 						{
-							((sc_zumbi)((UnityEngine.Component)cur).GetComponent(typeof(sc_zumbi))).carryitem = true;
+							((sc_zumbi)cur.GetComponent(typeof(sc_zumbi))).carryitem = true;
 						}
 						UnityEngine.Network.Instantiate(this.terra, new UnityEngine.Vector3(cur.position.x, (cur.position.y - 1.75f), cur.position.z), cur.rotation, 4);
 						this.zspawncont = 0;
@@ -565,9 +564,9 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 					{
 						this.everybodyspawners[ir].networkView.RPC("endgame", UnityEngine.RPCMode.OthersBuffered, new object[]
 						{
-							((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).zombieskilled,
-							((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).seconds,
-							((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).minutes
+							((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).zombieskilled,
+							((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).seconds,
+							((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).minutes
 						});
 					}
 				}
@@ -576,24 +575,24 @@ public class sc_matchcontroller : UnityEngine.MonoBehaviour
 				{
 					UnityEngine.Screen.showCursor = true;
 					UnityEngine.Screen.lockCursor = false;
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).lastscore = ((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).zombieskilled;
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).timesurvivedsecs = ((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).seconds;
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).timesurvivedmins = ((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).minutes;
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).cam.parent = null;
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).cam.localPosition = UnityEngine.Vector3.zero;
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).cam.localEulerAngles = UnityEngine.Vector3.zero;
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).disconecplease = true;
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).gamestate = 12;
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).money = (((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).money + ((sc_spawner)((UnityEngine.Component)this.myspawner).GetComponent(typeof(sc_spawner))).money);
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).lastaccmoney = ((sc_spawner)((UnityEngine.Component)this.myspawner).GetComponent(typeof(sc_spawner))).money;
-					((sc_gamecontrol)((UnityEngine.Component)this.gamecontrol).GetComponent(typeof(sc_gamecontrol))).save();
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).lastscore = ((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).zombieskilled;
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).timesurvivedsecs = ((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).seconds;
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).timesurvivedmins = ((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).minutes;
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).cam.parent = null;
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).cam.localPosition = UnityEngine.Vector3.zero;
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).cam.localEulerAngles = UnityEngine.Vector3.zero;
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).disconecplease = true;
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).gamestate = 12;
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).money = (((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).money + ((sc_spawner)this.myspawner.GetComponent(typeof(sc_spawner))).money);
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).lastaccmoney = ((sc_spawner)this.myspawner.GetComponent(typeof(sc_spawner))).money;
+					((sc_gamecontrol)this.gamecontrol.GetComponent(typeof(sc_gamecontrol))).save();
 					UnityEngine.Application.LoadLevel(2);
 				}
 			}
 		}
-		((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).minutes = this.minute;
-		((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).seconds = this.second;
-		((sc_matchdata)((UnityEngine.Component)this.matchdata).GetComponent(typeof(sc_matchdata))).isstarted = this.gamestarted;
+		((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).minutes = this.minute;
+		((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).seconds = this.second;
+		((sc_matchdata)this.matchdata.GetComponent(typeof(sc_matchdata))).isstarted = this.gamestarted;
 	}
 	 
 
