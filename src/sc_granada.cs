@@ -39,18 +39,18 @@ public class sc_granada : MonoBehaviour
 			{
 				if (shooterobj != null)
 				{
-					((sc_player)((Component)shooterobj).GetComponent(typeof(sc_player))).add_hitmarker();
+					((sc_player)shooterobj.GetComponent(typeof(sc_player))).add_hitmarker();
 				}
 			}
 			if (((sc_explosao)GetComponent(typeof(sc_explosao))).blow_up("zumbi", exp_range, shooter, (int)dano, push))
 			{
 				if (shooterobj != null)
 				{
-					((sc_player)((Component)shooterobj).GetComponent(typeof(sc_player))).add_hitmarker();
+					((sc_player)shooterobj.GetComponent(typeof(sc_player))).add_hitmarker();
 				}
 			}
-			Network.Instantiate(std_particle, ((Component)this).transform.position, std_particle.rotation, 3);
-			((Component)this).networkView.RPC("killmebuffered", RPCMode.AllBuffered);
+			Network.Instantiate(std_particle, transform.position, std_particle.rotation, 3);
+			networkView.RPC("killmebuffered", RPCMode.AllBuffered);
 		}
 	}
 }

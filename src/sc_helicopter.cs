@@ -30,9 +30,9 @@ public class sc_helicopter : MonoBehaviour
 		{
 			engine = 0f;
 		}
-		((Component)this).rigidbody.AddRelativeTorque(Vector3.up * comp.horizontal * 2000f * Time.deltaTime);
-		((Component)this).rigidbody.AddRelativeTorque(Vector3.forward * (0f - comp.vertical) * 800f * Time.deltaTime);
-		((Component)this).rigidbody.AddRelativeTorque(Vector3.right * (0f - comp.roll) * 200f * Time.deltaTime);
-		((Component)this).rigidbody.AddForce(((Component)this).transform.up * engine * eng_force * Time.deltaTime);
+		rigidbody.AddRelativeTorque(Vector3.up * comp.horizontal * 2000f * Time.deltaTime);
+		rigidbody.AddRelativeTorque(Vector3.forward * (0f - comp.vertical) * 800f * Time.deltaTime);
+		rigidbody.AddRelativeTorque(Vector3.right * (0f - comp.roll) * 200f * Time.deltaTime);
+		rigidbody.AddForce(transform.up * engine * eng_force * Time.deltaTime);
 	}
 }

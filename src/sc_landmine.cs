@@ -34,10 +34,10 @@ public class sc_landmine : MonoBehaviour
 		{
 			((sc_explosao)GetComponent(typeof(sc_explosao))).blow_up("Player", exp_range, ((sc_haveowner)GetComponent(typeof(sc_haveowner))).id, (int)dano, push);
 			((sc_explosao)GetComponent(typeof(sc_explosao))).blow_up("zumbi", exp_range, ((sc_haveowner)GetComponent(typeof(sc_haveowner))).id, (int)dano, push);
-			Network.Instantiate(std_particle, ((Component)this).transform.position, ((Component)this).transform.rotation, 3);
+			Network.Instantiate(std_particle, transform.position, transform.rotation, 3);
 			activated = true;
-			((Component)this).networkView.RPC("killmebuffered", RPCMode.OthersBuffered);
-			UnityEngine.Object.Destroy(((Component)this).gameObject);
+			networkView.RPC("killmebuffered", RPCMode.OthersBuffered);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 

@@ -28,18 +28,18 @@ public class sc_lootdroper : MonoBehaviour
 		{
 			if (lootid >= 0)
 			{
-				GameObject val = GameObject.Find("matchcontroller(Clone)");
-				if (val != null)
+				GameObject matchcontroller = GameObject.Find("matchcontroller(Clone)");
+				if (matchcontroller != null)
 				{
-					((sc_matchcontroller)val.GetComponent(typeof(sc_matchcontroller))).spawnitem(lootid, ((Component)this).transform.position, ((Component)this).transform.rotation, lootquant, lootammo, true);
+					((sc_matchcontroller)matchcontroller.GetComponent(typeof(sc_matchcontroller))).spawnitem(lootid, transform.position, transform.rotation, lootquant, lootammo, true);
 				}
 			}
 			if (soundef != null)
 			{
-				Network.Instantiate(soundef, ((Component)this).transform.position, ((Component)this).transform.rotation, 11);
+				Network.Instantiate(soundef, transform.position, transform.rotation, 11);
 			}
-			((Component)this).networkView.RPC("destroy_droploot", RPCMode.Others);
-			((Component)this).networkView.RPC("killmebuffered", RPCMode.OthersBuffered);
+			networkView.RPC("destroy_droploot", RPCMode.Others);
+			networkView.RPC("killmebuffered", RPCMode.OthersBuffered);
 			destroy_droploot();
 			((sc_killmebuffered)GetComponent(typeof(sc_killmebuffered))).killmebuffered();
 		}
@@ -50,7 +50,7 @@ public class sc_lootdroper : MonoBehaviour
 	{
 		if (destrosso != null)
 		{
-			UnityEngine.Object.Instantiate(destrosso, ((Component)this).transform.position, ((Component)this).transform.rotation);
+			UnityEngine.Object.Instantiate(destrosso, transform.position, transform.rotation);
 		}
 	}
 }

@@ -43,12 +43,11 @@ public class sc_onlinecontroller : MonoBehaviour {
 	
 	public void LateUpdate () {
 		float lerpcoef=0;
-		bool truevalue=true;
 		if(!GetComponent<sc_player>().ap_synced)networkView.RPC("ask_aparence",RPCMode.All);//it means that the player appareance was not received verify to resend
 		
 		
 		
-		if(GetComponent<sc_player>().flash.light.enabled==truevalue){
+		if(GetComponent<sc_player>().flash.light.enabled==true){
 				GetComponent<sc_player>().flashconter=GetComponent<sc_player>().flashconter-(3000*Time.deltaTime);
 				if(GetComponent<sc_player>().flashconter<=0)GetComponent<sc_player>().flash.light.enabled=false;
 		}

@@ -21,7 +21,7 @@ int i;
 int tempsum;
 if(networkView.isMine)
 	{
-	if(matchcontroller==null)matchcontroller= GameObject.Find("matchcontroller(Clone)") as GameObject;
+	if(matchcontroller==null)matchcontroller= GameObject.Find("matchcontroller(Clone)");
 		if (matchcontroller != null)
 			{ 
 				for(int j=0;j<7;j++)

@@ -52,15 +52,15 @@ public void Update () {
 	
 	sol45.intensity=0.35f*timecoef;
 	
-	Color temp = RenderSettings.ambientLight;
-	temp.r = timecoef*0.15f;
-	RenderSettings.ambientLight = temp;
+	Color ambient = RenderSettings.ambientLight;
+	ambient.r = timecoef*0.15f;
+	RenderSettings.ambientLight = ambient;
 	
-	temp.g = timecoef*0.15f;
-	RenderSettings.ambientLight = temp;
+	ambient.g = timecoef*0.15f;
+	RenderSettings.ambientLight = ambient;
 	
-	temp.b = timecoef*0.15f;
-	RenderSettings.ambientLight = temp;
+	ambient.b = timecoef*0.15f;
+	RenderSettings.ambientLight = ambient;
 	
 	skymaterial.SetFloat("_Blend",timecoef);
 	}

@@ -1703,7 +1703,7 @@ if(armstate == 0)
 					networkView.RPC("fadearmanim",RPCMode.Others,handitem.GetComponent<sc_gunscript>().reloadgrabanim,0.2f,chest.animation[handitem.GetComponent<sc_gunscript>().reloadgrabanim].speed);
 					if(handitem.GetComponent<sc_gunscript>().animatedmesh != null && handitem.GetComponent<sc_gunscript>().reloadanimST != "null")
 						{
-						handitem.GetComponent<sc_gunscript>().animatedmesh.animation[handitem.GetComponent<sc_gunscript>().reloadanimST].speed = (float)handitem.GetComponent<sc_gunscript>().reloadanimSTspeed;
+						handitem.GetComponent<sc_gunscript>().animatedmesh.animation[handitem.GetComponent<sc_gunscript>().reloadanimST].speed = handitem.GetComponent<sc_gunscript>().reloadanimSTspeed;
 						handitem.GetComponent<sc_gunscript>().animatedmesh.animation.CrossFade(handitem.GetComponent<sc_gunscript>().reloadanimST,0.05f);
 						}
 					}
@@ -1722,7 +1722,7 @@ if(armstate == 0)
 					networkView.RPC("fadearmanim",RPCMode.Others,handitem.GetComponent<sc_gunscript>().reloadgrabanim,0.2f,chest.animation[handitem.GetComponent<sc_gunscript>().reloadgrabanim].speed);
 					if(handitem.GetComponent<sc_gunscript>().animatedmesh != null && handitem.GetComponent<sc_gunscript>().reloadanimST != "null")
 						{
-						handitem.GetComponent<sc_gunscript>().animatedmesh.animation[handitem.GetComponent<sc_gunscript>().reloadanimST].speed = (float)handitem.GetComponent<sc_gunscript>().reloadanimSTspeed;
+						handitem.GetComponent<sc_gunscript>().animatedmesh.animation[handitem.GetComponent<sc_gunscript>().reloadanimST].speed = handitem.GetComponent<sc_gunscript>().reloadanimSTspeed;
 						handitem.GetComponent<sc_gunscript>().animatedmesh.animation.CrossFade(handitem.GetComponent<sc_gunscript>().reloadanimST,0.05f);
 						}
 					}
@@ -1987,7 +1987,7 @@ if(armstate == 8)
 						if(handitem.GetComponent<sc_meelegun>().blunt == true)
 							hitback.collider.gameObject.GetComponent<sc_dmgtaker>().owner.networkView.RPC("pushme",RPCMode.All);
 						hitback.collider.gameObject.GetComponent<sc_dmgtaker>().owner.networkView.RPC("hurtme",RPCMode.Others,uhdm);
-						hitback.collider.gameObject.GetComponent<sc_dmgtaker>().owner.networkView.RPC("forcar",RPCMode.All,transform.TransformDirection(movimento)*5*(float)(handitem.GetComponent<sc_meelegun>().dmg+Random.Range(0,handitem.GetComponent<sc_meelegun>().dmgrnd)));
+						hitback.collider.gameObject.GetComponent<sc_dmgtaker>().owner.networkView.RPC("forcar",RPCMode.All,transform.TransformDirection(movimento)*5*(handitem.GetComponent<sc_meelegun>().dmg+Random.Range(0,handitem.GetComponent<sc_meelegun>().dmgrnd)));
 						}
 					}
 				else
@@ -2417,7 +2417,7 @@ if(armstate == 5)
 		{
 		if(handitem.GetComponent<sc_gunscript>().animatedmesh != null && handitem.GetComponent<sc_gunscript>().reloadanimEND != "null")
 			{
-			handitem.GetComponent<sc_gunscript>().animatedmesh.animation[handitem.GetComponent<sc_gunscript>().reloadanimEND].speed = (float)handitem.GetComponent<sc_gunscript>().reloadanimENDspeed;
+			handitem.GetComponent<sc_gunscript>().animatedmesh.animation[handitem.GetComponent<sc_gunscript>().reloadanimEND].speed = handitem.GetComponent<sc_gunscript>().reloadanimENDspeed;
 			handitem.GetComponent<sc_gunscript>().animatedmesh.animation.CrossFade(handitem.GetComponent<sc_gunscript>().reloadanimEND,0.05f);
 			}
 		reloadact3 = true;
