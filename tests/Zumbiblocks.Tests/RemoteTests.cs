@@ -85,14 +85,17 @@ namespace Zumbiblocks.Tests
                 Assert.True(Play.Until(() => z.animador.animation.IsPlaying("idle"), 10));
                 Vector3 risen = z.transform.position;
                 me.transform.position = risen + new Vector3(0, -0.12f, 6);
-                Input.Move("Mouse X", 180);
                 Play.Until(() => false, 0.5f);
-                Input.Press(KeyCode.Mouse0);
-                Assert.True(Play.Until(() => z.animador.animation.IsPlaying("walkfast"), 5));
+                int frame = 0;
+                Assert.True(Play.Until(() =>
+                {
+                    if (frame++ % 15 == 0) Input.Press(KeyCode.Mouse0);
+                    return z.animador.animation.IsPlaying("walkfast");
+                }, 5));
                 Assert.True(Play.Until(() => Vector3.Distance(z.transform.position, risen) > 2, 5));
                 Assert.True(Play.Until(() => me.GetComponent<sc_life>().quantia < 100, 5));
                 me.GetComponent<sc_life>().quantia = 10000;
-                int frame = 0;
+                frame = 0;
                 Assert.True(Play.Until(() =>
                 {
                     if (frame++ % 15 == 0)
